@@ -7,6 +7,7 @@ using bririlin.unity.util;
 using bririlin.unity.form;
 using form;
 using game_melrolix;
+using GameUtil = game_melrolix.GameUtil;
 using main;
 using data_melrolix;
 

@@ -9,6 +9,7 @@ using bririlin.unity.surface;
 using main;
 using data_melrolix;
 using game_melrolix;
+using GameUtil = game_melrolix.GameUtil;
 using form;
 using bririlin.common;
 using Assets.Scripts.data;
@@ -346,6 +347,7 @@ namespace form
 				if (state_ == STATE_REGIST) {
 					try {						
 						regist_ = apdat_.CgiRegist("-1", "0");
+						UpdateScoreFromNetwork ();
 
 						apdat_.sysSave_.ints [5] = 30;						
 						apdat_.SaveSystem ();
@@ -365,6 +367,7 @@ namespace form
 
 				if (state_ == STATE_LOAD) {
 					try {
+						if (!BitUtil.Check (apdat_.sysSave_.ints [1], 1)) Download ();
 						Load ();
 						apdat_.sysSave_.ints [5]--;
 						apdat_.SaveSystem ();

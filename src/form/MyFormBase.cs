@@ -9,7 +9,6 @@ namespace form {
 	using GamePad = surface.GamePad;
 	using SurfaceManager = surface.SurfaceManager;
 	using Camera = game_melrolix.Camera;
-	using DebugText = game_melrolix.DebugText;
 	using TouchEffectManager = surface.TouchEffectManager;
 	using Font = bririlin.unity.ui.Font;
 	using JString = java.lang.JString;
@@ -20,12 +19,10 @@ namespace form {
 	using Language = bririlin.unity.util.Language;
 	using StringUtil = bririlin.unity.util.StringUtil;
 	using BitUtil = bririlin.unity.util.BitUtil;
-	using MathEx = bririlin.unity.util.MathEx;
 	using GameView = surface.GameView;
 	using TouchEvent = bririlin.unity.surface.TouchEvent;
 	using TextFormat = bririlin.unity.ui.TextFormat;
 	using TouchOption = bririlin.unity.surface.TouchOption;
-	using SystemClock = java.lang.SystemClock;
 	using ArgumentException = System.ArgumentException;
 
 

@@ -1,16 +1,14 @@
 namespace form
 {
     using game_melrolix;
+    using GameUtil = game_melrolix.GameUtil;
     using bririlin.common.cfg;
     using bririlin.unity.ui;
     using bririlin.unity.util;
     using bririlin.unity.surface;
-    using log;
     using main;
-    using model;
     using surface;
     using data_melrolix;
-    using game;
     using bririlin.unity.graph;
 
     //*********************************************************
@@ -230,15 +228,15 @@ namespace form
 					base.Pop();
 					if (clearPoint_score > clearPoint_highScore)
 					{
-						base.Push(base.MakeTalkForm(2, AppData.CommaSeparate(clearPoint_score)));
+						base.Push(MakeTalkForm(2, AppData.CommaSeparate(clearPoint_score)));
 						apdat_.sysSave_.lngs[0] = clearPoint_score;
 						apdat_.sysSave_.strs[0] = apdat_.save_.strs[0];
 					}
 					else
 					{
-						base.Push(base.MakeTalkForm(3, AppData.CommaSeparate(clearPoint_score)));
+						base.Push(MakeTalkForm(3, AppData.CommaSeparate(clearPoint_score)));
 					}
-					base.Push(base.MakeTalkForm(4, null));
+					base.Push(MakeTalkForm(4, null));
 					clearPoint_cnt = 0;
 					clearPoint_mode = 7;
 				}

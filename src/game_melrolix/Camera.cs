@@ -2,10 +2,9 @@ using System;
 using bririlin.unity.ui;
 using bririlin.unity;
 using java.lang;
-using game_melrolix.data_melrolix;
-using game_melrolix.main;
-using game_melrolix.form;
-using game_melrolix.form.rule;
+using data_melrolix;
+using main;
+using form;
 using bririlin.unity.util;
 
 namespace game_melrolix

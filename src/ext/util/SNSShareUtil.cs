@@ -5,10 +5,6 @@ using com.welmelia.android.ktankSLandNews;
 using bririlin.unity.form;
 using bririlin.unity.surface;
 using bririlin.unity.ui;
-using bririlin.unity.object_;
-using bririlin.unity.sound;
-using bririlin.unity.math;
-using bririlin.unity.object_.component;
 using bririlin.unity.native;
 using bririlin.unity.io;
 using bririlin.unity.util;
@@ -58,6 +54,8 @@ namespace ext.util
 		
 		private static void Share (String text, String url, String textureUrl = null)
         {
+			GameObject obj = new GameObject ("SNSShareUtil");
+			obj.AddComponent<MonoBehaviour> ().StartCoroutine (Share (obj, text, url, textureUrl));
 		}
 
 		private static IEnumerator Share (GameObject obj, String text, String url, String textureUrl = null)

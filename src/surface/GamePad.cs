@@ -1,0 +1,9 @@
+namespace surface
+{
+	/// <summary>
+	/// マルチタッチパネル
+	/// </summary>
+	public class GamePad
+	{
+	}
+}
