@@ -1,0 +1,123 @@
+// テストの足場：シングルトンを作り直し、ローカルのサーバーの代役に向けてゲームを起動し、キーとフレームを進める
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using bririlin.unity.form;
+using bririlin.unity.ui;
+using form;
+using main;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace tests
+{
+	public class Game : IDisposable
+	{
+		public const int LEFT = 1 << 16, UP = 1 << 17, RIGHT = 1 << 18, DOWN = 1 << 19, ENTER = 1 << 20, SOFT1 = 1 << 21, SOFT2 = 1 << 22;
+
+		public readonly string save_ = Path.Combine(Path.GetTempPath(), "kaiten-test-" + Guid.NewGuid().ToString("N"));
+		public server.GameServer server_;
+		public MainApp app_;
+		public StringWriter out_ = new StringWriter();
+		private readonly TextWriter oldOut_ = Console.Out;
+
+		/// <summary>
+		/// サーバーの代役を立ち上げる（server を渡せばそのアドレスを使う）
+		/// </summary>
+		public Game(int newest = -1, long[] held = null, string server = null)
+		{
+			Environment.SetEnvironmentVariable("KAITEN_SAVE_DIR", save_);
+			if (server == null)
+			{
+				server_ = new server.GameServer(Path.Combine(AppContext.BaseDirectory, "data"), newest < 0 ? AppData.APPLI_VERSION : newest, held ?? new long[2]);
+				server_.Start();
+				server = server_.address_;
+			}
+			Environment.SetEnvironmentVariable("KAITEN_SERVER", server);
+			Console.SetOut(out_);
+		}
+
+		/// <summary>
+		/// 新しいプロセスのようにシングルトンを捨てて起動し、最初のフレームを描く
+		/// </summary>
+		public Game Start()
+		{
+			foreach (Assembly a in new[] { typeof(AppData).Assembly, typeof(FormBase).Assembly })
+			{
+				foreach (Type t in a.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+					{
+						if ((f.Name == "instance" || f.Name == "instance_") && !f.IsLiteral) f.SetValue(null, null);
+					}
+				}
+			}
+			app_ = new MainApp();
+			app_.Start();
+			app_.Frame();
+			return this;
+		}
+
+		/// <summary>
+		/// 最前面が T になるまでフレームを進める
+		/// </summary>
+		public T WaitFor<T>(int maxFrames = 400) where T : FormBase
+		{
+			for (int i = 0; i < maxFrames && !(Top() is T); i++) app_.Frame();
+			Assert.IsType<T>(Top());
+			return (T)Top();
+		}
+
+		public FormBase Top()
+		{
+			return FormManager.GetInstance().GetTopForm();
+		}
+
+		public Game Press(int key, int frames = 1)
+		{
+			Canvas.GetInstance().KeyClick(key);
+			return Frames(frames);
+		}
+
+		public Game Frames(int n)
+		{
+			for (int i = 0; i < n; i++) app_.Frame();
+			return this;
+		}
+
+		public string Screen()
+		{
+			return string.Join("\n", app_.GetGraphics().GetTexts());
+		}
+
+		/// <summary>
+		/// タイトルから新しいゲームを始める
+		/// </summary>
+		public TestForm NewGame()
+		{
+			Start().WaitFor<TitleForm>();
+			Press(ENTER);
+			if (Top() is SubForm)
+			{
+				Press(DOWN).Press(DOWN).Press(ENTER);
+				Press(ENTER);
+			}
+			return WaitFor<TestForm>(5);
+		}
+
+		public void Dispose()
+		{
+			Console.SetOut(oldOut_);
+			if (server_ != null) server_.Stop();
+			try
+			{
+				Directory.Delete(save_, true);
+			}
+			catch (Exception)
+			{
+			}
+		}
+	}
+}
