@@ -15,7 +15,7 @@ static class Program
 		{ "*", 1 << 10 }, { "#", 1 << 11 },
 	};
 
-	const string HELP = "commands: up down left right enter soft1 soft2 0-9 * # | wait N | tap X Y | quit";
+	const string HELP = "commands: up down left right enter soft1 soft2 0-9 * # [N frames held] | wait N | tap X Y | quit";
 
 	static int Main(string[] args)
 	{
@@ -65,9 +65,13 @@ static class Program
 				int n, x, y;
 				if (cmd[0] == "quit") {
 					break;
-				} else if (cmd.Length == 1 && Keys.ContainsKey(cmd[0])) {
-					Canvas.GetInstance().KeyClick(Keys[cmd[0]]);
-					app.Frame();
+				} else if (Keys.ContainsKey(cmd[0]) && (cmd.Length == 1 || cmd.Length == 2 && int.TryParse(cmd[1], out n))) {
+					// "right 12": the key held for 12 frames
+					for (int i = 0; i < (cmd.Length == 2 ? int.Parse(cmd[1]) : 1); i++) {
+						Canvas.GetInstance().KeyClick(Keys[cmd[0]]);
+						app.Frame();
+					}
+					app.Frame(); // released
 				} else if (cmd[0] == "wait" && cmd.Length == 2 && int.TryParse(cmd[1], out n)) {
 					for (int i = 0; i < n && form.FormManager.GetInstance().GetFormCount() > 0; i++) {
 						app.Frame();

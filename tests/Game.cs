@@ -75,10 +75,17 @@ namespace tests
 			return FormManager.GetInstance().GetTopForm();
 		}
 
+		/// <summary>
+		/// キーを frames フレーム押して離す
+		/// </summary>
 		public Game Press(int key, int frames = 1)
 		{
-			Canvas.GetInstance().KeyClick(key);
-			return Frames(frames);
+			for (int i = 0; i < frames; i++)
+			{
+				Canvas.GetInstance().KeyClick(key);
+				app_.Frame();
+			}
+			return Frames(1);
 		}
 
 		public Game Frames(int n)

@@ -312,7 +312,7 @@ namespace form
 			g.DrawString((save.ints[1] + 1) + "年目 " + (save.ints[2] + 1) + "月 " + (save.ints[3] + 1) + "週", 2, 2);
 			g.DrawString(YEN("万円", save.lngs[0]), 238, 2, 4);
 			string weather = p_data.flg_fever == 1 ? "フィーバー" : WEATHER_NAME[p_data.now_weather];
-			g.DrawString(save.strs[0] + "  " + weather + "  客" + p_data.numCustomer_year + "人", 2, 18);
+			g.DrawString(save.strs[0] + "  " + weather + "  景気" + p_data.business_value + "  客" + p_data.numCustomer_year + "人", 2, 18);
 			for (int i = 0; i < helpTexts_.Count; i++)
 			{
 				g.DrawString(helpTexts_[i], 2, 34 + 16 * i);
