@@ -49,8 +49,9 @@ namespace game_melrolix
 				h.flg_exist = 1;
 				h.c_data = c_data;
 				h.clerk_id = c_data.regular_info == 2 ? c_data.id_ % main.AppData.GetInstance().clerk.Length : 0;
-				h.screen_pos.Set(screen_pos);
-				h.pos.Set(screen_pos);
+				// テナントの前のあたりに出る
+				h.screen_pos.Set(screen_pos.x + GameUtil.Random(129) - 64, screen_pos.y, 0);
+				h.pos.Set(h.screen_pos);
 				h.life_ = Human_K.LIFE;
 				c_data.flg_inDepart = true;
 				return;

@@ -125,8 +125,8 @@ namespace bririlin.unity.form
 				Font font = g.GetFont();
 				string left = top.GetSoftLabel(0);
 				string right = top.GetSoftLabel(1);
-				if (left != null) g.DrawString(left, 2, 244);
-				if (right != null) g.DrawString(right, 238 - font.StringWidth(right), 244);
+				if (!string.IsNullOrEmpty(left)) g.DrawString(left, 2, 244);
+				if (!string.IsNullOrEmpty(right)) g.DrawString(right, 238 - font.StringWidth(right), 244);
 			}
 		}
 
