@@ -300,7 +300,11 @@ namespace form
 			base.Init();
 			SetSoftLabel(AppData.softLabels_[softLabels_[type_][0]], GetRightSoftLabel(), null, null);
 			if (tenant == null) TakeTenantFromBelow();
-			if (type_ == 0)
+			if (type_ == 3)
+			{
+				SetApartAreaProject_pp();
+			}
+			else if (type_ == 0)
 			{
 				textIdx_ = 0;
 				textLay_.SetText(textAry_[0]);
