@@ -272,9 +272,8 @@ namespace form
 			table[0] = new int[] { 0, 0 };
 			table[3] = new int[] { 7, AppData.SLABEL_BACK };
 			table[8] = new int[] { 19, AppData.SLABEL_BACK };
-			table[14] = new int[] { 0, 0 };
-			table[15] = new int[] { 0, 0 };
-			table[16] = new int[] { 0, 0 };
+			// 戻るのないウィンドウ
+			foreach (int type in new int[] { 14, 15, 16, 20, 23, 24, 25, 34, 35, 38, 39 }) table[type] = new int[] { 0, 0 };
 			table[19] = new int[] { TYPE_CUSTOMER_REGULAR_INFO, AppData.SLABEL_BACK };
 			table[TYPE_SKILL_ALL] = new int[] { TYPE_CUSTOMER_APART_LIST, AppData.SLABEL_BACK };
 			table[TYPE_SKILL_EQUIP] = new int[] { TYPE_CUSTOMER_LIST, AppData.SLABEL_BACK };

@@ -399,6 +399,8 @@ namespace main
 			p_data.tenantData_v.RemoveAllElements();
 			p_data.getModelOrder_v.RemoveAllElements();
 			p_data.NewGame();
+			// 最初のランクアップの見張りを始める
+			p_data.nextRank_cnt = PlayerData.NEXTRANKING_TIME;
 			Map.GetInstance().Clear();
 			HumanManager.GetInstance().Clear();
 			Camera.GetInstance().Init();
