@@ -6,6 +6,7 @@ using System.Reflection;
 using bririlin.unity.form;
 using bririlin.unity.ui;
 using form;
+using game_melrolix;
 using main;
 using Xunit;
 
@@ -108,10 +109,45 @@ namespace tests
 			Press(ENTER);
 			if (Top() is SubForm)
 			{
+				// はじめから → 「消えてしまいます」は いいえ が初期選択なので はい へ
 				Press(DOWN).Press(DOWN).Press(ENTER);
-				Press(ENTER);
+				Press(UP).Press(ENTER);
 			}
 			return WaitFor<TestForm>(5);
+		}
+
+		/// <summary>
+		/// ゲーム画面から 建設一覧 → 店舗 → right 回右の店 → カーソルの位置に建て、建設モードを出る
+		/// </summary>
+		public Tenant BuildShop(int right = 0)
+		{
+			Press(SOFT1).Press(ENTER).Press(DOWN);
+			for (int i = 0; i < right; i++) Press(RIGHT);
+			Press(ENTER).Press(ENTER).Press(SOFT2);
+			int[] adr = Camera.GetInstance().cursor_address;
+			return Map.GetInstance().GetOrigin(adr[0], adr[1]);
+		}
+
+		/// <summary>
+		/// 会話などを決定で閉じてゲーム画面に戻る
+		/// </summary>
+		public TestForm CloseWindows(int maxPresses = 20)
+		{
+			for (int i = 0; i < maxPresses && !(Top() is TestForm); i++) Press(ENTER);
+			return WaitFor<TestForm>(1);
+		}
+
+		/// <summary>
+		/// テストから見えない（internal / private）フィールドを読む
+		/// </summary>
+		public static T Get<T>(object o, string field)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (f != null) return (T)f.GetValue(o);
+			}
+			throw new ArgumentException(field);
 		}
 
 		public void Dispose()

@@ -382,9 +382,14 @@ namespace form
 
 		public override bool Finish()
 		{
-			if (type_ == 15)
+			if (type_ == 15 && clearPoint_mode == 6)
 			{
-				// クリアポイントの発表が終わったら資金の記録も残す
+				// クリアポイントの発表が終わったらハイスコアと資金の記録を残す
+				if (clearPoint_score > clearPoint_highScore)
+				{
+					apdat_.sysSave_.lngs[0] = clearPoint_score;
+					apdat_.sysSave_.strs[0] = apdat_.save_.strs[0];
+				}
 				if (apdat_.save_.lngs[0] > apdat_.sysSave_.lngs[2])
 				{
 					apdat_.sysSave_.lngs[2] = apdat_.save_.lngs[0];
