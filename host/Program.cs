@@ -79,6 +79,7 @@ static class Program
 				} else if (cmd[0] == "tap" && cmd.Length == 3 && int.TryParse(cmd[1], out x) && int.TryParse(cmd[2], out y)) {
 					surface.GameView.GetInstance().Tap(x, y);
 					app.Frame();
+					app.Frame(); // released
 				} else {
 					Console.WriteLine(HELP);
 					continue;

@@ -1814,6 +1814,7 @@ namespace form
 							string day2 = StringUtil.Replace(LT("<0>を購入しました!"), JString.ValueOf((object)tempService1.name_));
 							Push(MakeDialog(day2));
 							p_data.item_numHave[tempService1.id_] = AppData.ClampMax(p_data.item_numHave[tempService1.id_] + 1, 99);
+							apdat_.SubMoney(tempService1.buy_price_);
 							p_data.item_numFind[tempService1.id_] = true;
 						}
 						else

@@ -182,8 +182,9 @@ namespace surface
 				canvas.KeyClick(1 << c.value);
 				return;
 			}
-			if (c.value != 0) top.SetTouchValue(c.value, c.value & 0xFFFF);
-			if (c.option != null && c.option.ext_ != 0) top.SetTouchValue(c.option.ext_, c.option.ext_ & 0xFFFF);
+			// 下位16ビットは符号付き（MyFormBase.Tv）
+			if (c.value != 0) top.SetTouchValue(c.value, (short)(c.value & 0xFFFF));
+			if (c.option != null && c.option.ext_ != 0) top.SetTouchValue(c.option.ext_, (short)(c.option.ext_ & 0xFFFF));
 			if (c.id == 2) canvas.KeyClick(Canvas.KEY_ENTER);
 		}
 	}

@@ -5,7 +5,7 @@ namespace bririlin.unity.ui
 {
 	public class TextLayout
 	{
-		private const int LINE_HEIGHT = 16;
+		private const int LINE_HEIGHT = 18;
 		private const int CHARS_PER_FRAME = 3;
 
 		private static Font font_ = new Font();
