@@ -61,6 +61,7 @@ namespace form
 			helpTexts_.Clear();
 			helpTimes_.Clear();
 			ChangeState(STATE_NORMAL);
+			camera_.cursor_address = Map.GetInstance().GetAddressFromScreen(camera_.cursor_pos.x, camera_.cursor_pos.y, camera_.cursor_address);
 			apdat_.PlayBgm(3);
 			return true;
 		}
@@ -344,6 +345,13 @@ namespace form
 			p_data.Draw_departEfPUp(g);
 			p_data.Draw_firework(g);
 			camera_.Draw(g);
+			if (putModelId_ >= 0)
+			{
+				// 置く範囲
+				int[] pos = Camera.ConvertScreenToCamera(Map.GetInstance().GetScreenPosFromAdress(adr[0], adr[1], null));
+				g.SetColor(Graphics.GetColorOfRGB(255, 255, 0));
+				g.DrawRect(pos[0], pos[1] - Map.CHIP_SIZE, apdat_.chipModels_K_[putModelId_].size_yoko_ * Map.CHIP_SIZE, Map.CHIP_SIZE);
+			}
 		}
 	}
 }
