@@ -25,11 +25,15 @@ namespace tests
 			using (Game game = new Game())
 			{
 				game.NewGame();
-				int weeks = PlayerData.GetInstance().business_week;
+				PlayerData p = PlayerData.GetInstance();
+				int weeks = p.business_week;
+				p.flg_adverUse[PlayerData.ADVER_TIRASHI] = true;
 				SaveData save = EndOfWeek(0, 3, 0);
 				game.Frames(1);
 				Assert.Equal(new[] { 3, 1, 0 }, new[] { save.ints[2], save.ints[3], save.ints[4] });
-				Assert.Equal(weeks - 1, PlayerData.GetInstance().business_week);
+				Assert.Equal(weeks - 1, p.business_week);
+				// 2週目の頭に宣伝費を払う
+				Assert.Equal(3000 - PlayerData.ADVER_VALUE[PlayerData.ADVER_TIRASHI][5], save.lngs[0]);
 			}
 		}
 
@@ -40,13 +44,18 @@ namespace tests
 			{
 				game.NewGame();
 				Tenant t = game.BuildShop();
-				PlayerData.GetInstance().business_value = 0; // このフレームは客を迎えない
+				PlayerData p = PlayerData.GetInstance();
+				p.business_value = 0; // このフレームは客を迎えない
+				p.clerk_id[0] = 3;
+				p.next_weather = PlayerData.WEATHER_RAIN;
 				SaveData save = EndOfWeek(0, 3, 3);
 				long money = save.lngs[0];
 				game.Frames(1);
 				Assert.Equal(new[] { 4, 0 }, new[] { save.ints[2], save.ints[3] });
-				Assert.Equal(money - t.chip_tenant.upkeep_[0], save.lngs[0]);
+				Assert.Equal(money - t.chip_tenant.upkeep_[0] - AppData.GetInstance().clerk[3].salary_, save.lngs[0]);
 				Assert.Contains("維持費を支払い在庫を補充しました", game.Screen());
+				Assert.Equal(PlayerData.WEATHER_RAIN, p.now_weather);
+				Assert.Contains("今月は", game.Screen());
 			}
 		}
 
@@ -64,6 +73,40 @@ namespace tests
 				Assert.Equal(new[] { 1, 0, 0 }, new[] { save.ints[1], save.ints[2], save.ints[3] });
 				Assert.Equal(30, income[1][PlayerData.REPORT_BUILD][3][1]);
 				Assert.Equal(0, income[0][PlayerData.REPORT_BUILD][3][1]);
+			}
+		}
+
+		[Fact]
+		public void FeverStartsAtTheFeverPointAndEndsAfterItsTime()
+		{
+			using (Game game = new Game())
+			{
+				game.NewGame();
+				PlayerData p = PlayerData.GetInstance();
+				PlayerData.depart_popularPoint = p.GetFeverPoint() - 1;
+				game.BuildShop();
+				Assert.Equal(1, p.flg_fever);
+				Assert.Contains("フィーバー", game.Screen());
+				game.CloseWindows();
+				PlayerData.fever_cnt = PlayerData.FEVER_TIME - 1;
+				game.Frames(1);
+				Assert.Equal(0, p.flg_fever);
+				Assert.Contains("フィーバーが終了しました。", game.Screen());
+			}
+		}
+
+		[Fact]
+		public void RankUpWatchOpensTheRankUpWindowWhenItsTimeRunsOut()
+		{
+			using (Game game = new Game())
+			{
+				game.NewGame();
+				PlayerData p = PlayerData.GetInstance();
+				Assert.InRange(p.nextRank_cnt, 1, PlayerData.NEXTRANKING_TIME); // 新しいゲームで見張りが始まっている
+				p.nextRank_cnt = 20;
+				game.Frames(1);
+				Assert.True(p.flg_nextRankWatch);
+				Assert.Equal(SubForm.TYPE_MONTH_RANKUP, Assert.IsType<SubForm>(game.Top()).type_);
 			}
 		}
 
