@@ -17,6 +17,7 @@ namespace surface
 		public int lastTouchX;
 		public int lastTouchY;
 		private bool firstTouch_;
+		private bool touched_;
 		private List<TouchComponent> touches_ = new List<TouchComponent>();
 
 		public static GameView GetInstance()
@@ -41,7 +42,7 @@ namespace surface
 		}
 
 		/// <summary>
-		/// このフレームでタッチが始まったか
+		/// このフレームの前にタッチが始まったか
 		/// </summary>
 		public bool CheckFirstTouch(int key)
 		{
@@ -49,12 +50,13 @@ namespace surface
 		}
 
 		/// <summary>
-		/// 新しいフレーム：前のフレームのタッチ範囲を捨てる
+		/// 新しいフレーム：前のフレームのタッチ範囲を捨て、その間のタッチをこのフレームのものにする
 		/// </summary>
 		public void NextFrame()
 		{
 			touches_.Clear();
-			firstTouch_ = false;
+			firstTouch_ = touched_;
+			touched_ = false;
 		}
 
 		// ------- タッチ範囲の登録（範囲なしは画面全体）-------
@@ -160,7 +162,7 @@ namespace surface
 		{
 			lastTouchX = x;
 			lastTouchY = y;
-			firstTouch_ = true;
+			touched_ = true;
 			TouchComponent c = HitTest(x, y);
 			FormBase top = FormManager.GetInstance().GetTopForm();
 			if (c == null || top == null) return;
