@@ -513,14 +513,13 @@ namespace form
 		}
 
 		// 幅 width に並べたときの行数
-		private static int CountLines(string text, int width)
+		private int CountLines(string text, int width)
 		{
+			Font font = app_.GetGraphics().GetFont();
 			int lines = 0;
-			foreach (string line in text.Replace("<br>", "\n").Split('\n'))
+			foreach (string line in StringUtil.Split(StringUtil.Replace(text, "<br>", "\n"), "\n"))
 			{
-				int w = 0;
-				foreach (char c in line) w += c < 0x80 || (c >= 0xFF61 && c <= 0xFF9F) ? 6 : 12;
-				lines += w / width + 1;
+				lines += font.StringWidth(line) / width + 1;
 			}
 			return lines;
 		}
