@@ -20,6 +20,9 @@ namespace tests
 			{
 				game.NewGame();
 				game.Press(Game.SOFT1).Press(Game.ENTER);
+				// 同じフレームに積んだ説明と一覧は、説明が先
+				Assert.StartsWith("ここでは建物を", game.Talk());
+				game.CloseTalks();
 				Assert.Equal(19, Assert.IsType<SubForm>(game.Top()).type_);
 				game.Press(Game.DOWN).Press(Game.ENTER);
 				game.WaitFor<TestForm>(1);
@@ -42,7 +45,7 @@ namespace tests
 			{
 				game.NewGame();
 				AppData.GetInstance().save_.lngs[0] = 10;
-				game.Press(Game.SOFT1).Press(Game.ENTER).Press(Game.DOWN).Press(Game.ENTER);
+				game.Press(Game.SOFT1).Press(Game.ENTER).CloseTalks().Press(Game.DOWN).Press(Game.ENTER);
 				Assert.Equal(1, Assert.IsType<SubForm>(game.Top()).type_);
 				Assert.Contains("資金が足りません", game.Screen());
 

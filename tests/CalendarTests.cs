@@ -106,6 +106,8 @@ namespace tests
 				p.nextRank_cnt = 20;
 				game.Frames(1);
 				Assert.True(p.flg_nextRankWatch);
+				Assert.StartsWith("ランクアップのチャンスです!", game.Talk());
+				game.CloseTalks();
 				Assert.Equal(SubForm.TYPE_MONTH_RANKUP, Assert.IsType<SubForm>(game.Top()).type_);
 			}
 		}
@@ -115,6 +117,8 @@ namespace tests
 		{
 			EndOfWeek(15, 2, 3);
 			game.Frames(1);
+			Assert.StartsWith("開店から15年", game.Talk());
+			game.CloseTalks();
 			SubForm tally = Assert.IsType<SubForm>(game.Top());
 			Assert.Equal(15, tally.type_);
 			for (int i = 0; i < 1000 && game.Top() == tally; i++) game.Press(Game.ENTER);
@@ -130,6 +134,9 @@ namespace tests
 				AppData apdat = AppData.GetInstance();
 				apdat.save_.lngs[0] = 5000;
 				RunTheEnding(game);
+				Assert.Contains("ハイスコア更新です!", game.Talk());
+				for (int i = 0; i < 20 && game.Talk().Contains("ハイスコア更新"); i++) game.Press(Game.ENTER);
+				Assert.StartsWith("私はこれで失礼しますね。", game.Talk());
 				long score = 0;
 				foreach (long[] p in PlayerData.GetInstance().clear_point) score += p[1];
 				Assert.True(score > 0);

@@ -35,7 +35,7 @@ namespace tests
 				game.NewGame();
 				Tenant t = game.BuildShop();
 				HumanManager.GetInstance().Clear();
-				game.Press(1 << 3);
+				game.Press(1 << 3).CloseTalks();
 				SubForm info = Assert.IsType<SubForm>(game.Top());
 				Assert.Equal(SubForm.TYPE_TENANT_INFO, info.type_);
 				Assert.Same(t, Game.Get<Tenant>(info, "tenant"));

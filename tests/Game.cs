@@ -121,11 +121,30 @@ namespace tests
 		/// </summary>
 		public Tenant BuildShop(int right = 0)
 		{
-			Press(SOFT1).Press(ENTER).Press(DOWN);
+			Press(SOFT1).Press(ENTER);
+			CloseTalks();
+			Press(DOWN);
 			for (int i = 0; i < right; i++) Press(RIGHT);
 			Press(ENTER).Press(ENTER).Press(SOFT2);
 			int[] adr = Camera.GetInstance().cursor_address;
 			return Map.GetInstance().GetOrigin(adr[0], adr[1]);
+		}
+
+		/// <summary>
+		/// 最前面の会話の最初のページ
+		/// </summary>
+		public string Talk()
+		{
+			return Top() is SubForm sf && sf.type_ == 0 ? Get<string[]>(sf, "textAry_")[0] : null;
+		}
+
+		/// <summary>
+		/// 手前の会話を決定で閉じる
+		/// </summary>
+		public Game CloseTalks(int maxPresses = 20)
+		{
+			for (int i = 0; i < maxPresses && Top() is SubForm sf && sf.type_ == 0; i++) Press(ENTER);
+			return this;
 		}
 
 		/// <summary>

@@ -57,7 +57,8 @@ namespace tests
 			using (Game g = new Game())
 			{
 				g.NewGame();
-				SubForm sf = Win.Menu(g, rows);
+				Win.Menu(g, rows);
+				SubForm sf = g.CloseTalks().Top() as SubForm;
 				Assert.NotNull(sf);
 				Assert.Equal(type, sf.type_);
 				FormManager fm = FormManager.GetInstance();

@@ -115,7 +115,7 @@ namespace tests
 				Tenant t = g.BuildShop();
 				PlayerData p = PlayerData.GetInstance();
 				p.item_numHave[0] = 1;
-				g.Press(KEY_3);
+				g.Press(KEY_3).CloseTalks();
 				Assert.Equal(SubForm.TYPE_TENANT_INFO, Top(g).type_);
 				g.Press(Game.ENTER);
 				Assert.Equal(SubForm.TYPE_SKILL_EQUIP, Top(g).type_);

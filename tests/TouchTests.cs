@@ -46,7 +46,8 @@ namespace tests
 			using (Game g = new Game())
 			{
 				g.NewGame();
-				SubForm list = Win.Menu(g, 0);
+				Win.Menu(g, 0);
+				SubForm list = (SubForm)g.CloseTalks().Top();
 				g.Frames(3);
 				TapArea(g, 3, 0x50000 | 1);
 				Assert.Equal(1, Game.Get<int>(list, "buildCategory_"));

@@ -11,6 +11,7 @@ namespace bririlin.unity.form
 		protected internal static FormManagerBase instance_;
 
 		private List<FormBase> forms_ = new List<FormBase>(); // [0] が一番下
+		internal List<FormBase> framePushed_ = new List<FormBase>(); // このフレームに積んだフォーム
 		private int targetFps_;
 		private Graphics graphics_; // アプリが無いときの画面
 
@@ -35,10 +36,17 @@ namespace bririlin.unity.form
 			return forms_.Count;
 		}
 
-		// 最前面に積んで初期化する
+		// 積んで初期化する。同じフレームに積んだものは積んだ順に見せる (後のものはその下へ)
 		public bool Push(FormBase form)
 		{
-			forms_.Add(form);
+			int index = forms_.Count;
+			foreach (FormBase f in framePushed_)
+			{
+				int i = forms_.IndexOf(f);
+				if (i >= 0 && i < index) index = i;
+			}
+			forms_.Insert(index, form);
+			framePushed_.Add(form);
 			form.Init();
 			return true;
 		}

@@ -55,6 +55,7 @@ namespace bririlin.unity.ui
 			FormManagerBase fm = FormManagerBase.instance_;
 			if (fm != null)
 			{
+				fm.framePushed_.Clear();
 				FormBase top = fm.GetTopForm();
 				if (top != null) top.Update();
 				fm.DrawAllForms();
