@@ -124,6 +124,13 @@ namespace tests
 				Assert.Equal(3400, sys.lngs[2]);
 				Assert.Equal("[以前のスコア]", sys.strs[0]);
 				Assert.Equal("[以前のスコア]", sys.strs[1]);
+
+				// 30回ごとの登録し直しでは手元の記録のまま
+				sys.lngs[0] = 5000;
+				sys.ints[5] = 0;
+				AppData.GetInstance().SaveSystem();
+				game.Start().WaitFor<TitleForm>();
+				Assert.Equal(5000, AppData.GetInstance().sysSave_.lngs[0]);
 			}
 		}
 	}

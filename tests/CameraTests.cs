@@ -43,7 +43,7 @@ namespace tests
 		}
 
 		[Fact]
-		public void ScreenPositionAndAddressAreInverse()
+		public void ScreenPositionOfAnAddressAndItsCellAgree()
 		{
 			Map map = Map.GetInstance();
 			for (int floor = 0; floor < Map.FLOOR_NUM; floor++)
@@ -51,8 +51,10 @@ namespace tests
 				for (int house = 0; house < Map.HOUSE_NUM; house++)
 				{
 					Vector3D p = map.GetScreenPosFromAdress(house, floor, null);
-					Assert.Equal(new[] { house, floor }, map.GetAddressFromScreen(p.x, p.y, null));
-					Assert.Equal(new[] { house, floor }, map.GetAddressFromScreen(p.x + Map.CHIP_SIZE - 0.5f, p.y + Map.CHIP_SIZE - 0.5f, null));
+					Assert.Equal(new[] { house, floor }, map.GetAddressFromScreen(p.x, p.y + Map.CHIP_SIZE / 2, null));
+					// テナント一覧は左下 + 32 にカーソルを合わせる（少しずれても同じマス）
+					Assert.Equal(new[] { house, floor }, map.GetAddressFromScreen(p.x + Map.CHIP_SIZE - 0.5f, p.y + Map.CHIP_SIZE + 0.001f, null));
+					Assert.Equal(new[] { house, floor - 1 }, map.GetAddressFromScreen(p.x, p.y, null));
 				}
 			}
 		}

@@ -72,6 +72,9 @@ namespace tests
 				g.Press(Game.SOFT2);
 				Assert.Contains("$300,000", g.Screen());
 				Assert.DoesNotContain("3,000万円", g.Screen());
+				AppData.GetInstance().save_.lngs[0] = -13;
+				g.Frames(1);
+				Assert.Contains("$-1,300", g.Screen());
 			}
 		}
 

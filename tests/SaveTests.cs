@@ -81,6 +81,14 @@ namespace tests
 				Assert.Contains("上書きされます", game.Screen());
 				game.Press(Game.UP).Press(Game.ENTER).WaitFor<TestForm>(1);
 				Assert.Equal(1000, AppData.GetInstance().save_.lngs[0]);
+
+				// 本体のセーブが壊れていてもバックアップを選べる
+				byte[] record = bririlin.unity.io.RecordStore.ReadRecord(0, 1);
+				record[0] = 0;
+				bririlin.unity.io.RecordStore.WriteRecord(0, 1, record);
+				TitleMenu(game);
+				game.Press(Game.DOWN).Press(Game.ENTER).Press(Game.UP).Press(Game.ENTER).WaitFor<TestForm>(1);
+				Assert.Equal(1000, AppData.GetInstance().save_.lngs[0]);
 			}
 		}
 

@@ -34,11 +34,18 @@ namespace tests
 			{
 				g.NewGame();
 				Tenant t = g.BuildShop();
+				g.Press(Game.UP, 30);
 				Win.Menu(g, 3, 3);
 				Assert.Contains("▶" + t.chip_tenant.name_, g.Screen());
 				g.Press(Game.ENTER);
 				Assert.IsType<TestForm>(g.Top());
 				Assert.Equal(Camera.CAMERA_MODE_AUTO_FOCUS, Camera.GetInstance().camera_mode);
+				// カーソルはそのテナントの上に来て、3 で情報が開く
+				for (int i = 0; i < 60; i++) g.Frames(1).CloseWindows();
+				Assert.Equal(new[] { t.house_number, t.floor }, Camera.GetInstance().cursor_address);
+				HumanManager.GetInstance().Clear();
+				g.Press(KEY_3).CloseTalks();
+				Assert.Equal(SubForm.TYPE_TENANT_INFO, Top(g).type_);
 			}
 		}
 
@@ -83,6 +90,15 @@ namespace tests
 				g.Press(Game.ENTER).Press(Game.ENTER);      // 決定へ、決定
 				Assert.IsType<TestForm>(g.Top());
 				Assert.Equal(new[] { 3, 0, 0, 0, 0, 0 }, t.tenant_bonusParam);
+
+				// 同じ店がもう1軒：ポイントはレベルの上がった方に
+				t.tenant_bonusParam[5] = 3;
+				g.Press(Game.RIGHT, 12);
+				Tenant t2 = g.BuildShop();
+				Assert.NotSame(t, t2.tenantData);
+				t2.tenantData.tenant_numCustomer = t2.chip_tenant.GetNumNextLvUp(0);
+				g.Press(KEY_3).Press(Game.ENTER).Press(Game.ENTER);
+				Assert.Same(t2, Game.Get<Tenant>(Top(g), "tenant"));
 			}
 		}
 

@@ -87,6 +87,43 @@ namespace tests
 		}
 
 		[Fact]
+		public void TappingTheVolumeSliderSetsTheStepUnderTheTap()
+		{
+			using (Game g = new Game())
+			{
+				g.NewGame();
+				SubForm options = Win.Menu(g, 4, 1);
+				TouchComponent c = GameView.GetInstance().GetComponent(19, 0x80000);
+				Tap(g, c.x + c.w - 1, c.y + c.h / 2);   // 右端：一番大きい目盛り
+				Assert.Equal(5, AppData.GetInstance().sysSave_.ints[3]);
+				Assert.Equal(SubForm.CONFIG_BGM, Game.Get<int>(options, "select_"));
+				Tap(g, c.x + c.w / 2, c.y + c.h / 2);
+				Assert.Equal(3, AppData.GetInstance().sysSave_.ints[3]);
+				Assert.Equal("[sound] volume bgm=153 se=153", WindowTests.LastVolume(g));
+			}
+		}
+
+		[Fact]
+		public void TapOutsideAMenuGoesBackAndTheTitleUnderADialogTakesNoTap()
+		{
+			using (Game g = new Game())
+			{
+				g.NewGame();
+				Win.Menu(g);
+				Tap(g, 200, 200);
+				Assert.IsType<TestForm>(g.Top());
+
+				// タイトルのセーブ&ロード → バックアップから：ダイアログの空いた所のタップでは決まらない
+				AppData.GetInstance().SaveGame(true);
+				g.Start().WaitFor<TitleForm>();
+				g.Press(Game.ENTER).Press(Game.DOWN).Press(Game.ENTER);
+				SubForm dialog = Assert.IsType<SubForm>(g.Top());
+				Tap(g, 120, 60);
+				Assert.Same(dialog, g.Top());
+			}
+		}
+
+		[Fact]
 		public void TappingATalkWindowAnywhereAdvancesIt()
 		{
 			using (Game g = new Game())

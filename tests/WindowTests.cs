@@ -97,6 +97,11 @@ namespace tests
 				Assert.DoesNotContain("六行目", g.Screen());
 				g.Press(Game.ENTER);
 				Assert.IsType<TestForm>(g.Top());
+
+				// ちょうど6行なら1ページ
+				AppData.GetInstance().newsTexts_[0] = "一行目<br>二行目<br>三行目<br>四行目<br>五行目<br>六行目";
+				Win.Push(g, new SubForm(13, 0));
+				Assert.Contains("バザール通信 1/1", g.Screen());
 			}
 		}
 

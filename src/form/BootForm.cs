@@ -346,8 +346,9 @@ namespace form
 				}
 				if (state_ == STATE_REGIST) {
 					try {						
+						bool firstRegist = StringEx.Length (apdat_.sysSave_.strs [2]) == 0;
 						regist_ = apdat_.CgiRegist("-1", "0");
-						UpdateScoreFromNetwork ();
+						if (firstRegist) UpdateScoreFromNetwork ();
 
 						apdat_.sysSave_.ints [5] = 30;						
 						apdat_.SaveSystem ();

@@ -707,7 +707,7 @@ namespace form {
 				{
 					if (value <= -10)
 					{
-                        return "$" + (comma ? Comma(value / 10L) : ("" + value / 10L)) + "," + value % 10L + "00";
+                        return "$" + (comma ? Comma(value / 10L) : ("" + value / 10L)) + "," + JMath.Abs(value % 10L) + "00";
                     }
                     else if (value < 0)
 					{

@@ -1359,6 +1359,7 @@ namespace form
 						if (tenarEx.tenant_bonusParam[5] > 0)
 						{
 							SubForm sf = new SubForm(TYPE_TENANT_BONUS, temp_model.id_);
+							sf.tenant = tenant;
 							return Push(sf);
 						}
 					}

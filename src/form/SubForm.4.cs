@@ -325,7 +325,7 @@ namespace form
 				textLay_ = new TextLayout(168, 108);
 				textLay_.SetText(apdat_.newsTexts_[value1_]);
 				textLay_.Flush();
-				pagesNum_ = CountLines(apdat_.newsTexts_[value1_], 168) / 6 + 1;
+				pagesNum_ = (CountLines(apdat_.newsTexts_[value1_], 168) - 1) / 6 + 1;
 			}
 			else if (type_ == 15)
 			{
@@ -345,7 +345,6 @@ namespace form
 				temp_model = apdat_.chipModels_K_[value1_];
 				if (type_ == TYPE_TENANT_BONUS)
 				{
-					if (tenant == null) tenant = FindBonusTenant(value1_);
 					temp_paramArray = new int[6];
 					temp_paramArray[5] = tenant.tenantData.tenant_bonusParam[5];
 				}
@@ -477,17 +476,6 @@ namespace form
 			int n = formMan_.GetFormCount();
 			SubForm below = n >= 2 ? formMan_.GetForm(n - 2) as SubForm : null;
 			if (below != null && below != this) tenant = below.tenant;
-		}
-
-		// ボーナスポイントの残っているそのモデルのテナント
-		private Tenant FindBonusTenant(int modelId)
-		{
-			for (int i = 0; i < p_data.tenantData_v.Size(); i++)
-			{
-				TenantData t = (TenantData)p_data.tenantData_v.ElementAt(i);
-				if (t.parent.chip_tenant.id_ == modelId && t.tenant_bonusParam[5] > 0) return t.parent;
-			}
-			return null;
 		}
 
 		// 建設一覧：[カテゴリ][行] = {-1 撤去 / -2 配置替え / 0 建設, モデル番号}

@@ -52,7 +52,7 @@ namespace form
 			}
 			if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || apdat_.IsPushSoftLabel(2))
 			{
-				if (apdat_.HasGame(false))
+				if (apdat_.HasGame(false) || apdat_.HasGame(true))
 				{
 					menu_ = new SubForm(18);
 					return Push(menu_);
@@ -77,7 +77,7 @@ namespace form
 			g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
 			g.DrawString(LT("開店デパート日記") + (Config.TRIAL_VERSION ? " Lite" : string.Empty), 120, 90, 2);
 			if (draw_ % 20 < 14) g.DrawString("PRESS ENTER", 120, 170, 2);
-			surface.GameView.AddTouch(2);
+			if (apdat_.IsTopForm(this)) surface.GameView.AddTouch(2);
 		}
 	}
 }

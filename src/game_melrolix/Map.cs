@@ -48,13 +48,13 @@ namespace game_melrolix
 		}
 
 		/// <summary>
-		/// 画面座標のマスのアドレス {区画, フロア}
+		/// 画面座標のマスのアドレス {区画, フロア}（マスの上端の線はそのマス：テナント一覧は左下 + 32 を狙う）
 		/// </summary>
 		public int[] GetAddressFromScreen(float x, float y, int[] result)
 		{
 			if (result == null) result = new int[2];
 			result[0] = (int)MathF.Floor(x / CHIP_SIZE) + 15;
-			result[1] = (int)MathF.Floor(y / CHIP_SIZE) + 6;
+			result[1] = (int)MathF.Ceiling(MathF.Round(y) / CHIP_SIZE) + 5;
 			return result;
 		}
 

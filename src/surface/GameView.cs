@@ -179,13 +179,20 @@ namespace surface
 			}
 			if (!doDefault) return;
 			Canvas canvas = Canvas.GetInstance();
-			if (c.id == 1 || c.id == 18)
+			if (c.id == 1 || c.id == 18 || c.id == 4)
 			{
 				canvas.KeyClick(1 << c.value);
 				return;
 			}
 			// 下位16ビットは符号付き（MyFormBase.Tv）
-			if (c.value != 0) top.SetTouchValue(c.value, (short)(c.value & 0xFFFF));
+			int value = (short)(c.value & 0xFFFF);
+			if (c.option != null && c.option.drag_ != null)
+			{
+				// タップは長さのないドラッグ：タップした所の目盛り {x, y, w, h, 目盛りの数}
+				int[] d = c.option.drag_;
+				value = System.Math.Clamp((x - d[0]) * d[4] / d[2], 0, d[4] - 1);
+			}
+			if (c.value != 0) top.SetTouchValue(c.value, value);
 			if (c.option != null && c.option.ext_ != 0) top.SetTouchValue(c.option.ext_, (short)(c.option.ext_ & 0xFFFF));
 			if (c.id == 2) canvas.KeyClick(Canvas.KEY_ENTER);
 		}
