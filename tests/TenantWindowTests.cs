@@ -206,5 +206,34 @@ namespace tests
 				Assert.Equal(99, p.item_numHave[0]);
 			}
 		}
+
+		[Fact]
+		public void ShopSellsAnOwnedServiceForHalfItsPrice()
+		{
+			using (Game g = new Game())
+			{
+				g.NewGame();
+				PlayerData p = PlayerData.GetInstance();
+				AppData apdat = AppData.GetInstance();
+				Win.Menu(g, 2, 1);
+				g.Press(Game.ENTER).Press(Game.ENTER).Press(Game.ENTER).Press(Game.ENTER).Press(Game.ENTER).Press(Game.SOFT2);
+				long money = apdat.save_.lngs[0];
+				g.Press(Game.RIGHT).Press(Game.ENTER);
+				Assert.Equal(SubForm.TYPE_SKILL_SELL, Top(g).type_);
+				Assert.DoesNotContain("笑顔の接客", g.Screen());
+				g.Press(Game.ENTER);
+				Assert.Contains("試食コーナーを売却しました!", g.Screen());
+				Assert.Equal(1, p.item_numHave[0]);
+				Assert.Equal(money + 5, apdat.save_.lngs[0]);
+				g.Press(Game.ENTER);
+				Assert.Contains("1/99", g.Screen());
+
+				// 最後の1つを売ると一覧から消える
+				g.Press(Game.ENTER).Press(Game.ENTER);
+				Assert.Contains("サービスがありません", g.Screen());
+				g.Press(Game.SOFT2);
+				Assert.Equal(SubForm.TYPE_SKILL_BUY_TOP, Top(g).type_);
+			}
+		}
 	}
 }

@@ -1736,7 +1736,7 @@ namespace form
 					}
 				}
 			}
-			else if (type_ == 40)
+			else if (type_ == 40 || type_ == TYPE_SKILL_SELL)
 			{
 				//*******************************************************************
 				//
@@ -1801,6 +1801,7 @@ namespace form
 				// 入力
 				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
 				{
+					if (type_ == TYPE_SKILL_SELL) return SellService();
 					if (select_ < service_v.Size())
 					{
 						data_melrolix.Service tempService1 = (data_melrolix.Service)service_v.ElementAt(select_);

@@ -354,12 +354,9 @@ namespace form
 			{
 				for (int i = 0; i < p_data.tenantData_v.Size(); i++) tenant_v.AddElement(p_data.tenantData_v.ElementAt(i));
 			}
-			else if (type_ == TYPE_SKILL_ALL || type_ == 40)
+			else if (type_ == TYPE_SKILL_ALL || type_ == 40 || type_ == TYPE_SKILL_SELL)
 			{
-				for (int i = 0; i < apdat_.service.Length; i++)
-				{
-					if (type_ == 40 || p_data.item_numFind[i]) service_v.AddElement(apdat_.service[i]);
-				}
+				MakeServiceList();
 			}
 			else if (type_ == TYPE_CUSTOMER_LIST || type_ == TYPE_CUSTOMER_APART_LIST)
 			{
@@ -512,6 +509,16 @@ namespace form
 			scrollMaximum_ = buildList_[0].Length - 1;
 		}
 
+		// サービスの一覧（購入:すべて 売却:持っているもの 一覧:見つけたもの）
+		private void MakeServiceList()
+		{
+			service_v.RemoveAllElements();
+			for (int i = 0; i < apdat_.service.Length; i++)
+			{
+				if (type_ == 40 || (type_ == TYPE_SKILL_SELL ? p_data.item_numHave[i] > 0 : p_data.item_numFind[i])) service_v.AddElement(apdat_.service[i]);
+			}
+		}
+
 		// 幅 width に並べたときの行数
 		private int CountLines(string text, int width)
 		{
@@ -558,6 +565,8 @@ namespace form
 		/// </summary>
 		public int[] FrameMenu()
 		{
+			// メインメニューの開発中の帯・びっくりマークが出るまでの時間
+			frame_ = (frame_ + 1) % int.MaxValue;
 			int[] items = MENU_ITEMS[type_];
 			if (items.Length > 0)
 			{

@@ -305,14 +305,20 @@ namespace form
 					DrawSelectRow(g, 50, 94 + 20 * i, 140, i, SKILL_BUY_TOP_ITEMS[i], 2);
 				}
 			}
-			else if (type_ == 40)
+			else if (type_ == 40 || type_ == TYPE_SKILL_SELL)
 			{
-				// サービス購入 6行（所持数/99 と値段）
-				apdat_.DrawWindow(g, 210, 190, 0, "サービス購入");
+				// サービス購入・売却 6行（所持数/99 と値段）
+				bool sell = type_ == TYPE_SKILL_SELL;
+				apdat_.DrawWindow(g, 210, 190, 0, sell ? "サービス売却" : "サービス購入");
 				AddPageArrows(g, 28, 17);
 				g.SetColor(SC_WINDOW_BLUE);
 				g.DrawString("所持", 164, 44, 4);
-				g.DrawString("価格", 212, 44, 4);
+				g.DrawString(sell ? "売値" : "価格", 212, 44, 4);
+				if (service_v.Size() == 0)
+				{
+					g.SetColor(SC_WINDOW_BLACK);
+					g.DrawString("サービスがありません", 120, 110, 2);
+				}
 				for (int i = 0; i < 6 && scrollValue_ + i < service_v.Size(); i++)
 				{
 					int index = scrollValue_ + i;
@@ -320,11 +326,24 @@ namespace form
 					int y = 62 + 22 * i;
 					DrawSelectRow(g, 18, y, 204, index, s.name_, 1);
 					g.DrawString(p_data.item_numHave[s.id_] + "/99", 164, y, 4);
-					g.SetColor(s.buy_price_ > apdat_.save_.lngs[0] ? SC_BUILD_PRICE_RED : SC_BUILD_PRICE_BRACK);
-					g.DrawString(YEN("万円", s.buy_price_), 212, y, 4);
+					g.SetColor(!sell && s.buy_price_ > apdat_.save_.lngs[0] ? SC_BUILD_PRICE_RED : SC_BUILD_PRICE_BRACK);
+					g.DrawString(YEN("万円", sell ? GetSellPrice(s) : s.buy_price_), 212, y, 4);
 				}
 				g.SetColor(SC_WINDOW_BLACK);
 				g.DrawString(LT("資金 <0>", YEN("万円", apdat_.save_.lngs[0])), 212, 196, 4);
+			}
+			else if (type_ == TYPE_AREA_TOP || type_ == TYPE_AREA_TOP2)
+			{
+				// エリア：各エリアの次のプロジェクト
+				apdat_.DrawWindow(g, 210, 180, 0, "エリア");
+				for (int i = 0; i < apdat_.apart_area.Length; i++)
+				{
+					ApartArea area = apdat_.apart_area[i];
+					int y = 50 + 36 * i;
+					DrawSelectRow(g, 18, y, 204, i, area.name_, 1);
+					g.SetColor(SC_WINDOW_BLUE);
+					g.DrawString(GetAreaProjectText(area), 40, y + 16);
+				}
 			}
 			else if (type_ == TYPE_MONTH_RANKUP)
 			{
@@ -385,6 +404,20 @@ namespace form
 				//
 				ext.util.SNSShareUtil.ShareScreenshot(LT("「<0>」を経営中！ #開店デパート日記", apdat_.save_.strs[0]), GameDefines.URL_SITE);
 				return Pop();
+			}
+			else if (type_ == TYPE_AREA_TOP || type_ == TYPE_AREA_TOP2)
+			{
+				//
+				// エリア：上下で選び、決定で次のプロジェクトを始める
+				//
+				int num = apdat_.apart_area.Length;
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN)) select_ = (select_ + 1) % num;
+				else if (canvas_.CheckKeyRepeat(Canvas.KEY_UP)) select_ = (select_ - 1 + num) % num;
+				else if (enter) return StartAreaProject();
+				if (apdat_.IsPushSoftLabel(AppData.SLABEL_BACK))
+				{
+					return Pop();
+				}
 			}
 			else if (type_ == TYPE_MONTH_RANKUP)
 			{
@@ -458,12 +491,64 @@ namespace form
 		}
 
 		//////////////////////////////////////////////////////////////
+		// 選んだエリアの次のプロジェクトを始める（開発中は1つだけ）
+		private bool StartAreaProject()
+		{
+			ApartArea area = apdat_.apart_area[select_];
+			SetApartAreaProject_pp();
+			if (value1_ != -1)
+			{
+				return Push(MakeDialog(LT("<0>を開発中です", text_)));
+			}
+			if (area.task_index < area.task_data.Size())
+			{
+				area.task_state = 1;
+				area.task_restCnt = GetTermCount((ApartProject2)area.task_data.ElementAt(area.task_index));
+			}
+			return true;
+		}
+
+		// 次のプロジェクトと期間（開発中・すべて完了）
+		private string GetAreaProjectText(ApartArea area)
+		{
+			if (area.task_index >= area.task_data.Size()) return "すべて完了";
+			ApartProject2 project = (ApartProject2)area.task_data.ElementAt(area.task_index);
+			if (area.task_state == 1) return LT("<0> 開発中", project.name_);
+			return project.name_ + " " + LT("約<0>週", (GetTermCount(project) + TestForm.WEEK_TIME / 2) / TestForm.WEEK_TIME);
+		}
+
+		// 開発にかかる時間（SetApartAreaProject_pp と同じ換算）
+		private static int GetTermCount(ApartProject2 project)
+		{
+			return game_melrolix.GameUtil.RateConvert(project.develop_term_, 0, 100, 0, 43200, false);
+		}
+
+		//////////////////////////////////////////////////////////////
+		// サービスを1つ売る（売値は買値の半分）
+		private bool SellService()
+		{
+			if (select_ < service_v.Size())
+			{
+				Service s = (Service)service_v.ElementAt(select_);
+				p_data.item_numHave[s.id_]--;
+				apdat_.SubMoney(-GetSellPrice(s));
+				MakeServiceList();
+				Push(MakeDialog(LT("<0>を売却しました!", s.name_)));
+			}
+			return true;
+		}
+
+		private static int GetSellPrice(Service s)
+		{
+			return s.buy_price_ / 2;
+		}
+
+		//////////////////////////////////////////////////////////////
 		// 振る舞いのないウィンドウの題
 		private string GetPlainTitle()
 		{
 			switch (type_)
 			{
-				case TYPE_SKILL_SELL: return "サービス売却";
 				case TYPE_SKILL_BUY_SECRET: return "秘密の商品";
 				case TYPE_SERVICE_DEVELOP: return "サービス開発";
 				case TYPE_SERVICE_INTRODUCE:

@@ -30,7 +30,7 @@ namespace form
 
 		// 1フレームに進む時間（速度設定 0:通常 1:高速）、1週は10800
 		private static readonly int[] TIME_STEP = { 20, 60 };
-		private const int WEEK_TIME = 10800;
+		public const int WEEK_TIME = 10800;
 		private static readonly string[] WEATHER_NAME = { "晴れ", "くもり", "雨", "雪" };
 
 		private PlayerData p_data;
@@ -109,6 +109,7 @@ namespace form
 			SaveData save = apdat_.save_;
 			int add = TIME_STEP[save.ints[11] == 1 ? 1 : 0];
 			p_data.Update(add);
+			Update_areaProject(add);
 			p_data.Update_ef();
 			p_data.Update_departEfPUp();
 			p_data.Update_chEvent(add);
@@ -144,6 +145,25 @@ namespace form
 					p_data.cnt_middleWindow = 0;
 					p_data.mode_middleWindow = PlayerData.MIDDLEWINDOW_MODE_REPORT;
 				}
+			}
+		}
+
+		/// <summary>
+		/// 開発中のエリアのプロジェクトを進め、残りが0で完成
+		/// </summary>
+		private void Update_areaProject(int add)
+		{
+			foreach (ApartArea area in apdat_.apart_area)
+			{
+				if (area.task_state != 1) continue;
+				area.task_restCnt -= add;
+				if (area.task_restCnt > 0) continue;
+				ApartProject2 project = (ApartProject2)area.task_data.ElementAt(area.task_index);
+				area.task_restCnt = 0;
+				area.task_lv++;
+				area.task_index++;
+				area.task_state = 0;
+				Regist_topHelp(LT("<0>が完成しました", project.name_), 3);
 			}
 		}
 

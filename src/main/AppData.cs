@@ -399,6 +399,10 @@ namespace main
 			p_data.tenantData_v.RemoveAllElements();
 			p_data.getModelOrder_v.RemoveAllElements();
 			p_data.NewGame();
+			foreach (ApartArea a in apart_area)
+			{
+				a.task_state = a.task_index = a.task_restCnt = a.task_lv = 0;
+			}
 			// 最初のランクアップの見張りを始める
 			p_data.nextRank_cnt = PlayerData.NEXTRANKING_TIME;
 			Map.GetInstance().Clear();
@@ -428,6 +432,14 @@ namespace main
 			byte[] game = os.ToByteArray();
 			w.Write(game.Length);
 			w.Write(game);
+			// エリアの開発状況
+			foreach (ApartArea a in apart_area)
+			{
+				w.Write(a.task_state);
+				w.Write(a.task_index);
+				w.Write(a.task_restCnt);
+				w.Write(a.task_lv);
+			}
 			if (ms.Length > SLOT_SIZE) throw new IOException("save data too large");
 			int offset = backup ? SLOT_SIZE : 0;
 			Array.Clear(record, offset, SLOT_SIZE);
@@ -460,6 +472,14 @@ namespace main
 			if (!save.Read(r)) throw new IOException("no save data");
 			save_ = save;
 			ByteArrayInputStream s = new ByteArrayInputStream(r.ReadBytes(r.ReadInt32()));
+			// エリアの開発状況（古いセーブでは枠の残りの 0）
+			foreach (ApartArea a in apart_area)
+			{
+				a.task_state = r.ReadInt32();
+				a.task_index = r.ReadInt32();
+				a.task_restCnt = r.ReadInt32();
+				a.task_lv = r.ReadInt32();
+			}
 			PlayerData p_data = PlayerData.GetInstance();
 			p_data.tenantData_v.RemoveAllElements();
 			p_data.getModelOrder_v.RemoveAllElements();
