@@ -56,7 +56,7 @@ namespace form
 		public const int TYPE_AREA_BATTLE = 64;
 		public const int TYPE_AREA_RIVAL_INFO = 65;
 		public const int TYPE_CLERK_MANAGER = 66;
-		public const int TYPE_CLERK_SELECT_INFO = 67;
+		public const int TYPE_CLERK_SELECT_INFO = 67;   // 店員配置：置く店員を選ぶ（会話67はその説明）
 		public const int TYPE_ADVERTISE = 69;
 		public const int TYPE_EVENT_DEPART_RANKUP = 71;
 		public const int TYPE_EVENT_PROJECT_BUSINESS = 72;
@@ -162,6 +162,7 @@ namespace form
 		internal int oldTouchBuildTab;
 		internal int touchBuildTab;
 		internal Vector nextCustomer_v = new Vector();
+		internal Vector clerk_v = new Vector();
 		internal Vector service_v = new Vector();
 		internal Vector spFloor_v = new Vector();
 		internal Vector tBonusInfo_v = new Vector();
@@ -364,6 +365,14 @@ namespace form
 			else if (type_ == TYPE_CUSTOMER_LIST || type_ == TYPE_CUSTOMER_APART_LIST)
 			{
 				CreateCustomerList(page_);
+			}
+			else if (type_ == TYPE_CLERK_MANAGER || type_ == TYPE_CLERK_SELECT_INFO)
+			{
+				// 見つけた店員
+				for (int i = 0; i < apdat_.clerk.Length; i++)
+				{
+					if (p_data.clerk_find[i]) clerk_v.AddElement(apdat_.clerk[i]);
+				}
 			}
 			return true;
 		}

@@ -3,6 +3,7 @@ using bririlin.unity.surface;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using data_melrolix;
+using game_melrolix;
 using main;
 using surface;
 
@@ -22,6 +23,8 @@ namespace form
 		private static readonly string[] SKILL_BUY_TOP_ITEMS = { "サービス購入", "サービス売却", "秘密の商品", "取引終了" };
 		// お客様一覧のページ（CreateCustomerList の set_mode）
 		private static readonly string[] CUSTOMER_PAGE_NAMES = { "来店中", "発見済み", "常連" };
+		// 店員の枠（PlayerData.clerk_id の番号）が受け持つフロア
+		private static readonly string[] CLERK_PLACE_NAMES = { "フロア13-16", "フロア9-12", "フロア5-8", "ほかのフロア" };
 
 		// 月のランクアップ条件（開いて最初の更新で調べる）
 		private bool[] monthRankUp_flg;
@@ -363,6 +366,55 @@ namespace form
 				}
 				GameView.AddTouch(2);
 			}
+			else if (type_ == TYPE_ADVERTISE)
+			{
+				// 宣伝：5つの宣伝の実施・中止と費用
+				apdat_.DrawWindow(g, 210, 200, 0, GetPlainTitle());
+				g.SetColor(SC_WINDOW_BLUE);
+				g.DrawString("費用", 216, 38, 4);
+				for (int i = 0; i < PlayerData.ADVER_NUM; i++)
+				{
+					int y = 56 + 32 * i;
+					DrawSelectRow(g, 20, y, 200, i, PlayerData.ADVER_NAME[i], 1);
+					g.DrawString(YEN("万円", PlayerData.ADVER_VALUE[i][5]), 216, y, 4);
+					g.DrawString(PlayerData.ADVER_EXPLAIN[i], 36, y + 14);
+					g.SetColor(p_data.flg_adverUse[i] ? SC_WINDOW_BLUE : SC_BUILD_PRICE_RED);
+					g.DrawString(p_data.flg_adverUse[i] ? "ON" : "OFF", 150, y, 4);
+				}
+			}
+			else if (type_ == TYPE_CLERK_MANAGER)
+			{
+				// 店員：見つけた店員の給料と配置
+				apdat_.DrawWindow(g, 210, 160, 0, GetPlainTitle());
+				g.SetColor(SC_WINDOW_BLUE);
+				g.DrawString("給料/月", 124, 50, 4);
+				g.DrawString("配置", 212, 50, 4);
+				apdat_.DrawBox(g, 22, 66, 218, 196);
+				g.SetColor(SC_WINDOW_BLACK);
+				if (clerk_v.Size() == 0) g.DrawString("いません", 120, 124, 2);
+				for (int i = 0; i < clerk_v.Size(); i++)
+				{
+					Clerk c = (Clerk)clerk_v.ElementAt(i);
+					int slot = GetClerkSlotOf(c.id_);
+					g.DrawString(c.name_, 30, 72 + 18 * i);
+					g.DrawString(YEN("万円", c.salary_), 124, 72 + 18 * i, 4);
+					g.DrawString(slot < 0 ? "未配置" : CLERK_PLACE_NAMES[slot], 212, 72 + 18 * i, 4);
+				}
+				GameView.AddTouch(2);
+			}
+			else if (type_ == TYPE_CLERK_SELECT_INFO)
+			{
+				// 店員配置：カーソルのフロアに置く店員（最後の行は なし）
+				apdat_.DrawWindow(g, 180, 160, 0, GetPlainTitle());
+				g.SetColor(SC_WINDOW_BLUE);
+				g.DrawString(CLERK_PLACE_NAMES[GetClerkSlot(value1_)], 120, 60, 2);
+				for (int i = 0; i <= clerk_v.Size(); i++)
+				{
+					Clerk c = i < clerk_v.Size() ? (Clerk)clerk_v.ElementAt(i) : null;
+					DrawSelectRow(g, 40, 82 + 20 * i, 160, i, c != null ? c.name_ : "なし", 1);
+					if (c != null) g.DrawString(YEN("万円", c.salary_), 196, 82 + 20 * i, 4);
+				}
+			}
 			else
 			{
 				// 振る舞いのないウィンドウ：題と、お客・店員の名前
@@ -425,6 +477,37 @@ namespace form
 					return Pop();
 				}
 			}
+			else if (type_ == TYPE_ADVERTISE)
+			{
+				//
+				// 宣伝：上下で選び、決定で実施・中止（費用は2週目の頭に払う）
+				//
+				SelectUpDown(PlayerData.ADVER_NUM);
+				if (enter)
+				{
+					p_data.flg_adverUse[select_] = !p_data.flg_adverUse[select_];
+				}
+				if (apdat_.IsPushSoftLabel(AppData.SLABEL_BACK))
+				{
+					return Pop();
+				}
+			}
+			else if (type_ == TYPE_CLERK_SELECT_INFO)
+			{
+				//
+				// 店員配置：選んだ店員をカーソルのフロアの枠に置く
+				//
+				SelectUpDown(clerk_v.Size() + 1);
+				if (enter)
+				{
+					PlaceClerk(GetClerkSlot(value1_), select_ < clerk_v.Size() ? ((Clerk)clerk_v.ElementAt(select_)).id_ : PlayerData.CLERK_ID_NONE);
+					return Pop();
+				}
+				if (apdat_.IsPushSoftLabel(AppData.SLABEL_BACK))
+				{
+					return Pop();
+				}
+			}
 			else
 			{
 				//
@@ -444,6 +527,52 @@ namespace form
 				}
 			}
 			return true;
+		}
+
+		//////////////////////////////////////////////////////////////
+		// 上下で n 行を回る
+		private void SelectUpDown(int n)
+		{
+			if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN)) select_ = (select_ + 1) % n;
+			else if (canvas_.CheckKeyRepeat(Canvas.KEY_UP)) select_ = (select_ - 1 + n) % n;
+		}
+
+		//////////////////////////////////////////////////////////////
+		// フロアの店員の枠（PlayerData.GetClerkIdFromFloor と同じ分け方）
+		private static int GetClerkSlot(int floor)
+		{
+			if (floor >= 5 && floor <= 8) return 2;
+			if (floor >= 9 && floor <= PlayerData.FLOORNUM_MAX) return 1;
+			if (floor >= 13 && floor <= 16) return 0;
+			return 3;
+		}
+
+		// 店員の置かれている枠（いなければ -1）
+		private int GetClerkSlotOf(int id)
+		{
+			for (int i = 0; i < p_data.clerk_id.Length; i++)
+			{
+				if (p_data.clerk_id[i] == id) return i;
+			}
+			return -1;
+		}
+
+		//////////////////////////////////////////////////////////////
+		// 枠に店員を置く。前の店員とほかの枠の同じ店員は外れて帰り、置いた店員はカーソルの所に立つ
+		private void PlaceClerk(int slot, int id)
+		{
+			HumanManager hman = HumanManager.GetInstance();
+			for (int i = 0; i < p_data.clerk_id.Length; i++)
+			{
+				if (p_data.clerk_id[i] == PlayerData.CLERK_ID_NONE || i != slot && p_data.clerk_id[i] != id) continue;
+				hman.Leave(apdat_.customer[p_data.clerk_id[i]]);
+				p_data.clerk_id[i] = PlayerData.CLERK_ID_NONE;
+			}
+			p_data.clerk_id[slot] = id;
+			if (id == PlayerData.CLERK_ID_NONE) return;
+			Vector3D pos = Map.GetInstance().GetScreenPosFromAdress(0, value1_, update_tmp1);
+			pos.x = camera_.cursor_pos.x;
+			hman.Appear(apdat_.customer[id], pos);
 		}
 
 		//////////////////////////////////////////////////////////////

@@ -98,6 +98,7 @@ namespace form
 			if (state_ == STATE_BUILD) Build();
 			else if (state_ == STATE_DESTRUCT) Destruct();
 			else if (state_ == STATE_MOVE) Move();
+			else if (state_ == STATE_CLERK) Push(new SubForm(SubForm.TYPE_CLERK_SELECT_INFO, camera_.cursor_address[1]));
 			return true;
 		}
 
