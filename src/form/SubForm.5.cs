@@ -462,10 +462,8 @@ namespace form
 				//
 				// エリア：上下で選び、決定で次のプロジェクトを始める
 				//
-				int num = apdat_.apart_area.Length;
-				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN)) select_ = (select_ + 1) % num;
-				else if (canvas_.CheckKeyRepeat(Canvas.KEY_UP)) select_ = (select_ - 1 + num) % num;
-				else if (enter) return StartAreaProject();
+				SelectUpDown(apdat_.apart_area.Length);
+				if (enter) return StartAreaProject();
 				if (apdat_.IsPushSoftLabel(AppData.SLABEL_BACK))
 				{
 					return Pop();

@@ -164,7 +164,7 @@ namespace form
 				area.task_lv++;
 				area.task_index++;
 				area.task_state = 0;
-				Regist_topHelp(LT("<0>が完成しました", project.name_), 3);
+				Regist_topHelp(LT("<0>が完成しました", project.name_), 60);
 			}
 		}
 
