@@ -66,7 +66,7 @@ namespace tests
 		}
 
 		[Fact]
-		public void PlacedClerkIsAPersonWithHerWindowAndNoneSendsHerHome()
+		public void PlacedClerkIsAPersonWithHerWindowAlsoAfterContinueAndNoneSendsHerHome()
 		{
 			using (Game g = new Game())
 			{
@@ -78,7 +78,19 @@ namespace tests
 				Assert.Equal(Dialog.BOX_DAY20_SCOPE1_CLERK, sf.type_);
 				Assert.Contains("さくら", g.Screen());
 
-				g.Press(Game.SOFT2).Press(Game.ENTER).Press(Game.UP).Press(Game.ENTER);   // なし
+				// セーブして、つづきから：さくらはまたフロアに立っている
+				g.Press(Game.SOFT2).Press(Game.SOFT2);
+				SaveTests.SaveFromMenu(g);
+				SaveTests.TitleMenu(g);
+				g.Press(Game.ENTER).WaitFor<TestForm>(1);
+				g.Press(KEY_3);
+				sf = Assert.IsType<SubForm>(g.Top());
+				Assert.Equal(Dialog.BOX_DAY20_SCOPE1_CLERK, sf.type_);
+				Assert.Contains("さくら", g.Screen());
+
+				g.Press(Game.SOFT2);
+				Win.Menu(g, 2, 5);
+				g.CloseTalks().Press(Game.ENTER).Press(Game.UP).Press(Game.ENTER);   // なし
 				Assert.Equal(PlayerData.CLERK_ID_NONE, PlayerData.GetInstance().GetClerkIdFromFloor(Camera.GetInstance().cursor_address[1]));
 				Assert.Equal(0, HumanManager.GetInstance().GetActiveHumanNum());
 			}

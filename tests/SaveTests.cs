@@ -10,13 +10,13 @@ namespace tests
 	public class SaveTests
 	{
 		// メニュー → システム（5番目）→ セーブ（1番目）
-		private static void SaveFromMenu(Game game)
+		internal static void SaveFromMenu(Game game)
 		{
 			game.Press(Game.SOFT1).Press(Game.DOWN).Press(Game.DOWN).Press(Game.DOWN).Press(Game.DOWN).Press(Game.ENTER).Press(Game.ENTER).Frames(2);
 		}
 
 		// タイトル → セーブ&ロード メニュー
-		private static SubForm TitleMenu(Game game)
+		internal static SubForm TitleMenu(Game game)
 		{
 			game.Start().WaitFor<TitleForm>();
 			game.Press(Game.ENTER);

@@ -487,6 +487,12 @@ namespace main
 			p_data.Deserialize(s);
 			Camera.GetInstance().Deserialize(s);
 			Map.GetInstance().Deserialize(s);
+			// 置かれていた店員は枠の最初のフロアの真ん中に立つ（ほかのフロアは4）
+			int[] clerkFloor = { 13, 9, 5, 4 };
+			for (int i = 0; i < p_data.clerk_id.Length; i++)
+			{
+				if (p_data.clerk_id[i] != PlayerData.CLERK_ID_NONE) HumanManager.GetInstance().Appear(customer[p_data.clerk_id[i]], Map.GetInstance().GetScreenPosFromAdress(15, clerkFloor[i], null));
+			}
 			p_data.SetDapartData();
 			p_data.CalNumDepartObj();
 		}
