@@ -93,6 +93,9 @@ namespace tests
 				g.CloseTalks().Press(Game.ENTER).Press(Game.UP).Press(Game.ENTER);   // なし
 				Assert.Equal(PlayerData.CLERK_ID_NONE, PlayerData.GetInstance().GetClerkIdFromFloor(Camera.GetInstance().cursor_address[1]));
 				Assert.Equal(0, HumanManager.GetInstance().GetActiveHumanNum());
+				g.Press(KEY_3);                                      // 帰ったさくらはもう見られない
+				Assert.IsType<TestForm>(g.Top());
+				Assert.Contains("年目", g.Screen());
 			}
 		}
 	}

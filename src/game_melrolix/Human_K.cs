@@ -30,6 +30,8 @@ namespace game_melrolix
 				flg_exist = 0;
 				c_data.flg_inDepart = false;
 				c_data = null;
+				// 帰った人はもう見られない
+				if (Camera.GetInstance().scope_obj == this) Camera.GetInstance().scope_obj = null;
 			}
 		}
 	}
