@@ -395,27 +395,33 @@ namespace form
         {
             String[] targets = AppData.strDatFileName_;
             RecordStore g = RecordStore.OpenRecordStore(1);
-            int start = apdat_.sysSave_.ints[2];
-            int rm = g.GetNumRecords() - start;
-            for (int i = 0; i < rm; i++)
+            try
             {
-                g.RemoveLastRecord();
-            }
-            loadMax_ = targets.Length * 2;
-            loadCnt_ = apdat_.sysSave_.ints[2] * 2;
-            for (int i = apdat_.sysSave_.ints[2]; i < targets.Length; i++)
-            {
-                byte[][] fileBins = apdat_.PhpDlFile(null, targets[i]);
-                loadCnt_++;
-                for (int j = 0; j < fileBins.Length; j++)
+                int start = apdat_.sysSave_.ints[2];
+                int rm = g.GetNumRecords() - start;
+                for (int i = 0; i < rm; i++)
                 {
-                    g.AddRecord(fileBins[j]);
-                    loadCnt_++;
+                    g.RemoveLastRecord();
                 }
-                apdat_.sysSave_.ints[2]++;
-                apdat_.SaveSystem();
+                loadMax_ = targets.Length * 2;
+                loadCnt_ = apdat_.sysSave_.ints[2] * 2;
+                for (int i = apdat_.sysSave_.ints[2]; i < targets.Length; i++)
+                {
+                    byte[][] fileBins = apdat_.PhpDlFile(null, targets[i]);
+                    loadCnt_++;
+                    for (int j = 0; j < fileBins.Length; j++)
+                    {
+                        g.AddRecord(fileBins[j]);
+                        loadCnt_++;
+                    }
+                    apdat_.sysSave_.ints[2]++;
+                    apdat_.SaveSystem();
+                }
             }
-            g.CloseRecordStore();
+            finally
+            {
+                g.CloseRecordStore();
+            }
             apdat_.sysSave_.ints[1] = BitUtil.On(apdat_.sysSave_.ints[1], 1);
             apdat_.SaveSystem();
             JThread.Sleep(100);
@@ -433,8 +439,10 @@ namespace form
 			int i = 0;
 				
 			byte[] assetBin = null;
+			RecordStore rs_g = null;
+			JarInflater g00Jar = null;
             try {				
-				RecordStore rs_g = RecordStore.OpenRecordStore(1);
+				rs_g = RecordStore.OpenRecordStore(1);
 				if (apdat_.resCom_ != null) {
 					apdat_.resCom_.Dispose ();
                 }
@@ -493,7 +501,7 @@ namespace form
 
                 Log.Info("", (Exception)null);
 				assetBin = rs_g.ReadRecord (0);
-				JarInflater g00Jar = new JarInflater (assetBin);
+				g00Jar = new JarInflater (assetBin);
                 loadCnt_++;
 
                 // テナント/////////
@@ -701,6 +709,13 @@ namespace form
 			} catch (Exception e) {
 				Log.Info (e);
 				throw e;
+			} finally {
+				if (g00Jar != null) {
+					g00Jar.Close ();
+				}
+				if (rs_g != null) {
+					rs_g.CloseRecordStore ();
+				}
 			}
 		}
         public void UpdateScoreFromNetwork()

@@ -90,7 +90,7 @@ namespace form
 		//////////////////////////////////////////////////////////////
 		public string GetStrServiceIntroduce(Service service, TenantData t_data)
 		{
-			int p = GameUtil.RateConvert(t_data.service_knowhow, 0, 30, 0, 100, true);
+			int p = GameUtil.RateConvert(t_data.service_knowhow, 0, 15, 0, 100, true);
 			int p2 = GameUtil.RateConvert(t_data.tenant_lv, 0, TenantData.LV_MAX - 1, 0, 100, true);
 			int level = (p * 50 + p2 * 50) / 100 - service.challenge_difficult_;
 			if (level >= 0)
@@ -885,7 +885,7 @@ namespace form
 			if (alpha > 0)
 			{
 				g.SetRenderMode(1, alpha);
-				Graphics.GetColorOfRGB(248, 193, 108);
+				g.SetColor(Graphics.GetColorOfRGB(248, 193, 108));
 				AppData.DrawRect3(g, x - 1 - spread, y - 1 - spread, width + 3 + spread2, height + spread2);
 				AppData.DrawRect3(g, x - 2 - spread, y - 2 - spread, width + 5 + spread2, height + 2 + spread2);
 				AppData.DrawRect3(g, x - 3 - spread, y - 3 - spread, width + 7 + spread2, height + 4 + spread2);

@@ -699,8 +699,8 @@ namespace game_melrolix
 
 			cursor_pos.Add( v );
 			
-			if( (old_pos.x - scope_obj.screen_pos.x) * (cursor_pos.x - scope_obj.screen_pos.x) <= 0 )		cursor_pos.x = scope_obj.screen_pos.x;
-			if( (old_pos.y - scope_obj.screen_pos.y) * (cursor_pos.y - scope_obj.screen_pos.y) <= 0 )		cursor_pos.y = scope_obj.screen_pos.y;
+			if( (old_cursorPos.x - scope_obj.screen_pos.x) * (cursor_pos.x - scope_obj.screen_pos.x) <= 0 )		cursor_pos.x = scope_obj.screen_pos.x;
+			if( (old_cursorPos.y - scope_obj.screen_pos.y) * (cursor_pos.y - scope_obj.screen_pos.y) <= 0 )		cursor_pos.y = scope_obj.screen_pos.y;
 
 			pos.Set(cursor_pos);
 

@@ -53,7 +53,7 @@ namespace game_melrolix
 			{
 				py = base_;
 			}
-			return cnt_ == time_ * 2;
+			return cnt_ == time_ * 2 % cycle;   // 待ちが0なら一周して0のとき着地
 		}
 
 		public void Serialize(OutputStream os)

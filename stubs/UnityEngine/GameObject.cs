@@ -13,8 +13,10 @@ namespace UnityEngine
 			this.name = name;
 		}
 
+		// Unity と同じく MonoBehaviour そのものは付かない (null)
 		public T AddComponent<T>() where T : Component, new()
 		{
+			if (typeof(T) == typeof(MonoBehaviour)) return null;
 			T c = new T();
 			c.gameObject = this;
 			components_.Add(c);

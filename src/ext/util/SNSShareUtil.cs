@@ -15,6 +15,11 @@ namespace ext.util
 	{
 		public delegate void OnCaptureCompleted ();
 
+		// コルーチンを回すだけのコンポーネント（MonoBehaviour そのものは付けられない）
+		private class ShareBehaviour : MonoBehaviour
+		{
+		}
+
 		public static void ShareText (String text, String url)
 		{
 			text = String.IsNullOrEmpty (text) ? String.Empty : text;
@@ -55,7 +60,7 @@ namespace ext.util
 		private static void Share (String text, String url, String textureUrl = null)
         {
 			GameObject obj = new GameObject ("SNSShareUtil");
-			obj.AddComponent<MonoBehaviour> ().StartCoroutine (Share (obj, text, url, textureUrl));
+			obj.AddComponent<ShareBehaviour> ().StartCoroutine (Share (obj, text, url, textureUrl));
 		}
 
 		private static IEnumerator Share (GameObject obj, String text, String url, String textureUrl = null)
