@@ -43,7 +43,7 @@ namespace form
 				apdat_.DrawBox( g, 26, 90, 213, 148 );
 
 				// ▼ テキスト描画
-				TextLayout.Draw( g, text_, 26, 105, 187, 32, SC_WINDOW_BLACK, 6, TYPE_TENANT_LVUP );
+				TextLayout.Draw( g, text_, 26, 105, 187, 32, SC_WINDOW_BLACK, 6, 34 );
 
 				err_line = 206;
 
@@ -58,7 +58,7 @@ namespace form
 					}
 					width += 2;
 
-					int yosoku = TYPE_AREA_BATTLE;
+					int yosoku = 64;
 					int cent = 120 - (selectButtons_.Length - 1) * yosoku / 2;
 					for( int i = 0 ; i < selectButtons_.Length ; i++ ) {
 						int x = cent + i * yosoku;
@@ -82,8 +82,8 @@ namespace form
 
 			else if( type_ == 2 ) {
 				apdat_.DrawWindow( g, 210, 128, 0, "メッセージ" );
-				apdat_.DrawBox( g, 26, TYPE_EVENT_PROJECT_BUSINESS, 213, 157 );
-				TextLayout.Draw( g, text_, 26, 81, 187, 76, SC_WINDOW_BLACK, 6, TYPE_TENANT_LVUP );
+				apdat_.DrawBox( g, 26, 72, 213, 157 );
+				TextLayout.Draw( g, text_, 26, 81, 187, 76, SC_WINDOW_BLACK, 6, 34 );
 
 				// ▼ ボタン
 				if( type_ != 12 || saveState_ == 2 ) {
@@ -124,14 +124,14 @@ namespace form
 
 					int xx = game_melrolix.GameUtil.RateConvert( frame_, 0, LIMIT_CHIP_DESIGN_FRAMES, 0, 175, true );
 					int yy = game_melrolix.GameUtil.RateConvert( frame_, 0, LIMIT_CHIP_DESIGN_FRAMES, 0, 20, true );
-					g.SetColor( Graphics.GetColorOfRGB( TYPE_SERVICE_DEVELOP, TYPE_ADVERTISE, 166 ) );
-					g.DrawRect( TYPE_AREA_LVUP + adjustX + extraX, TYPE_DEPART_POLICY_RANKUP + adjustY - 2, xx-adjustX, yy + FRAME_ZURE );
+					g.SetColor( Graphics.GetColorOfRGB( 44, 69, 166 ) );
+					g.DrawRect( 62 + adjustX + extraX, 24 + adjustY - 2, xx-adjustX, yy + FRAME_ZURE );
 					g.SetColor( Graphics.GetColorOfRGB( 252, 252, 254 ) );
-					g.DrawRect( TYPE_AREA_CONST_SELECT + adjustX + extraX, TYPE_DEPART_POLICY_EVENT_T + adjustY - 2, xx - 2-adjustX, yy - 2 + FRAME_ZURE );
+					g.DrawRect( 63 + adjustX + extraX, 25 + adjustY - 2, xx - 2-adjustX, yy - 2 + FRAME_ZURE );
 					g.SetColor( Graphics.GetColorOfRGB( 138, 200, 232 ) );
-					g.DrawRect( TYPE_AREA_BATTLE + adjustX + extraX, 26 + adjustY - 2, xx - 4-adjustX, yy - 4 + FRAME_ZURE );
-					g.SetColor( Graphics.GetColorOfRGB( TYPE_AREA_CONST_SELECT, 116, 240 ) );
-					g.FillRect( TYPE_AREA_RIVAL_INFO + adjustX + extraX, TYPE_SPFLOOR_DICTIONARY + adjustY - 2, xx - 5-adjustX, yy - 5 + FRAME_ZURE );
+					g.DrawRect( 64 + adjustX + extraX, 26 + adjustY - 2, xx - 4-adjustX, yy - 4 + FRAME_ZURE );
+					g.SetColor( Graphics.GetColorOfRGB( 63, 116, 240 ) );
+					g.FillRect( 65 + adjustX + extraX, 27 + adjustY - 2, xx - 5-adjustX, yy - 5 + FRAME_ZURE );
 
 					if( frame_ >= LIMIT_CHIP_DESIGN_FRAMES ) {
 						g.SetColor( Graphics.GetColorOfRGB( 255, 236, 245 ) );
@@ -160,7 +160,7 @@ namespace form
 
 				int LIMIT_EXTENSION_FRAMES = 3;
 				if( exclamationMark && frame_ >= LIMIT_EXTENSION_FRAMES ) {
-					g.DrawImage( apdat_.resCom2_.img[TYPE_TENANT_LVUP], 3, NEW_ZURE_Y );
+					g.DrawImage( apdat_.resCom2_.img[34], 3, NEW_ZURE_Y );
 				}
 
 				// ▼ サブメニューバー
@@ -168,7 +168,7 @@ namespace form
 				int sideWidth = view_.GetSideSoftWidth();
 				int w = view_.GetGameWidth() - 240 - 2 * sideWidth;
 				g.DrawImage( apdat_.resCom2_.img[112], sideWidth, yy2 );
-				g.DrawImage( apdat_.resCom2_.img[113], sideWidth + 96, yy2, 0, 0, w, TYPE_SKILL_EQUIP );
+				g.DrawImage( apdat_.resCom2_.img[113], sideWidth + 96, yy2, 0, 0, w, 37 );
 				g.DrawImage( apdat_.resCom2_.img[114], sideWidth + 96 + w, yy2 );
 
 				int income = p_data.player_income[0][1][apdat_.save_.ints[2]][0];
@@ -190,12 +190,12 @@ namespace form
 
 				int distValue = p_data.business_value / 20;
 				if( distValue > 4 ) distValue = 4;
-				apdat_.DrawSeb( g, TYPE_SKILL_GET+sideWidth, yy2 + 22, apdat_.resSale_.seb[3], apdat_.resSale_.img[8], distValue );
+				apdat_.DrawSeb( g, 48+sideWidth, yy2 + 22, apdat_.resSale_.seb[3], apdat_.resSale_.img[8], distValue );
 
 				int dotskip = 0;
 				if( distValue == 1 || distValue == 2 ) dotskip = -4;
-				if( Jp() ) apdat_.DrawSeb( g, TYPE_EVENT_NEWREGULAR_BONUS +dotskip+sideWidth, yy2 + 22, apdat_.resSale_.seb[2], apdat_.resSale_.img[4], 2 + distValue );
-				else apdat_.DrawSeb( g, TYPE_EVENT_NEWREGULAR_BONUS +dotskip+sideWidth + 6, yy2 + 22, apdat_.resSale_.seb[2], apdat_.resSale_.img[4], 2 + distValue );
+				if( Jp() ) apdat_.DrawSeb( g, 74 +dotskip+sideWidth, yy2 + 22, apdat_.resSale_.seb[2], apdat_.resSale_.img[4], 2 + distValue );
+				else apdat_.DrawSeb( g, 74 +dotskip+sideWidth + 6, yy2 + 22, apdat_.resSale_.seb[2], apdat_.resSale_.img[4], 2 + distValue );
 
 				surface.GameView.AddTouch( 4, 22, TouchOption.Create( 2 ) );
 			}
