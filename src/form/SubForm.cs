@@ -252,14 +252,14 @@ namespace form
 				apdat_.DrawWindow( g, 202, 122, 0, "会話ウィンドウ" );
 
 				// ▼ 箱
-				apdat_.DrawBox( g, TYPE_SPFLOOR_DICTIONARY, TYPE_MONTH_RANKUP, 214, 159 );
+				apdat_.DrawBox( g, 27, 82, 214, 159 );
 
 				g.DrawImage( apdat_.resCom2_.img[12], 174, 157 );
 
 				// ▼ テキスト
 				textLay_.Draw( g, 37, 90 );
 
-				g.SetColor( Graphics.GetColorOfRGB( TYPE_SPFLOOR_DICTIONARY_TBUY, TYPE_AREA_INVEST_SALE, TYPE_DEPART_POLICY_EVENT_T ) );
+				g.SetColor( Graphics.GetColorOfRGB( 28, 61, 25 ) );
 				if( humanCharaIndex_ == -1 ) {
 					g.DrawImage( apdat_.resCom2_.img[101], 181, 159, 0, 0, 16, 20 );
 					g.SetColor( SC_WINDOW_BLACK );
@@ -304,20 +304,20 @@ namespace form
 				apdat_.DrawWindow( g, 204, 176, 0, "イベント" );
 
 				// ▼ 箱
-				apdat_.DrawBox( g, 26, TYPE_CUSTOMER_REGULAR_INFO, 215, 202 );
+				apdat_.DrawBox( g, 26, 52, 215, 202 );
 
 				int y = 0;
-				y = TYPE_AREA_INVEST_SALE;
+				y = 61;
 				if( eventId == 0 ) {
-					g.DrawImage( apdat_.resCom2_.img[TYPE_TENANT_INFO_BUILD], 30, y );
-					Draw_miniC( g, 0, TYPE_SERVICE_INTRODUCE );
-					Draw_miniC( g, 1, TYPE_AREA_RIVAL_INFO );
+					g.DrawImage( apdat_.resCom2_.img[31], 30, y );
+					Draw_miniC( g, 0, 45 );
+					Draw_miniC( g, 1, 65 );
 					Draw_miniC( g, 2, 175 );
 					Draw_miniC( g, 3, 195 );
 				} else if( eventId == 1 ) {
 					g.DrawImage( apdat_.resEvent_.img[5], 30, y );
-					Draw_miniC_sad( g, 0, TYPE_SERVICE_INTRODUCE );
-					Draw_miniC_sad( g, 1, TYPE_AREA_RIVAL_INFO );
+					Draw_miniC_sad( g, 0, 45 );
+					Draw_miniC_sad( g, 1, 65 );
 					Draw_miniC_sad( g, 2, 175 );
 					Draw_miniC_sad( g, 3, 195 );
 				}
@@ -327,14 +327,14 @@ namespace form
 				int height = game_melrolix.GameUtil.RateConvert( frame_, 5, 60, 0, 48, true );
 				g.ClipRect( 0, y, 240, height, true );
 				TextLayout.Draw( g, eventTexts_[page_], 28, y, 182, 49,
-					Graphics.GetColorOfRGB( TYPE_SKILL_EQUIP, TYPE_TENANT_BONUS, TYPE_CUSTOMER_ITIGEN_INFO ), 4, 2 );
+					Graphics.GetColorOfRGB( 37, 35, 54 ), 4, 2 );
 				g.PopClip();
 
 				if( frame_ >= 60 && frame_ % 40 > 20 ) {
-					apdat_.DrawSeb( g, 203, 192, apdat_.resCom2_.seb[TYPE_DEPART_POLICY_RANKUP], apdat_.resCom2_.img[TYPE_SERVICE_ONOFF], 0 );
+					apdat_.DrawSeb( g, 203, 192, apdat_.resCom2_.seb[24], apdat_.resCom2_.img[47], 0 );
 				}
 
-				y = TYPE_AREA_INVEST_SALE;
+				y = 61;
 				g.ClipRect( 0, y, 240, 79, true );
 				int anime = (frame_) / 2;
 				if( eventId == 0 ) {
@@ -359,24 +359,24 @@ namespace form
 			else if( type_ == 10 ) {
 
 				// ▼ 設定確認
-				int optionHeight = TYPE_DEPART_POLICY_RANKUP;
+				int optionHeight = 24;
 				int bottomHeight = 0;
 				if( bririlin.unity.util.Language.GetLanguageCode() != "ja-JP" && bririlin.unity.util.Language.GetLanguageCode() != "en-US" ) {
 					bottomHeight = optionHeight;
 				}
-				int[] area = DrawWindow( g, 210, 210 - bottomHeight, "設定", 4, 4, TYPE_SKILL_BUY_TOP, TYPE_EVENT_PROJECT_WEATHER, 4 );
+				int[] area = DrawWindow( g, 210, 210 - bottomHeight, "設定", 4, 4, 39, 80, 4 );
 
 				int y = area[7] + 10;
 				int py = area[4] + 10;
-				int x1 = y + TYPE_AREA_RIVAL_INFO;
+				int x1 = y + 65;
 				int x2 = area[5] - 15;
 
 				for( int i = 0 ; i < 6 ; i++ ) {
 					if( bririlin.unity.util.Language.GetLanguageCode() != "ja-JP" && bririlin.unity.util.Language.GetLanguageCode() != "en-US" && i == CONFIG_CURRENCY ) {
 						py -= optionHeight;
 					} else {
-						int width = TYPE_SKILL_ALL;
-						if( i == CONFIG_BGM || i == CONFIG_SE ) width = TYPE_CUSTOMER_ITIGEN_INFO;
+						int width = 36;
+						if( i == CONFIG_BGM || i == CONFIG_SE ) width = 54;
 						else if( i == CONFIG_CURRENCY || i == CONFIG_ORIENTATION ) width = 48;
 
 						if( select_ == i ) {
@@ -385,23 +385,23 @@ namespace form
 							else g.FillRect( y - 1, py - 1, 56, 14 );
 						}
 
-						int x = y + TYPE_TENANT_INFO_2;
+						int x = y + 30;
 						surface.GameView.AddTouch( g, 6, -120, py - 6, 120 + x, optionHeight, 131072 | i );
 
-						g.SetColor( TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2 );
+						g.SetColor( 30, 30, 30 );
 						g.DrawString( CONFIG_NAMES[i], y, py );
 
 						int v = GetTouchValue( CONFIG_VALUES[i], 0 );
 						if( CONFIG_VALUE_REVERSE[i] ) v = (v + 1) % 2;
 
 						if( i == CONFIG_BGM || i == CONFIG_SE ) {
-							g.SetColor( Graphics.GetColorOfRGB( TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2 ) );
+							g.SetColor( Graphics.GetColorOfRGB( 30, 30, 30 ) );
 							g.DrawString( (long)v, x1 - 12, py, 4 );
 							surface.GameView.AddTouch( g, 21, x, py - 6, x1 + 20 - x, optionHeight, 131072 | i, TouchOption.Create().ExtendValues(65552));
 							surface.GameView.AddTouch( g, 20, x2 - 20, py - 6, 240, optionHeight, 131072 | i, TouchOption.Create().ExtendValues(65554));
 
-							int dragLeft = x1 + TYPE_DEPART_POLICY_EVENT_T;
-							int dragWidth = x2 - x1 - TYPE_CUSTOMER_LIST;
+							int dragLeft = x1 + 25;
+							int dragWidth = x2 - x1 - 50;
 							surface.GameView.AddTouch( g, 19, dragLeft, py - 6, dragWidth, optionHeight, CONFIG_VALUES[i],
 								TouchOption.Drag( dragLeft, 0, dragWidth, 0, 6 ,0).Flag(4).ExtendValues(131072 | i));
 
@@ -421,7 +421,7 @@ namespace form
 									g.SetColor( 159, 189, 255 );
 									g.FillRect( b[0] + (b[1] - b[0]) / 2 - 26 - 1, py - 1, 54, 14 );
 								}
-								g.SetColor( TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2 );
+								g.SetColor( 30, 30, 30 );
 
 								if( i == CONFIG_SPEED && j == 0 && apdat_.sysSave_.ints[11] == 0 )
 									g.SetColor( 128, 128, 128 );
@@ -465,24 +465,24 @@ namespace form
 				// ▼ 補足
 				py = GetBoxFooterY(area[6]);
 				if( select_ == CONFIG_QUALITY ) {
-					g.SetColor( Graphics.GetColorOfRGB( TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2 ) );
+					g.SetColor( Graphics.GetColorOfRGB( 30, 30, 30 ) );
 					g.DrawString( "速度優先にすると一部の演出や", area[7] + 15, py, 17 );
 					g.DrawString( "表示が削除されます", area[7] + 15, py + 18, 17 );
 
 				} else if( select_ == CONFIG_SPEED ) {
-					g.SetColor( Graphics.GetColorOfRGB( TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2 ) );
+					g.SetColor( Graphics.GetColorOfRGB( 30, 30, 30 ) );
 					g.DrawString( "ゲームの動作速度を変更します", area[7] + 15, py, 17 );
 
 					g.SetColor( Graphics.GetColorOfRGB(200,0,0) );
 					g.DrawString( "ｹﾞｰﾑをｸﾘｱすると変更できます", area[7] + 15, py + 18 );
 
 				} else if( select_ == CONFIG_BGM || select_ == CONFIG_SE ) {
-					g.SetColor( Graphics.GetColorOfRGB( TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2 ) );
+					g.SetColor( Graphics.GetColorOfRGB( 30, 30, 30 ) );
 					g.DrawString( "ゲーム中のボリュームを", area[7] + 15, py, 17 );
 					g.DrawString( "設定します", area[7] + 15, py + 18, 17 );
 
 				} else if( select_ == CONFIG_CURRENCY ) {
-					g.SetColor( Graphics.GetColorOfRGB( TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2 ) );
+					g.SetColor( Graphics.GetColorOfRGB( 30, 30, 30 ) );
 					g.DrawString( "お金の表記を変更できます", area[7] + 15, py, 17 );
 					g.DrawString( "\\100 = $1というレートです", area[7] + 15, py + 18, 17 );
 
@@ -492,7 +492,7 @@ namespace form
 						g.DrawString( "横画面モードは", area[7] + 15, py, 17 );
 						g.DrawString( "正式版でご利用頂けます!!", area[7] + 15, py + 18, 17 );
 					} else {
-						g.SetColor( Graphics.GetColorOfRGB( TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2 ) );
+						g.SetColor( Graphics.GetColorOfRGB( 30, 30, 30 ) );
 						g.DrawString( "本体の向きに合わせて", area[7] + 15, py, 17 );
 						g.DrawString( "画面を回転するか設定します", area[7] + 15, py + 18, 17 );
 
@@ -508,12 +508,12 @@ namespace form
 				}
 
 				apdat_.DrawWindow( g, 180 + shift, 180, 0, MyFormBase.LT("遊び方" ) + " " + (page_ + 1) + "/" + apdat_.manualTexts_.Length );
-				surface.GameView.AddTouch( g, 1, 135 - ARROR_WIDTH - 6 - (frame_ % 20) / 5 - shift/2, TYPE_SKILL_EQUIP, apdat_.resCom2_.seb[11], 3, 16 );
-				surface.GameView.AddTouch( g, 1, 105 + ARROR_WIDTH + 3 + (frame_ % 20) / 5 + shift/2, TYPE_SKILL_EQUIP, apdat_.resCom2_.seb[11], 2, 18 );
-				apdat_.DrawBox( g, TYPE_SKILL_EQUIP - shift/2, TYPE_CUSTOMER_ITIGEN_INFO_DEPART, 203+shift/2,202 );
+				surface.GameView.AddTouch( g, 1, 135 - ARROR_WIDTH - 6 - (frame_ % 20) / 5 - shift/2, 37, apdat_.resCom2_.seb[11], 3, 16 );
+				surface.GameView.AddTouch( g, 1, 105 + ARROR_WIDTH + 3 + (frame_ % 20) / 5 + shift/2, 37, apdat_.resCom2_.seb[11], 2, 18 );
+				apdat_.DrawBox( g, 37 - shift/2, 55, 203+shift/2,202 );
 				if( page_ == apdat_.manualTexts_.Length - 1 ) { 
 					// クレジットページ
-					g.SetColor( Graphics.GetColorOfRGB( TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2, TYPE_TENANT_INFO_2 ) );
+					g.SetColor( Graphics.GetColorOfRGB( 30, 30, 30 ) );
 					g.DrawString( "このゲームについて", 120, 70, 2 );
 					g.DrawString( MyFormBase.LT("開店デパート日記") + (bririlin.common.cfg.Config.TRIAL_VERSION ? " Lite" : string.Empty), 120, 162, 2 );
 					g.DrawString( "(C)ミナトゲームス", 120, 178, 2 );
@@ -536,11 +536,11 @@ namespace form
 
 				// ページ切り替え矢印
 				if( pagesNum_ > 1 ) {
-					surface.GameView.AddTouch( g, 1, 120 - ARROR_WIDTH - 6 - frame_ % 20 / 5, TYPE_SKILL_EQUIP, apdat_.resCom2_.seb[11], 3, 16 );
-					surface.GameView.AddTouch( g, 1, 120 + ARROR_WIDTH + 3 + frame_ % 20 / 5, TYPE_SKILL_EQUIP, apdat_.resCom2_.seb[11], 2, 18 );
+					surface.GameView.AddTouch( g, 1, 120 - ARROR_WIDTH - 6 - frame_ % 20 / 5, 37, apdat_.resCom2_.seb[11], 3, 16 );
+					surface.GameView.AddTouch( g, 1, 120 + ARROR_WIDTH + 3 + frame_ % 20 / 5, 37, apdat_.resCom2_.seb[11], 2, 18 );
 				}
 
-				apdat_.DrawBox( g, TYPE_TENANT_INFO_BUILD, TYPE_MONTH_RANKUP, 210, 209 );
+				apdat_.DrawBox( g, 31, 82, 210, 209 );
 				textLay_.Draw( g, 41, 96, page_*18*6);
 				surface.GameView.AddTouch( 2, TouchOption.Create( 2 ) );
 			}
