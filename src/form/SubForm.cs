@@ -576,17 +576,17 @@ namespace form
 				if( frame_ > maxFrames ) frame_ = maxFrames;
 
 				// ▼ 枠
-				int windowX = TYPE_TENANT_ALL; int windowY = TYPE_DEPART_POLICY_EVENT_T;
+				int windowX = 32; int windowY = 25;
 
 				g.SetColor( Graphics.GetColorOfRGB( 138, 200, 232 ) );
 				g.DrawRect( windowX, windowY, 175, 210 );
-				g.SetColor( Graphics.GetColorOfRGB( TYPE_SERVICE_DEVELOP, TYPE_ADVERTISE, 166 ) );
+				g.SetColor( Graphics.GetColorOfRGB( 44, 69, 166 ) );
 				g.DrawRect( windowX + 1, windowY + 1, 173, 208 ); 
 
-				g.SetColor( Graphics.GetColorOfRGB( TYPE_EVENT_PROJECT_WEATHER, 168, 251 ) );
+				g.SetColor( Graphics.GetColorOfRGB( 80, 168, 251 ) );
 				g.DrawLine( windowX + 2, windowY + 2, windowX + 2, windowY + 208, 1 );
 
-				int BUILD_LIST_TABWIDTH = TYPE_AREA_TOP;
+				int BUILD_LIST_TABWIDTH = 56;
 				int BUILD_LIST_TABHEIGHT = 16;
 				string[] buildCategoryNames = { "設備", "店舗", "特殊" };
 
@@ -595,12 +595,12 @@ namespace form
 				g.SetColor( Graphics.GetColorOfRGB( 144, 201, 255 ) );
 				g.DrawLine( posX1, posY1 - 1, posX1 + 171, posY1 - 1, 1 );
 				g.DrawLine( posX1, posY1 + 1, posX1 + 171, posY1 + 1, 1 );
-				g.SetColor( Graphics.GetColorOfRGB( TYPE_EVENT_DEPART_RANKUP, 116, 150 ) );
+				g.SetColor( Graphics.GetColorOfRGB( 71, 116, 150 ) );
 				g.DrawLine( posX1, posY1, posX1 + 171, posY1, 1 );
 
 				int posX = windowX + 2;
 				int posY = windowY + BUILD_LIST_TABHEIGHT + 6;
-				g.SetColor( Graphics.GetColorOfRGB( TYPE_EVENT_PROJECT_WEATHER, 168, 251 ) );
+				g.SetColor( Graphics.GetColorOfRGB( 80, 168, 251 ) );
 				g.DrawRect( posX, posY, 165, 186 );
 				g.SetColor( Graphics.GetColorOfRGB( 130, 184, 217 ) );
 				g.DrawRect( posX + 1, posY, 163, 185 );
@@ -610,7 +610,7 @@ namespace form
 				// ▽ 区切り線 4段
 				g.SetColor( Graphics.GetColorOfRGB( 130, 184, 217 ) );
 				for( int i = 0 ; i < 4 ; i++ )
-					g.DrawLine( posX + 2, posY + TYPE_SKILL_EQUIP + TYPE_SKILL_EQUIP * i, posX + 2 + 162, posY + TYPE_SKILL_EQUIP + TYPE_SKILL_EQUIP * i, 1 );
+					g.DrawLine( posX + 2, posY + 37 + 37 * i, posX + 2 + 162, posY + 37 + 37 * i, 1 );
 
 				data_melrolix.ChipModel cmodel = null;
 				int centSelect = select_ - scrollValue_;
@@ -618,14 +618,14 @@ namespace form
 				// ▽ 一覧アイテム 5行
 				for( int i = 0 ; i < 5 ; i++ ) {
 					// ▽ タッチ範囲
-					surface.GameView.AddTouch( g, 11, windowX + 1, 11 + TYPE_SKILL_EQUIP * (i + 1), 168, TYPE_SKILL_EQUIP * frame_ / maxFrames, 131072 | scrollValue_ + i, TouchOption.Create( 16 ).Margin( 0, 0, 0, 0 ) );
+					surface.GameView.AddTouch( g, 11, windowX + 1, 11 + 37 * (i + 1), 168, 37 * frame_ / maxFrames, 131072 | scrollValue_ + i, TouchOption.Create( 16 ).Margin( 0, 0, 0, 0 ) );
 
 					// ▽ リスト
 					int index = scrollValue_ + i;
 					if( index >= buildList_[buildCategory_].Length ) break;
 
 					int imgX = posX + 8;
-					int imgY = posY + 3 + TYPE_SKILL_EQUIP * i;
+					int imgY = posY + 3 + 37 * i;
 
 					g.SetColor( Graphics.GetColorOfRGB( 187, 229, 242 ) );
 					g.FillRect( imgX, imgY, 64, 32 ); // 枠
@@ -640,7 +640,7 @@ namespace form
 						cmodel = apdat_.chipModels_K_[buildInfo[1]];
 						ResourceManager res = apdat_.resCom_;
 						int size = cmodel.size_yoko_; // サイズでスタート位置に差異
-						int dx = TYPE_TENANT_ALL - TYPE_TENANT_ALL * size / 2;
+						int dx = 32 - 32 * size / 2;
 
 						if( dx < 0 ) dx = 0;
 						int dy = 0;
@@ -650,20 +650,20 @@ namespace form
 							int[] spr = null;
 							if( cmodel.id_ == 1 ) {
 								spr = res.seb[2].GetSprite( 0, 0 );
-								dx = TYPE_TENANT_ALL - spr[4] / 2;
+								dx = 32 - spr[4] / 2;
 								dy = 16 - spr[5] / 2;
 								res.seb[2].DrawFrame( g, imgX + dx, imgY + dy, res.img, 0, -1 );
 							}
 							if( cmodel.id_ == 2 ) {
 								spr = res.seb[3].GetSprite( 0, 0 );
-								dx = TYPE_TENANT_ALL - spr[4] / 2;
+								dx = 32 - spr[4] / 2;
 								dy = 16 - spr[5] / 2;
 								res.seb[3].DrawFrame( g, imgX + dx, imgY + dy, res.img, 0, -1 );
 							}
 						} else if( cmodel.type_ == 3 ) {
 							int[] spr = null;
 							spr = res.seb[1].GetSprite( 0, 0 );
-							dx = TYPE_TENANT_ALL - spr[4] / 2;
+							dx = 32 - spr[4] / 2;
 							dy = 16 - spr[5] / 2;
 							res.seb[1].DrawFrame( g, imgX + dx, imgY + dy, res.img, 0, -1 );
 						} else if( cmodel.type_ == 4 ) {
@@ -678,7 +678,7 @@ namespace form
 					if( buildInfo[0] != -1 && buildInfo[0] != -2 ) {
 						if( cmodel.type_ != 2 && cmodel.type_ != 3 && cmodel.type_ != 4 ) {
 							if( !p_data.ChTenantExistDepart( cmodel.id_ ) && cmodel.id_ != 0 ) {
-								g.DrawImage( apdat_.resCom2_.img[TYPE_TENANT_LVUP], imgX + TYPE_SALE_RESULT, imgY + 20 );
+								g.DrawImage( apdat_.resCom2_.img[34], imgX + 49, imgY + 20 );
 							}
 						}
 					}
@@ -687,24 +687,24 @@ namespace form
 					string str = string.Empty;
 					int price = -1;
 					if( buildInfo[0] == -1        ) { str = "撤去"; price = 0; }
-					else if( buildInfo[0] == -2  ) { str = "配置替え"; price = TYPE_CUSTOMER_LIST; }
+					else if( buildInfo[0] == -2  ) { str = "配置替え"; price = 50; }
 					else                          { str = apdat_.chipModels_K_[buildInfo[1]].name_; price = apdat_.chipModels_K_[buildInfo[1]].build_cost_; }
 
 					if( centSelect == i ) {
 						g.SetColor( Graphics.GetColorOfRGB( 248, 193, 108 ) );
-						g.FillRect( imgX + TYPE_AREA_BATTLE + 13 - 8, imgY + 2 - 2, GetStringLength(g, str)+16, 15 );
+						g.FillRect( imgX + 64 + 13 - 8, imgY + 2 - 2, GetStringLength(g, str)+16, 15 );
 
 						// 設備はサイズも表示
 						if( buildInfo[0] != -1 && buildInfo[0] != -2 ) {
 							cmodel = apdat_.chipModels_K_[buildInfo[1]];
 							if( cmodel.type_ == 0 || cmodel.type_ == 6 || cmodel.type_ == 8 ) {
-								g.DrawImage( apdat_.resCom2_.img[TYPE_DEPART_POLICY_EVENT_T], imgX - 4, imgY + 22, 0, 11 * (cmodel.size_yoko_ - 1), TYPE_DEPART_POLICY_RANKUP, 11 );
+								g.DrawImage( apdat_.resCom2_.img[25], imgX - 4, imgY + 22, 0, 11 * (cmodel.size_yoko_ - 1), 24, 11 );
 							}
 						}
 						
 					}
 					g.SetColor( SC_BUILD_NAME );
-					g.DrawString( str, imgX + TYPE_AREA_BATTLE + 13, imgY + 2 );
+					g.DrawString( str, imgX + 64 + 13, imgY + 2 );
 					bool scroll = buildInfo[0] != -1 ? true : false;
 
 					if( price != 0 ) {
@@ -726,19 +726,19 @@ namespace form
 				}
 
 				// ▼ タブのタッチ範囲
-				int tabX = windowX - TYPE_AREA_LVUP;
+				int tabX = windowX - 62;
 				int tabY = 4;
 				int arrowDistance = 164;
 				for( int i = 0 ; i < 3 ; i++ ) {
-					int x = tabX + TYPE_CLERK_MANAGER + BUILD_LIST_TABWIDTH * i;
-					surface.GameView.AddTouch( g, 3, x, tabY + 20 + 6, TYPE_CUSTOMER_ITIGEN_INFO, 20, 327680 | i, TouchOption.Create().Margin( 0, 0, TYPE_TENANT_INFO_2, 0 ) );
+					int x = tabX + 66 + BUILD_LIST_TABWIDTH * i;
+					surface.GameView.AddTouch( g, 3, x, tabY + 20 + 6, 54, 20, 327680 | i, TouchOption.Create().Margin( 0, 0, 30, 0 ) );
 				}
 
 				// ▼ スクロールバー
 				int scrollBarX = windowX + 170;
-				int scrollBarY = TYPE_SERVICE_INTRODUCE2;
+				int scrollBarY = 46;
 
-				g.SetColor( Graphics.GetColorOfRGB( TYPE_EVENT_DEPART_RANKUP, 116, 150 ) );
+				g.SetColor( Graphics.GetColorOfRGB( 71, 116, 150 ) );
 				g.DrawLine( scrollBarX-1, 47, scrollBarX-1, 233, 1 );
 				g.SetColor( Graphics.GetColorOfRGB( 144, 201, 255 ) );
 				g.DrawLine( scrollBarX-2, 47, scrollBarX-2, 233, 1 );
@@ -754,7 +754,7 @@ namespace form
 						g.SetColor( Graphics.GetColorOfRGB( 228, 116, 250 ) );
 						g.FillRect( x + 1, y + 1, BUILD_LIST_TABWIDTH - 1, BUILD_LIST_TABHEIGHT - 1 );
 					} else {
-						g.SetColor( Graphics.GetColorOfRGB( TYPE_EVENT_DEPART_RANKUP, 193, 227 ) );
+						g.SetColor( Graphics.GetColorOfRGB( 71, 193, 227 ) );
 						g.DrawRect( x, y, BUILD_LIST_TABWIDTH, BUILD_LIST_TABHEIGHT );
 						g.SetColor( Graphics.GetColorOfRGB( 166, 214, 240 ) );
 						g.FillRect( x + 1, y + 1, BUILD_LIST_TABWIDTH - 1, BUILD_LIST_TABHEIGHT - 1 );
@@ -800,17 +800,17 @@ namespace form
 					}
 
 					if( exclamationMark ) {
-						g.DrawImage( apdat_.resCom2_.img[TYPE_TENANT_LVUP], x + i + BUILD_LIST_TABWIDTH / 2 - TYPE_TENANT_INFO, y - tabMarginY );
+						g.DrawImage( apdat_.resCom2_.img[34], x + i + BUILD_LIST_TABWIDTH / 2 - 29, y - tabMarginY );
 					}
 				}
 
 				// ▼ 矢印
-				surface.GameView.AddTouch( g, 18, tabX + ARROR_WIDTH + 10 - (loopCounter_%20)/5-5 -20, tabY + TYPE_TENANT_INFO_BUILD + 4 - tabMarginY, apdat_.resCom2_.seb[11], 3, 16, TouchOption.Create().Margin(20,5,20,5));
-				surface.GameView.AddTouch( g, 18, tabX + ARROR_WIDTH + arrowDistance + (loopCounter_%20)/5 - 20, tabY + TYPE_TENANT_INFO_BUILD + 4 - tabMarginY, apdat_.resCom2_.seb[11], 1, 18, TouchOption.Create().Margin(5,20,20,5));
+				surface.GameView.AddTouch( g, 18, tabX + ARROR_WIDTH + 10 - (loopCounter_%20)/5-5 -20, tabY + 31 + 4 - tabMarginY, apdat_.resCom2_.seb[11], 3, 16, TouchOption.Create().Margin(20,5,20,5));
+				surface.GameView.AddTouch( g, 18, tabX + ARROR_WIDTH + arrowDistance + (loopCounter_%20)/5 - 20, tabY + 31 + 4 - tabMarginY, apdat_.resCom2_.seb[11], 1, 18, TouchOption.Create().Margin(5,20,20,5));
 				
 				// ▼ 選んでいるもののカーソル
 				int centY = select_ - scrollValue_;
-				apdat_.resCom2_.seb[1].Draw( g, (float)(windowX + 2 + 8 + TYPE_AREA_BATTLE - 3), (float)(TYPE_AREA_ATTRACT + TYPE_SKILL_EQUIP * centY), apdat_.resCom2_.img, -1 );
+				apdat_.resCom2_.seb[1].Draw( g, (float)(windowX + 2 + 8 + 64 - 3), (float)(57 + 37 * centY), apdat_.resCom2_.img, -1 );
 			}
 
 			else {
