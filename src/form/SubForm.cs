@@ -396,7 +396,7 @@ namespace form
 
 						if( i == CONFIG_BGM || i == CONFIG_SE ) {
 							g.SetColor( Graphics.GetColorOfRGB( 30, 30, 30 ) );
-							g.DrawString( (long)v, x1 - 12, py, 4 );
+							g.DrawString( v, x1 - 12, py, 4 );
 							surface.GameView.AddTouch( g, 21, x, py - 6, x1 + 20 - x, optionHeight, 131072 | i, TouchOption.Create().ExtendValues(65552));
 							surface.GameView.AddTouch( g, 20, x2 - 20, py - 6, 240, optionHeight, 131072 | i, TouchOption.Create().ExtendValues(65554));
 
@@ -810,7 +810,7 @@ namespace form
 				
 				// ▼ 選んでいるもののカーソル
 				int centY = select_ - scrollValue_;
-				apdat_.resCom2_.seb[1].Draw( g, (float)(windowX + 2 + 8 + 64 - 3), (float)(57 + 37 * centY), apdat_.resCom2_.img, -1 );
+				apdat_.resCom2_.seb[1].Draw( g, windowX + 2 + 8 + 64 - 3, 57 + 37 * centY, apdat_.resCom2_.img, -1 );
 			}
 
 			else {
