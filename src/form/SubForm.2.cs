@@ -77,7 +77,7 @@ namespace form
 				{
 					select_ = (select_ - 1 + selectButtons_.Length) % selectButtons_.Length;
 				}
-				else if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				else if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					result_ = select_;
 					formMan.Pop();
@@ -397,7 +397,7 @@ namespace form
 				//
 				// 入力
 				//
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (textLay_.IsEnd())
 					{
@@ -476,7 +476,7 @@ namespace form
 						Update_miniC(i);
 					}
 				}
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (frame_ < 60)
 					{
@@ -692,7 +692,7 @@ namespace form
 					page_ = (page_ + 1 + pagesNum_) % pagesNum_;
 				}
 				// ページ送り
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					page_++;
 					// １枚ずつしかめくらない。
@@ -899,7 +899,7 @@ namespace form
 				{
 					select_ = 1 - select_;
 				}
-				else if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				else if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					result_ = select_;
 					formMan.Pop();
@@ -969,7 +969,7 @@ namespace form
 						SetSoftLabel(AppData.softLabels_[key_], AppData.softLabels_[val_], null, null);
 					}
 				}
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					formMan.Pop();
 				}
@@ -1001,7 +1001,7 @@ namespace form
 				{
 					Update_miniC(i);
 				}
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (frame_ < 40)
 					{
@@ -1016,7 +1016,7 @@ namespace form
 			}
 			else if (type_ == 26)
 			{
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					formMan.Pop();
 				}
@@ -1053,7 +1053,7 @@ namespace form
 					}
 					page_ = floorIndex;
 				}
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					formMan.Pop();
 				}
@@ -1120,7 +1120,7 @@ namespace form
 					}
 				}
 				// 入力
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (page_ != 2)
 					{
@@ -1199,7 +1199,7 @@ namespace form
 						SetSoftLabel(AppData.softLabels_[key_], AppData.softLabels_[val_], null, null);
 					}
 				}
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (page_ == 0)
 					{
@@ -1221,7 +1221,7 @@ namespace form
 			else if (type_ == TYPE_TENANT_INFO_BUILD)
 			{
 				frame_++;
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					formMan.Pop();
 				}
@@ -1281,7 +1281,7 @@ namespace form
 					scrollValue_ = i;
 				}
 				// 決定
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (select_ < tenant_v.Size())
 					{
@@ -1311,7 +1311,7 @@ namespace form
 				{
 					page_ = (page_ + 1) % 2;
 				}
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					formMan.Pop();
 				}
@@ -1347,7 +1347,7 @@ namespace form
 					tempAnime_jampObj.Update();
 				}
 				// 入力
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (tempAnime_cnt < equipChange_animeTime[4])
 					{
@@ -1423,7 +1423,7 @@ namespace form
 					}
 				}
 				// 入力
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (select_ != TBONUS_ELEMENT_ID_LEN - 1)
 					{
@@ -1514,7 +1514,7 @@ namespace form
 					scrollValue_ = i;
 				}
 				// 入力
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (select_ < service_v.Size())
 					{
@@ -1627,7 +1627,7 @@ namespace form
 					}
 				}
 				// 入力
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					int addEquip = tenarEx.service_id[select_];
 					if (addEquip == -1)
@@ -1673,7 +1673,7 @@ namespace form
 					tempAnime_jampObj.Update();
 				}
 				// 入力
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (tempAnime_cnt < equipChange_animeTime[4])
 					{
@@ -1714,7 +1714,7 @@ namespace form
 					select_ = (select_ + 1) % NUM;
 				}
 				// 入力
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					// サービス購入
 					if (select_ == 0)
@@ -1800,7 +1800,7 @@ namespace form
 					scrollValue_ = i;
 				}
 				// 入力
-				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64))
 				{
 					if (type_ == TYPE_SKILL_SELL) return SellService();
 					if (select_ < service_v.Size())
