@@ -121,7 +121,7 @@ namespace form
 						if (!BitUtil.Check(p_data.flg_eventAct, 1 << 2))
 						{
 							p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 1 << 2);
-							Push(MakeTalkForm(TYPE_CUSTOMER_LIST, (string)null));
+							Push(MakeTalkForm(50, (string)null));
 						}
 						Push(new SubForm(19));
 					}
@@ -779,7 +779,7 @@ namespace form
 						if (buildCategory_ == 2 && !BitUtil.Check(p_data.flg_eventAct, 1 << 16))
 						{
 							p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 1 << 16);
-							Push(MakeTalkForm(TYPE_AREA_RIVAL_INFO, (string)null));
+							Push(MakeTalkForm(65, (string)null));
 						}
 					}
 					// 表示数
@@ -845,7 +845,7 @@ namespace form
 									if (!BitUtil.Check(p_data.flg_eventAct, 1 << 4))
 									{
 										p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 1 << 4);
-										apdat_.frmTest_.Push(MakeTalkForm(TYPE_CUSTOMER_REGULAR_INFO, (string)null));
+										apdat_.frmTest_.Push(MakeTalkForm(52, (string)null));
 									}
 								}
 								else if (model.category_ == 0 && (model.type_ == 2 || model.type_ == 3))
@@ -853,13 +853,13 @@ namespace form
 									if (!BitUtil.Check(p_data.flg_eventAct, 1 << 3))
 									{
 										p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 1 << 3);
-										apdat_.frmTest_.Push(MakeTalkForm(TYPE_CUSTOMER_APART_LIST, (string)null));
+										apdat_.frmTest_.Push(MakeTalkForm(51, (string)null));
 									}
 								}
 								else if (model.category_ == 2 && !BitUtil.Check(p_data.flg_eventAct, TYPE_TENANT_ALL))
 								{
 									p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, TYPE_TENANT_ALL);
-									apdat_.frmTest_.Push(MakeTalkForm(TYPE_CUSTOMER_REGULAR_INFO_DEPART, (string)null));
+									apdat_.frmTest_.Push(MakeTalkForm(53, (string)null));
 								}
 								return true;
 							}
@@ -870,7 +870,7 @@ namespace form
 				{
 					return Pop();
 				}
-				if (apdat_.IsPushSoftLabel(TYPE_CUSTOMER_REGULAR_INFO) && select_ < buildList_[buildCategory_].Length)
+				if (apdat_.IsPushSoftLabel(52) && select_ < buildList_[buildCategory_].Length)
 				{
 					// 確認画面
 					int[] array = buildList_[buildCategory_][select_];
@@ -951,7 +951,7 @@ namespace form
 						select_ = (select_ - 1 + 2) % 2;
 					}
 				}
-				if (apdat_.IsPushSoftLabel(TYPE_SERVICE_DEVELOP))
+				if (apdat_.IsPushSoftLabel(44))
 				{
 					// 切り替え
 					select_ = (select_ + 1) % 2;
@@ -960,7 +960,7 @@ namespace form
 				{
 					if (page_ == 2)
 					{
-						SetSoftLabel(AppData.softLabels_[TYPE_SERVICE_DEVELOP], GetRightSoftLabel(), null, null);
+						SetSoftLabel(AppData.softLabels_[44], GetRightSoftLabel(), null, null);
 					}
 					else
 					{
@@ -1101,7 +1101,7 @@ namespace form
 						select_ = (select_ - 1 + 3) % 3;
 					}
 				}
-				if (apdat_.IsPushSoftLabel(TYPE_SERVICE_DEVELOP))
+				if (apdat_.IsPushSoftLabel(44))
 				{
 					// 切り替え
 					select_ = (select_ + 1) % 3;
@@ -1110,7 +1110,7 @@ namespace form
 				{
 					if (page_ == 2)
 					{
-						SetSoftLabel(AppData.softLabels_[TYPE_SERVICE_DEVELOP], GetRightSoftLabel(), null, null);
+						SetSoftLabel(AppData.softLabels_[44], GetRightSoftLabel(), null, null);
 					}
 					else
 					{
@@ -1181,7 +1181,7 @@ namespace form
 						select_ = (select_ - 1 + 2) % 2;
 					}
 				}
-				if (apdat_.IsPushSoftLabel(TYPE_SERVICE_DEVELOP))
+				if (apdat_.IsPushSoftLabel(44))
 				{
 					// 切り替え
 					select_ = (select_ + 1) % 2;
@@ -1190,7 +1190,7 @@ namespace form
 				{
 					if (page_ == numPages - 1)
 					{
-						SetSoftLabel(AppData.softLabels_[TYPE_SERVICE_DEVELOP], GetRightSoftLabel(), null, null);
+						SetSoftLabel(AppData.softLabels_[44], GetRightSoftLabel(), null, null);
 					}
 					else
 					{
@@ -1529,7 +1529,7 @@ namespace form
 						}
 					}
 				}
-				else if (apdat_.IsPushSoftLabel(TYPE_CUSTOMER_APART_LIST))
+				else if (apdat_.IsPushSoftLabel(51))
 				{
 					if (select_ < service_v.Size())
 					{
@@ -1641,7 +1641,7 @@ namespace form
 					dialog_ = new SubForm(TYPE_SKILL_ALL);
 					return Push(dialog_);
 				}
-				if (apdat_.IsPushSoftLabel(TYPE_CUSTOMER_LIST))
+				if (apdat_.IsPushSoftLabel(50))
 				{
 					// 外す
 					int oldEquip = tenarEx.service_id[select_];
