@@ -109,7 +109,7 @@ namespace form
 						return apdat_.RemoveAllMenuForms();
 					}
 				}
-				int classX = TYPE_AREA_INVEST_INFO;
+				int classX = 58;
 				int[] result = FrameMenu();
 				if (result != null)
 				{
@@ -807,7 +807,7 @@ namespace form
 						}
 						else if (array[0] == -2)
 						{
-							int NEED_MONEY = TYPE_CUSTOMER_LIST;
+							int NEED_MONEY = 50;
 							if (NEED_MONEY > apdat_.save_.lngs[0])
 							{
 								return Push(MakeDialog("資金が足りません"));
@@ -856,9 +856,9 @@ namespace form
 										apdat_.frmTest_.Push(MakeTalkForm(51, (string)null));
 									}
 								}
-								else if (model.category_ == 2 && !BitUtil.Check(p_data.flg_eventAct, TYPE_TENANT_ALL))
+								else if (model.category_ == 2 && !BitUtil.Check(p_data.flg_eventAct, data_melrolix.PlayerData.EVENT_ACT_INIT_BUILDSPECIAL))
 								{
-									p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, TYPE_TENANT_ALL);
+									p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, data_melrolix.PlayerData.EVENT_ACT_INIT_BUILDSPECIAL);
 									apdat_.frmTest_.Push(MakeTalkForm(53, (string)null));
 								}
 								return true;
