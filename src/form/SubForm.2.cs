@@ -121,7 +121,7 @@ namespace form
 						if (!BitUtil.Check(p_data.flg_eventAct, 1 << 2))
 						{
 							p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 1 << 2);
-							Push(MakeTalkForm(50, (string)null));
+							Push(MakeTalkForm(50, null));
 						}
 						Push(new SubForm(19));
 					}
@@ -196,13 +196,13 @@ namespace form
 						{
 							if (p_data.depart_lv == 5)
 							{
-								return Push(MakeTalkForm(95, (string)null));
+								return Push(MakeTalkForm(95, null));
 							}
 							if (p_data.flg_nextRankWatch)
 							{
 								return Push(new SubForm(TYPE_MONTH_RANKUP, 0));
 							}
-							return Push(MakeTalkForm(107, (string)null));
+							return Push(MakeTalkForm(107, null));
 						}
 						if (res == 7)
 						{
@@ -220,7 +220,7 @@ namespace form
 							if (!BitUtil.Check(p_data.flg_eventAct, 1 << 18))
 							{
 								p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 1 << 18);
-								apdat_.frmTest_.Push(MakeTalkForm(TYPE_CLERK_SELECT_INFO, (string)null));
+								apdat_.frmTest_.Push(MakeTalkForm(TYPE_CLERK_SELECT_INFO, null));
 							}
 							p_data.flg_newMark = BitUtil.Off(p_data.flg_newMark, 1 << 4);
 							return true;
@@ -323,7 +323,7 @@ namespace form
 						if (Config.TRIAL_VERSION)
 						{
 							// トライアル版としてダミーのダイアログを表示する
-							return Push(MakeTalkForm(-1, "ハイスコアは<br>正式版でご利用頂けます!!", (string)null));
+							return Push(MakeTalkForm(-1, "ハイスコアは<br>正式版でご利用頂けます!!", null));
 						}
 						// ハイスコア
 						Push(new RankForm());
@@ -779,7 +779,7 @@ namespace form
 						if (buildCategory_ == 2 && !BitUtil.Check(p_data.flg_eventAct, 1 << 16))
 						{
 							p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 1 << 16);
-							Push(MakeTalkForm(65, (string)null));
+							Push(MakeTalkForm(65, null));
 						}
 					}
 					// 表示数
@@ -819,7 +819,7 @@ namespace form
 								{
 									p_data.flg_eventAct2 = BitUtil.On(p_data.flg_eventAct2, 1 << 24);
 									// テナント移動の説明
-									SubForm sf = MakeTalkForm(126, (string)null);
+									SubForm sf = MakeTalkForm(126, null);
 									apdat_.frmTest_.Push(sf);
 								}
 							}
@@ -845,7 +845,7 @@ namespace form
 									if (!BitUtil.Check(p_data.flg_eventAct, 1 << 4))
 									{
 										p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 1 << 4);
-										apdat_.frmTest_.Push(MakeTalkForm(52, (string)null));
+										apdat_.frmTest_.Push(MakeTalkForm(52, null));
 									}
 								}
 								else if (model.category_ == 0 && (model.type_ == 2 || model.type_ == 3))
@@ -853,13 +853,13 @@ namespace form
 									if (!BitUtil.Check(p_data.flg_eventAct, 1 << 3))
 									{
 										p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 1 << 3);
-										apdat_.frmTest_.Push(MakeTalkForm(51, (string)null));
+										apdat_.frmTest_.Push(MakeTalkForm(51, null));
 									}
 								}
 								else if (model.category_ == 2 && !BitUtil.Check(p_data.flg_eventAct, data_melrolix.PlayerData.EVENT_ACT_INIT_BUILDSPECIAL))
 								{
 									p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, data_melrolix.PlayerData.EVENT_ACT_INIT_BUILDSPECIAL);
-									apdat_.frmTest_.Push(MakeTalkForm(53, (string)null));
+									apdat_.frmTest_.Push(MakeTalkForm(53, null));
 								}
 								return true;
 							}
@@ -1534,7 +1534,7 @@ namespace form
 					if (select_ < service_v.Size())
 					{
 						data_melrolix.Service ser = (data_melrolix.Service)service_v.ElementAt(select_);
-						return formMan.Push((FormBase)MakeDialog(ser.explain_));
+						return formMan.Push(MakeDialog(ser.explain_));
 					}
 				}
 				else if (apdat_.IsPushSoftLabel(AppData.SLABEL_BACK))
@@ -1813,7 +1813,7 @@ namespace form
 							{
 								return Push(MakeDialog("それ以上は購入できません"));
 							}
-							string day2 = StringUtil.Replace(LT("<0>を購入しました!"), JString.ValueOf((object)tempService1.name_));
+							string day2 = StringUtil.Replace(LT("<0>を購入しました!"), JString.ValueOf(tempService1.name_));
 							Push(MakeDialog(day2));
 							p_data.item_numHave[tempService1.id_] = AppData.ClampMax(p_data.item_numHave[tempService1.id_] + 1, 99);
 							apdat_.SubMoney(tempService1.buy_price_);
