@@ -114,7 +114,6 @@ namespace form
 				if (result != null)
 				{
 					int res = result[0];
-					int sel = result[1];
 					if (res == 0)
 					{
 						p_data.ChSpecialModel();
@@ -169,8 +168,6 @@ namespace form
 				int[] result = FrameMenu();
 				if (result != null)
 				{
-					int res = result[0];
-					int sel = result[1];
 					return apdat_.RemoveAllMenuForms();
 				}
 			}
@@ -181,7 +178,6 @@ namespace form
 				if (result != null)
 				{
 					int res = result[0];
-					int sel = result[1];
 					if (res == 1)
 					{
 						Push(new SubForm(TYPE_AREA_TOP));
@@ -236,7 +232,6 @@ namespace form
 				if (result != null)
 				{
 					int res = result[0];
-					int sel = result[1];
 					if (res == 13)
 					{
 						Push(new SubForm(TYPE_TENANT_ALL));
@@ -254,7 +249,6 @@ namespace form
 				if (result != null)
 				{
 					int res = result[0];
-					int sel = result[1];
 					if (res == 10)
 					{
 						Push(new SubForm(22));
@@ -305,7 +299,6 @@ namespace form
 				if (result != null)
 				{
 					int res = result[0];
-					int sel = result[1];
 					if (res == 16)
 					{
 						Push(new SubForm(12));
@@ -366,7 +359,6 @@ namespace form
 				if (result != null)
 				{
 					int res = result[0];
-					int sel = result[1];
 					if (res == 21)
 					{
 						result_ = 0;
@@ -819,8 +811,7 @@ namespace form
 								{
 									p_data.flg_eventAct2 = BitUtil.On(p_data.flg_eventAct2, 1 << 24);
 									// テナント移動の説明
-									SubForm sf = MakeTalkForm(126, null);
-									apdat_.frmTest_.Push(sf);
+									apdat_.frmTest_.Push(MakeTalkForm(126, null));
 								}
 							}
 						}
@@ -1126,11 +1117,9 @@ namespace form
 					{
 						if (tenant.tenantData.num_serviceEquip == 0)
 						{
-							SubForm sf = MakeDialog("装備できません");
-							return Push(sf);
+							return Push(MakeDialog("装備できません"));
 						}
-						SubForm sf_1 = new SubForm(TYPE_SKILL_EQUIP);
-						return Push(sf_1);
+						return Push(new SubForm(TYPE_SKILL_EQUIP));
 					}
 				}
 				else if (apdat_.IsPushSoftLabel(AppData.SLABEL_BACK))
@@ -1205,11 +1194,9 @@ namespace form
 					{
 						if (tenant.tenantData.num_serviceEquip == 0)
 						{
-							SubForm sf = MakeDialog("サービスを導入できません");
-							return Push(sf);
+							return Push(MakeDialog("サービスを導入できません"));
 						}
-						SubForm sf_1 = new SubForm(TYPE_SERVICE_ONOFF);
-						return Push(sf_1);
+						return Push(new SubForm(TYPE_SERVICE_ONOFF));
 					}
 				}
 				else if (apdat_.IsPushSoftLabel(AppData.SLABEL_BACK))
@@ -1524,8 +1511,7 @@ namespace form
 							result_ = tempService.id_;
 							formMan.Pop();
 							service_change = tempService;
-							SubForm sf = new SubForm(TYPE_SKILL_EQUIPCHANGE);
-							Push(sf);
+							Push(new SubForm(TYPE_SKILL_EQUIPCHANGE));
 						}
 					}
 				}
