@@ -21,24 +21,24 @@ namespace form
 			//
 			// 入力チェック
 			//
-			int mItemKeyCount = 0;
+			int dirKeyCount = 0;
 			if (canvas_.CheckKeyState(Canvas.KEY_LEFT))
 			{
-				mItemKeyCount++;
+				dirKeyCount++;
 			}
 			if (canvas_.CheckKeyState(Canvas.KEY_RIGHT))
 			{
-				mItemKeyCount++;
+				dirKeyCount++;
 			}
 			if (canvas_.CheckKeyState(Canvas.KEY_UP))
 			{
-				mItemKeyCount++;
+				dirKeyCount++;
 			}
 			if (canvas_.CheckKeyState(Canvas.KEY_DOWN))
 			{
-				mItemKeyCount++;
+				dirKeyCount++;
 			}
-			if (mItemKeyCount > 1)
+			if (dirKeyCount > 1)
 			{
 				canvas_.ClearKeyBuffer();
 			}
@@ -612,7 +612,7 @@ namespace form
 					frame2_ = 0;
 					manual_bus_px -= MANUAL_DIS;
 				}
-				int op2 = page_;
+				int oldPage_ = page_;
 				if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 				{
 					page_ = (page_ + 1) % apdat_.manualTexts_.Length;
@@ -622,7 +622,7 @@ namespace form
 					page_ = (page_ - 1 + apdat_.manualTexts_.Length) % apdat_.manualTexts_.Length;
 				}
 				// マニュアルテキスト更新
-				if (op2 != page_)
+				if (oldPage_ != page_)
 				{
 					textLay_.SetText(apdat_.manualTexts_[page_]);
 					textLay_.Flush();
@@ -1799,8 +1799,8 @@ namespace form
 							{
 								return Push(MakeDialog("それ以上は購入できません"));
 							}
-							string day2 = StringUtil.Replace(LT("<0>を購入しました!"), JString.ValueOf(tempService1.name_));
-							Push(MakeDialog(day2));
+							string message = StringUtil.Replace(LT("<0>を購入しました!"), JString.ValueOf(tempService1.name_));
+							Push(MakeDialog(message));
 							p_data.item_numHave[tempService1.id_] = AppData.ClampMax(p_data.item_numHave[tempService1.id_] + 1, 99);
 							apdat_.SubMoney(tempService1.buy_price_);
 							p_data.item_numFind[tempService1.id_] = true;
