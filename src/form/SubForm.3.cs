@@ -757,7 +757,7 @@ namespace form
 					if (move != 0 && buildCategory_ == 2 && !BitUtil.Check(p_data.flg_eventAct, 65536))
 					{
 						p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 65536);
-						Push(MakeTalkForm(TYPE_AREA_RIVAL_INFO, null));
+						Push(MakeTalkForm(65, null));
 					}
 					TouchComponent component2 = view_.GetComponent(3, 327680 | buildCategory_);
 					if (component2 != null)
