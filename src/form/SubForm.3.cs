@@ -176,7 +176,7 @@ namespace form
 			{
 				if (clearPoint_mode == 0)
 				{
-					if (canvas_.CheckKeyPulse(1048576))
+					if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER))
 					{
 						clearPoint_cnt = 0;
 						clearPoint_mode = 1;
@@ -194,7 +194,7 @@ namespace form
 				}
 				else if (clearPoint_mode == 3)
 				{
-					if (canvas_.CheckKeyPulse(1048576))
+					if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER))
 					{
 						clearPoint_cnt = 0;
 						clearPoint_index++;
@@ -568,7 +568,7 @@ namespace form
 
 		public void Draw_manual(Graphics g)
 		{
-			int busX = GameUtil.RateConvert(manual_bus_px, 0, 25700, 0, 2080, true);
+			int busX = GameUtil.RateConvert(manual_bus_px, 0, MANUAL_DIS, 0, 2080, true);
 			int roadY = 99;
 			g.ClipRect((float)40, (float)roadY, (float)160, (float)47, true);
 			int personY = roadY + 34;
@@ -754,9 +754,9 @@ namespace form
 					scrollMaximum_ = (buildList_[buildCategory_].Length + 1) / 2 - 1;
 					scrollValue_ = 0;
 					select_ = 0;
-					if (move != 0 && buildCategory_ == 2 && !BitUtil.Check(p_data.flg_eventAct, 65536))
+					if (move != 0 && buildCategory_ == 2 && !BitUtil.Check(p_data.flg_eventAct, PlayerData.EVENT_ACT_OPENMENU_SPECIAL))
 					{
-						p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, 65536);
+						p_data.flg_eventAct = BitUtil.On(p_data.flg_eventAct, PlayerData.EVENT_ACT_OPENMENU_SPECIAL);
 						Push(MakeTalkForm(65, null));
 					}
 					TouchComponent component2 = view_.GetComponent(3, 327680 | buildCategory_);
@@ -767,7 +767,7 @@ namespace form
 				}
 				return result;
 			}
-			if (type_ == 50 || type_ == 51)
+			if (type_ == TYPE_CUSTOMER_LIST || type_ == TYPE_CUSTOMER_APART_LIST)
 			{
 				bool result2 = true;
 				if (component.id == 1)
@@ -800,7 +800,7 @@ namespace form
 					return false;
 				}
 			}
-			else if (type_ == 22 || type_ == 30)
+			else if (type_ == 22 || type_ == TYPE_TENANT_INFO_2)
 			{
 				bool result3 = true;
 				if (component.id == 1)
