@@ -22,16 +22,16 @@ namespace form
 			if (add_mode == 0)
 			{
 				g.SetColor(SC_WINDOW_BLUE);
-				g.DrawString(str1, (float)145, (float)oy);
+				g.DrawString(str1, 145, oy);
 				g.SetColor(SC_WINDOW_BLACK);
-				g.DrawString("+" + p1, (float)173, (float)oy);
+				g.DrawString("+" + p1, 173, oy);
 			}
 			else if (add_mode == 1)
 			{
 				g.SetColor(SC_WINDOW_BLUE);
-				g.DrawString(str1, (float)145, (float)oy);
+				g.DrawString(str1, 145, oy);
 				g.SetColor(SC_WINDOW_BLACK);
-				g.DrawString("+" + p1 + "%", (float)170, (float)oy);
+				g.DrawString("+" + p1 + "%", 170, oy);
 			}
 		}
 
@@ -251,16 +251,16 @@ namespace form
 			apdat_.DrawBox(g, 17, 81, 224, 177);
 			int posX;
 			int posY = 93;
-			g.DrawImage(apdat_.resCom2_.img[31], (float)30, (float)posY);
+			g.DrawImage(apdat_.resCom2_.img[31], 30, posY);
 			apdat_.DrawBox2(g, 21, 85, 218, 137, 0);
-			apdat_.resCom2_.seb[16].DrawFrame(g, (float)176, (float)134, apdat_.resCom2_.img, 4, -1);
+			apdat_.resCom2_.seb[16].DrawFrame(g, 176, 134, apdat_.resCom2_.img, 4, -1);
 			posY = 169;
 			if (clearPoint_mode == 4)
 			{
 				int animFrame = frame_ % 6 / 3 + 3;
 				apdat_.DrawSeb(g, 190, posY, apdat_.resCom2_.seb[45], apdat_.resCom2_.img[101], animFrame);
 				apdat_.DrawSeb(g, 51, posY, apdat_.resCom2_.seb[44], apdat_.resCom2_.img[100], animFrame);
-				g.DrawImage(apdat_.resEvent_.img[11], (float)56, (float)(posY - 37));
+				g.DrawImage(apdat_.resEvent_.img[11], 56, posY - 37);
 			}
 			else
 			{
@@ -273,11 +273,11 @@ namespace form
 				{
 					posY = 93;
 					g.SetColor(SC_WINDOW_BLACK);
-					g.DrawString("それではさっそく", (float)120, (float)posY, 2);
+					g.DrawString("それではさっそく", 120, posY, 2);
 					if (clearPoint_cnt >= (CLEARPOINT_ANIMETIME[clearPoint_mode] + 15) / 2)
 					{
 						posY += 22;
-						g.DrawString("ｸﾘｱﾎﾟｲﾝﾄの計算に入ります。", (float)120, (float)posY, 2);
+						g.DrawString("ｸﾘｱﾎﾟｲﾝﾄの計算に入ります。", 120, posY, 2);
 					}
 				}
 				if (clearPoint_cnt == CLEARPOINT_ANIMETIME[clearPoint_mode])
@@ -296,23 +296,23 @@ namespace form
 					g.SetColor(SC_WINDOW_BLACK);
 					if (clearPoint_index == 0)
 					{
-						g.DrawString("最終資金額は…", (float)120, (float)posY, 2);
+						g.DrawString("最終資金額は…", 120, posY, 2);
 					}
 					else if (clearPoint_index == 1)
 					{
-						g.DrawString("常連人数は…", (float)120, (float)posY, 2);
+						g.DrawString("常連人数は…", 120, posY, 2);
 					}
 					else if (clearPoint_index == 2)
 					{
-						g.DrawString("総来客数は…", (float)120, (float)posY, 2);
+						g.DrawString("総来客数は…", 120, posY, 2);
 					}
 					else if (clearPoint_index == 3)
 					{
-						g.DrawString("総ﾊｰﾄ取得数は…", (float)120, (float)posY, 2);
+						g.DrawString("総ﾊｰﾄ取得数は…", 120, posY, 2);
 					}
 					else if (clearPoint_index == 4)
 					{
-						g.DrawString("店舗の発見数は…", (float)120, (float)posY, 2);
+						g.DrawString("店舗の発見数は…", 120, posY, 2);
 					}
                     if (Language.GetLanguageCode() != "en-US")
                     {
@@ -321,23 +321,23 @@ namespace form
                             posY += 22;
                             if (clearPoint_index == 0)
                             {
-                                g.DrawString(YEN("万円", p_data.clear_point[0][0]), (float)120, (float)posY, 2);
+                                g.DrawString(YEN("万円", p_data.clear_point[0][0]), 120, posY, 2);
                             }
                             else if (clearPoint_index == 1)
                             {
-                                g.DrawString(LT("<0>人", AppData.CommaSeparate(p_data.clear_point[1][0])), (float)120, (float)posY, 2);
+                                g.DrawString(LT("<0>人", AppData.CommaSeparate(p_data.clear_point[1][0])), 120, posY, 2);
                             }
                             else if (clearPoint_index == 2)
                             {
-                                g.DrawString(LT("<0>人", AppData.CommaSeparate(p_data.clear_point[2][0])), (float)120, (float)posY, 2);
+                                g.DrawString(LT("<0>人", AppData.CommaSeparate(p_data.clear_point[2][0])), 120, posY, 2);
                             }
                             else if (clearPoint_index == 3)
                             {
-                                g.DrawString(LT("<0>個", AppData.CommaSeparate(p_data.clear_point[3][0])), (float)120, (float)posY, 2);
+                                g.DrawString(LT("<0>個", AppData.CommaSeparate(p_data.clear_point[3][0])), 120, posY, 2);
                             }
                             else if (clearPoint_index == 4)
                             {
-                                g.DrawString(LT("<0>種", AppData.CommaSeparate(p_data.clear_point[4][0])), (float)120, (float)posY, 2);
+                                g.DrawString(LT("<0>種", AppData.CommaSeparate(p_data.clear_point[4][0])), 120, posY, 2);
                             }
                         }
                     }
@@ -348,27 +348,27 @@ namespace form
                             posY += 22;
                             if (clearPoint_index == 0)
                             {
-                                g.DrawString(YEN("万円", p_data.clear_point[0][0]), (float)120, (float)posY, 2);
+                                g.DrawString(YEN("万円", p_data.clear_point[0][0]), 120, posY, 2);
                             }
                             else if (clearPoint_index == 1)
                             {
                                 g.DrawString(AppData.CommaSeparate(p_data.clear_point[1][0]) + "",
-                                    (float)120, (float)posY, 2);
+                                    120, posY, 2);
                             }
                             else if (clearPoint_index == 2)
                             {
                                 g.DrawString(AppData.CommaSeparate(p_data.clear_point[2][0]) + "",
-                                    (float)120, (float)posY, 2);
+                                    120, posY, 2);
                             }
                             else if (clearPoint_index == 3)
                             {
                                 g.DrawString(AppData.CommaSeparate(p_data.clear_point[3][0]) + "",
-                                    (float)120, (float)posY, 2);
+                                    120, posY, 2);
                             }
                             else if (clearPoint_index == 4)
                             {
                                 g.DrawString(AppData.CommaSeparate(p_data.clear_point[4][0]) + "",
-                                    (float)120, (float)posY, 2);
+                                    120, posY, 2);
                             }
                         }
                     }
@@ -380,7 +380,7 @@ namespace form
 				{
 					posY = 105;
 					g.SetColor(SC_WINDOW_BLACK);
-					g.DrawString("ｸﾘｱﾎﾟｲﾝﾄに…", (float)120, (float)posY, 2);
+					g.DrawString("ｸﾘｱﾎﾟｲﾝﾄに…", 120, posY, 2);
 				}
 			}
 			else if (clearPoint_mode == 3)
@@ -411,10 +411,10 @@ namespace form
 					posX = 120 - (font.StringWidth(pointText) + 48) / 2;
 					posY = 105;
 					g.SetColor(SC_WINDOW_BLUE);
-					g.DrawString(pointText, (float)posX, (float)posY);
+					g.DrawString(pointText, posX, posY);
 					posX += font.StringWidth(pointText);
 					g.SetColor(SC_WINDOW_BLACK);
-					g.DrawString("点追加!!", (float)posX, (float)posY);
+					g.DrawString("点追加!!", posX, posY);
 				}
 				if (clearPoint_cnt == CLEARPOINT_ANIMETIME[clearPoint_mode])
 				{
@@ -430,7 +430,7 @@ namespace form
 				{
 					posY = 105;
 					g.SetColor(SC_WINDOW_BLACK);
-					g.DrawString("つづきまして…", (float)120, (float)posY, 2);
+					g.DrawString("つづきまして…", 120, posY, 2);
 				}
 			}
 			else if (clearPoint_mode == 6)
@@ -439,11 +439,11 @@ namespace form
 				{
 					posY = 93;
 					g.SetColor(SC_WINDOW_BLACK);
-					g.DrawString("ｸﾘｱﾎﾟｲﾝﾄの計算は", (float)120, (float)posY, 2);
+					g.DrawString("ｸﾘｱﾎﾟｲﾝﾄの計算は", 120, posY, 2);
 					if (clearPoint_cnt >= (CLEARPOINT_ANIMETIME[clearPoint_mode] + 15) / 2)
 					{
 						posY += 22;
-						g.DrawString("以上となります。", (float)120, (float)posY, 2);
+						g.DrawString("以上となります。", 120, posY, 2);
 					}
 				}
 				if (clearPoint_cnt == CLEARPOINT_ANIMETIME[clearPoint_mode])
@@ -456,27 +456,27 @@ namespace form
 			}
 			posY = 66;
 			g.SetColor(SC_WINDOW_BLACK);
-			g.DrawString("現在ﾎﾟｲﾝﾄ:", (float)93, (float)posY, 4);
+			g.DrawString("現在ﾎﾟｲﾝﾄ:", 93, posY, 4);
             if (Language.GetLanguageCode() != "en-US")
             {
-                g.DrawString(LT("<0>点", AppData.CommaSeparate(clearPoint_score)), (float)213, (float)posY, 4);
+                g.DrawString(LT("<0>点", AppData.CommaSeparate(clearPoint_score)), 213, posY, 4);
             }
             else
             {
-                g.DrawString(AppData.CommaSeparate(clearPoint_score) + " pts", (float)213, 
-                    (float)posY, 4);
+                g.DrawString(AppData.CommaSeparate(clearPoint_score) + " pts", 213, 
+                    posY, 4);
             }
 			posY = 180;
 			g.SetColor(SC_WINDOW_BLUE);
-			g.DrawString("ﾊｲｽｺｱ  :", (float)93, (float)posY, 4);
+			g.DrawString("ﾊｲｽｺｱ  :", 93, posY, 4);
             if (Language.GetLanguageCode() != "en-US")
             {
-                g.DrawString(LT("<0>点", AppData.CommaSeparate(clearPoint_highScore)), (float)213, (float)posY, 4);
+                g.DrawString(LT("<0>点", AppData.CommaSeparate(clearPoint_highScore)), 213, posY, 4);
             }
             else
             {
-                g.DrawString(AppData.CommaSeparate(clearPoint_highScore) + " pts", (float)213,
-                    (float)posY, 4);
+                g.DrawString(AppData.CommaSeparate(clearPoint_highScore) + " pts", 213,
+                    posY, 4);
             }
 		}
 
@@ -570,7 +570,7 @@ namespace form
 		{
 			int busX = GameUtil.RateConvert(manual_bus_px, 0, MANUAL_DIS, 0, 2080, true);
 			int roadY = 99;
-			g.ClipRect((float)40, (float)roadY, (float)160, (float)47, true);
+			g.ClipRect(40, roadY, 160, 47, true);
 			int personY = roadY + 34;
 			for (int i = 0; i < 28; i++)
 			{
@@ -578,7 +578,7 @@ namespace form
 				int screenX = worldX - busX + 120 - 80;
 				if (screenX + 80 >= 40 || screenX <= 200)
 				{
-					g.DrawImage(apdat_.resArea_.img[0], (float)screenX, (float)roadY, 0, 22, 80, 47);
+					g.DrawImage(apdat_.resArea_.img[0], screenX, roadY, 0, 22, 80, 47);
 				}
 			}
 			int animFrame = 0;
@@ -596,15 +596,15 @@ namespace form
 			animFrame = frame2_ % 12 / 6;
 			apdat_.DrawSeb(g, 128, roadY + 29 + animFrame, apdat_.resHuman_.seb[1], apdat_.resHuman_.img[86], 0);
 			apdat_.DrawSeb(g, 112, roadY + 29 + animFrame, apdat_.resHuman_.seb[1], apdat_.resHuman_.img[85], 0);
-			g.DrawImage(apdat_.resCom2_.img[107], (float)100, (float)(roadY + 22 + animFrame), 0, 0, 41, 10);
-			g.DrawImage(apdat_.resCom2_.img[107], (float)100, (float)(roadY + 32), 0, 10, 41, 10);
+			g.DrawImage(apdat_.resCom2_.img[107], 100, roadY + 22 + animFrame, 0, 0, 41, 10);
+			g.DrawImage(apdat_.resCom2_.img[107], 100, roadY + 32, 0, 10, 41, 10);
 			g.PopClip();
 		}
 
 		public void DrawStar(Graphics g, int x, int y, int subform_frame)
 		{
 			int frame = subform_frame % 66;
-			apdat_.resCom2_.DrawSeb(g, (float)x, (float)y, 47, 0);
+			apdat_.resCom2_.DrawSeb(g, x, y, 47, 0);
 			int[] sprite = apdat_.resCom2_.seb[47].GetSprite(0, 2);
 			int lightHeight = sprite[5];
 			sprite = apdat_.resCom2_.seb[47].GetSprite(0, 0);
@@ -649,7 +649,7 @@ namespace form
 					g.SetRenderMode(1, light[3], 255);
 					for (int j = 0; j < light[2]; j++)
 					{
-						g.DrawImage(apdat_.resCom2_.img[sprite[1]], (float)dstX, (float)dstY, srcX, srcY, srcW, srcH);
+						g.DrawImage(apdat_.resCom2_.img[sprite[1]], dstX, dstY, srcX, srcY, srcW, srcH);
 					}
 					g.SetRenderMode(0, 255, 255);
 				}
@@ -898,8 +898,7 @@ namespace form
 		//////////////////////////////////////////////////////////////
 		public int GetStringLength(Graphics g, string name)
 		{
-			Font font = g.GetFont();
-			return font.StringWidth(name);
+			return g.GetFont().StringWidth(name);
 		}
 
 		//////////////////////////////////////////////////////////////
