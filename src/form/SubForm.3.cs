@@ -544,7 +544,7 @@ namespace form
 		}
 
 		//////////////////////////////////////////////////////////////
-		public void SetNextComeCustoemr(int area_number)
+		public void SetNextComeCustomer(int area_number)
 		{
 			ApartArea apartArea = apdat_.apart_area[area_number];
 			if (nextCustomer_v.Size() > 0)
