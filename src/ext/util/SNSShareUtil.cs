@@ -32,9 +32,7 @@ namespace ext.util
 			text = String.IsNullOrEmpty (text) ? String.Empty : text;
 			url = String.IsNullOrEmpty (url) ? String.Empty : url;
 			BririlinPlugin.DeleteTmpCaptureDirectory ();
-			bool isCutItOut = true;
-
-				isCutItOut = false;
+			bool isCutItOut = false;
 
             form.FormManager.GetInstance().Capture(surface.GameView.GetInstance(), GetCaptureTables(), new bririlin.unity.form.FormManagerBase.OnCaptureCompleted ((String[] files) => {
 				if (method != null) {
