@@ -547,7 +547,7 @@ namespace data_melrolix
                     flg_nextRankWatch = true;
                     nextRank_cnt = 0;
                     apdat_.frmTest_.Push(SubForm.MakeTalkForm(106, null));
-                    apdat_.frmTest_.Push(new SubForm(SP_TENANT_LIVE, 1));
+                    apdat_.frmTest_.Push(new SubForm(SubForm.TYPE_MONTH_RANKUP, 1));
                 }
             }
         }
@@ -1938,7 +1938,7 @@ namespace data_melrolix
             {
                 apdat_.ExecEvent(apdat_.eventData_[5 + 1].id_, apdat_.save_.strs[0] + "\t" + depart_lv, form);
             }
-            form.Push(new SubForm(71));
+            form.Push(new SubForm(SubForm.TYPE_EVENT_DEPART_RANKUP));
 
             if (depart_lv < 5)
             {
