@@ -1595,7 +1595,7 @@ namespace data_melrolix
         }
         public void SetEf_fireWork(int screen_start_x, int screen_start_y, int dis_y, int wait)
         {
-            ef_firework[ef_firework_index].SetInitData(75, 2, 0, 0, 0, MAX_EF_FIREWORK, wait + 3, 0, screen_start_x, screen_start_y + dis_y);
+            ef_firework[ef_firework_index].SetInitData(75, 2, 0, 0, 0, 14, wait + 3, 0, screen_start_x, screen_start_y + dis_y);
             ef_firework_index = (ef_firework_index + 1) % ef_firework.Length;
 
             ef_firework[ef_firework_index].SetInitData(75, 3, 0, 0, -dis_y * 10000, wait, 0, 0, screen_start_x, screen_start_y);
@@ -1603,7 +1603,7 @@ namespace data_melrolix
         }
         public void SetEf_fireWork2(int screen_start_x, int screen_start_y, int dis_y, int wait)
         {
-            ef_firework[ef_firework_index].SetInitData(75, 0, 0, 0, 0, MAX_EF_FIREWORK, wait + UP_TIME, 0, screen_start_x, screen_start_y + dis_y);
+            ef_firework[ef_firework_index].SetInitData(75, 0, 0, 0, 0, 14, wait + UP_TIME, 0, screen_start_x, screen_start_y + dis_y);
             ef_firework_index = (ef_firework_index + 1) % ef_firework.Length;
 
             ef_firework[ef_firework_index].SetInitData(75, 1, 0, 0, dis_y * 10000, UP_TIME, wait, 0, screen_start_x, screen_start_y);
@@ -2154,7 +2154,7 @@ namespace data_melrolix
             if (num_lostItem == 10 && !BitUtil.Check(flg_eventAct3, EVENT_ACT3_INIT_LOSTITEM))
             {
                 flg_eventAct3 = BitUtil.On(flg_eventAct3, EVENT_ACT3_INIT_LOSTITEM);
-                main.AppData.GetInstance().ExecEvent(MAX_EF_FIREWORK, t_data.parent.chip_tenant.name_);
+                main.AppData.GetInstance().ExecEvent(14, t_data.parent.chip_tenant.name_);
             }
         }
         /*
