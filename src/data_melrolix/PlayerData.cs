@@ -255,7 +255,7 @@ namespace data_melrolix
         /**********************年と月**************************/
         public int numCustomer_year;
         public int numCustomer_allTime;
-        public int[] depart_month_numCostomer = new int[FLOORNUM_MAX];
+        public int[] depart_month_numCostomer = new int[12];
         public int depart_charm;
         public int depart_topic;
         public int depart_serving;
@@ -275,7 +275,7 @@ namespace data_melrolix
         /*
          * 部門の人気関連
          */
-        public int[][][][] player_income = JTool.MakeArray<int[][][][]>(new int[] { 2, 6, FLOORNUM_MAX, 2 });
+        public int[][][][] player_income = JTool.MakeArray<int[][][][]>(new int[] { 2, 6, 12, 2 });
         /*
          * 人気の度合いを決める値:0〜20,000
          * 0%〜50%	:ぜんめつ(青)
@@ -370,7 +370,7 @@ namespace data_melrolix
         public int[][] business_valueData = JTool.MakeArray<int[][]>(new int[] { 48, 2 });
         public int[] business_changeTarget = new int[ADVER_NUM];
         private int num_lostItem;
-        public int[] depart_benefit_month = new int[FLOORNUM_MAX];
+        public int[] depart_benefit_month = new int[12];
         /*装置棟*/
         public Vector equipBuild_v = new Vector();
         public Vector tenantData_v = new Vector();
@@ -589,7 +589,7 @@ namespace data_melrolix
                     time_week = 0;
                     Update_monthPri();
                     time_area++;
-                    if (time_area >= FLOORNUM_MAX)
+                    if (time_area >= 12)
                     {
                         time_area = 0;
                         time_f++;
@@ -604,7 +604,7 @@ namespace data_melrolix
                 apdat_.frmTest_.Push(new form.SubForm(15));
 
                 CreateSecondGameParam();
-                apdat_.save_.ints[FLOORNUM_MAX] = 1;
+                apdat_.save_.ints[12] = 1;
                 apdat_.sysSave_.ints[11] = 1;
             }
             bool result = ChReturnHour(); //return_dataの時間かを調べる
@@ -702,7 +702,7 @@ namespace data_melrolix
             int month_income;
             if (apdat_.save_.ints[2] == 0)
             {
-                month_income = player_income[1][1][FLOORNUM_MAX - 1][0];
+                month_income = player_income[1][1][11][0];
             }
             else
             {
@@ -915,7 +915,7 @@ namespace data_melrolix
 		    if(nowWeather_point[ next_weather ] <= 0) {
 			    nowWeather_point[ next_weather ] = 1;
 		    }
-		    int next_dataMonth = (apdat_.save_.ints[2] + 1) % FLOORNUM_MAX;
+		    int next_dataMonth = (apdat_.save_.ints[2] + 1) % 12;
 		    //次の月が3(冬)の場合は50パーセントの確率で大雨を雪にする
 		    if(next_weather == 2 && GetSeason(next_dataMonth) == SEASON_WINTER && GameUtil.Random(100) < 50) {
 			    next_weather = WEATHER_SNOW;
@@ -1116,7 +1116,7 @@ namespace data_melrolix
             business_value += business_v;
             int min = 0;
             int max = 100;
-            int nowArea = (apdat_.save_.ints[1] + 1) * FLOORNUM_MAX + (apdat_.save_.ints[2] + 1); /* ﾏｯﾌﾟ番号算出 */
+            int nowArea = (apdat_.save_.ints[1] + 1) * 12 + (apdat_.save_.ints[2] + 1); /* ﾏｯﾌﾟ番号算出 */
             if (nowArea < 52)
             {
                 min = 41;
@@ -1248,7 +1248,7 @@ namespace data_melrolix
             int min = 0;
             int max = 100;
             int time_f = apdat_.save_.ints[1];
-            int time_area = (apdat_.save_.ints[2] + 1) % FLOORNUM_MAX;
+            int time_area = (apdat_.save_.ints[2] + 1) % 12;
             if (time_area == 0)
             {
                 time_f++;
@@ -1353,11 +1353,11 @@ namespace data_melrolix
                     if (Ch_saleMonth(month))
                     {
                         int index2 = 0;
-                        if (month + 1 == FLOORNUM_MAX - 4)
+                        if (month + 1 == 8)
                         {
                             index2 = 1;
                         }
-                        else if (month + 1 == FLOORNUM_MAX)
+                        else if (month + 1 == 12)
                         {
                             index2 = 2;
                         }
@@ -1626,7 +1626,7 @@ namespace data_melrolix
             RankingEva eva = apdat_.ranking_eva[range];
 
             int income = 0;
-            for (int i = 0; i < FLOORNUM_MAX; i++)
+            for (int i = 0; i < 12; i++)
             {
                 income += t_data.report_month_plus[0][i];
             }
@@ -1719,7 +1719,7 @@ namespace data_melrolix
         }
         public bool Ch_saleMonth(int month)
         {
-            if (month + 1 == FLOORNUM_MAX - 4 || month + 1 == FLOORNUM_MAX)
+            if (month + 1 == 8 || month + 1 == 12)
             {
                 return true;
             }
@@ -1754,7 +1754,7 @@ namespace data_melrolix
             {
                 return clerk_id[2];
             }
-            else if (floor >= 9 && floor <= FLOORNUM_MAX)
+            else if (floor >= 9 && floor <= 12)
             {
                 return clerk_id[1];
             }
@@ -1972,7 +1972,7 @@ namespace data_melrolix
             {
                 TenantData t_data = (TenantData)tenantData_v.ElementAt(i);
                 income = 0;
-                for (int j = 0; j < FLOORNUM_MAX; j++)
+                for (int j = 0; j < 12; j++)
                 {
                     income += t_data.report_month_plus[0][j];
                 }
@@ -2396,7 +2396,7 @@ namespace data_melrolix
                 #endregion
                 #region 各月の人数
                 depart_topMonthIncome = StreamUtil.ReadInt(stream);
-                for (int i = 0; i < FLOORNUM_MAX; i++)
+                for (int i = 0; i < 12; i++)
                 {
                     depart_month_numCostomer[i] = StreamUtil.ReadInt(stream);
                 }
