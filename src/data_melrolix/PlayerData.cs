@@ -648,11 +648,11 @@ namespace data_melrolix
             TenantData t_data = null;
             //天候を変化 new で天候を通達
             SetNowWeather();
-            if (now_weather == 2)
+            if (now_weather == WEATHER_RAIN)
             {
                 apdat_.frmTest_.Regist_topHelp(WEATHER_COMMENT_RAIN[GameUtil.Random(WEATHER_COMMENT_RAIN.Length)], 120);
             }
-            else if (now_weather == 3)
+            else if (now_weather == WEATHER_SNOW)
             {
                 apdat_.frmTest_.Regist_topHelp(WEATHER_COMMENT_SNOW[GameUtil.Random(WEATHER_COMMENT_SNOW.Length)], 120);
             }
@@ -690,7 +690,7 @@ namespace data_melrolix
             apdat_.frmTest_.Regist_topHelp("維持費を支払い在庫を補充しました", 60);
             for (int i = 0; i < clerk_id.Length; i++)
             {
-                if (clerk_id[i] == -1)
+                if (clerk_id[i] == CLERK_ID_NONE)
                 {
                     continue;
                 }
@@ -917,12 +917,12 @@ namespace data_melrolix
 		    }
 		    int next_dataMonth = (apdat_.save_.ints[2] + 1) % 12;
 		    //次の月が3(冬)の場合は50パーセントの確率で大雨を雪にする
-		    if(next_weather == 2 && GetSeason(next_dataMonth) == SEASON_WINTER && GameUtil.Random(100) < 50) {
+		    if(next_weather == WEATHER_RAIN && GetSeason(next_dataMonth) == SEASON_WINTER && GameUtil.Random(100) < 50) {
 			    next_weather = WEATHER_SNOW;
 		    }
 		    //ゲーム開始から2回目のリセットまでは雰囲気を晴れか曇りにさせる。
 		    if(apdat_.save_.ints[1] + 1 <= 2) {
-			    if(next_weather == 2 || next_weather == 3) {
+			    if(next_weather == WEATHER_RAIN || next_weather == WEATHER_SNOW) {
 				    next_weather = WEATHER_CLOUD;
 			    }
 		    }
