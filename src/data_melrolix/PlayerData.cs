@@ -1986,13 +1986,11 @@ namespace data_melrolix
         }
         public void DrawNumImage_commnma(Graphics g, long value, int dx, int dy)
         {
-            int dis = 0;
-            apdat_.DrawNumImageCoommnma(g, 6, value, dx + dis, dy, 0, 4);
+            apdat_.DrawNumImageCoommnma(g, 6, value, dx, dy, 0, 4);
         }
         public void DrawMoneyNumImage_commnma(Graphics g, long value, int dx, int dy)
         {
-            int dis = 0;
-            apdat_.DrawMoneyNumImageCoommnma(g, 6, value, dx + dis, dy, 0, 4);
+            apdat_.DrawMoneyNumImageCoommnma(g, 6, value, dx, dy, 0, 4);
         }
         public bool ChTenantExistDepart(int model_id)
         {
@@ -2045,7 +2043,7 @@ namespace data_melrolix
         public const float MULTI_DISCOVER_TENANT = 1000f;
         public void SetClearPoint()
         {
-            clear_point[CPOINT_ENDMONEY][0] = (long)apdat_.save_.lngs[0];
+            clear_point[CPOINT_ENDMONEY][0] = apdat_.save_.lngs[0];
             clear_point[CPOINT_ENDMONEY][1] = (long)(clear_point[CPOINT_ENDMONEY][0] * MULTI_ENDMONEY);
             form.SubForm.CreateCustomerList(2);
             clear_point[CPOINT_NUMREGULAR][0] = form.SubForm.customer_v.Size();
@@ -2512,7 +2510,7 @@ namespace data_melrolix
 flg_middleWindow = StreamUtil.ReadBoolean(stream);
 cnt_middleWindow = StreamUtil.ReadInt(stream);
 mode_middleWindow = StreamUtil.ReadInt(stream);
-Log.Info("flg_middleWindow = " + flg_middleWindow + ", cnt_middleWindow = " + cnt_middleWindow + ", mode_middleWindow = " + mode_middleWindow, (Exception)null);
+Log.Info("flg_middleWindow = " + flg_middleWindow + ", cnt_middleWindow = " + cnt_middleWindow + ", mode_middleWindow = " + mode_middleWindow, null);
 #endregion
 #region マップ図鑑
 int size = StreamUtil.ReadInt(stream);
