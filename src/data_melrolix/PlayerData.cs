@@ -874,7 +874,7 @@ namespace data_melrolix
             {
                 return 0;
             }
-            int retrun_number = 0;
+            int return_number = 0;
             bool noMatch = false;
             while (true)
             {
@@ -883,7 +883,7 @@ namespace data_melrolix
                 for (int i = 0; i < tenant_v.Size(); i++)
                 {
                     i_data = (JInteger)tenant_v.ElementAt(i);
-                    if (retrun_number == i_data.IntValue())
+                    if (return_number == i_data.IntValue())
                     {
                         noMatch = false;
                         break;
@@ -893,9 +893,9 @@ namespace data_melrolix
                 {
                     break;
                 }
-                retrun_number++;
+                return_number++;
             }
-            return retrun_number;
+            return return_number;
         }
 	    private void ChangeWeather()
 	    {
@@ -1617,7 +1617,7 @@ namespace data_melrolix
         public int GetDepartRanking(TenantData t_data)
         {
             int resultEva = 0;
-            int evaIncome, evaTopic, evaBirthday;
+            int evaIncome, evaQuality, evaTopic;
             int range = ranking_step;
             if (range > apdat_.ranking_eva.Length - 1)
             {
@@ -1631,13 +1631,13 @@ namespace data_melrolix
                 income += t_data.report_month_plus[0][i];
             }
             evaIncome = GameUtil.RateConvert(income, eva.eva_income_[0], eva.eva_income_[1], 0, 100, true);
-            evaTopic = GameUtil.RateConvert(GameUtil.ConvertGameEva(t_data.GetQuality()), eva.eva_quality[0], eva.eva_quality[1], 0, 100, true);
-            evaBirthday = GameUtil.RateConvert(GameUtil.ConvertGameEva(t_data.GetTopic()), eva.eva_topic[0], eva.eva_topic[1], 0, 100, true);
+            evaQuality = GameUtil.RateConvert(GameUtil.ConvertGameEva(t_data.GetQuality()), eva.eva_quality[0], eva.eva_quality[1], 0, 100, true);
+            evaTopic = GameUtil.RateConvert(GameUtil.ConvertGameEva(t_data.GetTopic()), eva.eva_topic[0], eva.eva_topic[1], 0, 100, true);
             float value1 = 0.6f;
             float value2 = 0.2f;
             float value3 = 0.2f;
 
-            resultEva = (int)((value1 * evaIncome + value2 * evaTopic + value3 * evaBirthday) / (value1 + value2 + value3));
+            resultEva = (int)((value1 * evaIncome + value2 * evaQuality + value3 * evaTopic) / (value1 + value2 + value3));
             int maxPoint = 100;
             if (ranking_step == 4)
             {
@@ -1847,15 +1847,15 @@ namespace data_melrolix
 
         public void SetDepartSharePoint()
         {
-            int[] areEva = GetAreaEva();
-            int parameter = areEva[3];
+            int[] areaEva = GetAreaEva();
+            int parameter = areaEva[3];
             Rival rival = Rival.GetInstance();
             int den0 = rival.eva_[0] + rival.strong_[0] + rival.decline_;
             int den1 = rival.eva_[1] + rival.strong_[1] + rival.decline_;
             int den2 = rival.eva_[2] + rival.strong_[2] + rival.decline_;
-            depart_share[0] = GameUtil.RateConvert(areEva[0], den0 - parameter, den0 + parameter, 20, 100, true);
-            depart_share[1] = GameUtil.RateConvert(areEva[1], den1 - parameter, den1 + parameter, 20, 100, true);
-            depart_share[2] = GameUtil.RateConvert(areEva[2], den2 - parameter, den2 + parameter, 20, 100, true);
+            depart_share[0] = GameUtil.RateConvert(areaEva[0], den0 - parameter, den0 + parameter, 20, 100, true);
+            depart_share[1] = GameUtil.RateConvert(areaEva[1], den1 - parameter, den1 + parameter, 20, 100, true);
+            depart_share[2] = GameUtil.RateConvert(areaEva[2], den2 - parameter, den2 + parameter, 20, 100, true);
             rival.rival_share[0][0] = 100 - depart_share[0];
             rival.rival_share[0][1] = 100 - depart_share[1];
             rival.rival_share[0][2] = 100 - depart_share[2];
@@ -1867,8 +1867,8 @@ namespace data_melrolix
                 return flg_rup;
             }
             RankingEva eva = apdat_.ranking_eva[depart_lv];
-            int incom = player_income[ch_year][1][ch_month][0];
-            if (incom >= eva.monthRankUp_term_income)
+            int income = player_income[ch_year][1][ch_month][0];
+            if (income >= eva.monthRankUp_term_income)
             {
                 flg_rup[0] = true;
             }
