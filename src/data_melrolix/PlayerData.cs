@@ -288,7 +288,7 @@ namespace data_melrolix
          */
         public static int depart_popularPoint;
         public int[] depart_kindPoint = new int[7];//部門ふんいき算出用
-        public int[] depart_kindParsent = new int[7];
+        public int[] depart_kindPercent = new int[7];
         public int[] depart_share = new int[3];
         //人気変化したきのエフェクト用
         public int depart_efPup_index = 0;
@@ -466,7 +466,7 @@ namespace data_melrolix
                 customer_find[i] = false;
                 if (bririlin.unity.util.BitUtil.Check(apdat_.customer[i].flag_, 1))
                 {
-                    DiscovertCustomer(apdat_.customer[i]);
+                    DiscoverCustomer(apdat_.customer[i]);
                 }
             }
             clerk_find = new bool[apdat_.clerk.Length];
@@ -1083,7 +1083,7 @@ namespace data_melrolix
             }
             getModelOrder_v.RemoveElement(new JInteger(lost_model.id_));
         }
-        public void DiscovertCustomer(Customer new_customer)
+        public void DiscoverCustomer(Customer new_customer)
         {
             customer_find[new_customer.id_] = true;
         }
@@ -1792,7 +1792,7 @@ namespace data_melrolix
             for (int i = 0; i < 7; i++)
             {
                 depart_kindPoint[i] = 0;
-                depart_kindParsent[i] = 0;
+                depart_kindPercent[i] = 0;
             }
             int depart_kindPoint_all = 0;
             for (int i = 0; i < tenantData_v.Size(); i++)
@@ -1808,7 +1808,7 @@ namespace data_melrolix
                 depart_kindPoint[model_kind] += value;
                 depart_kindPoint_all += value;
             }
-            for (int i = 0; i < depart_kindParsent.Length; i++)
+            for (int i = 0; i < depart_kindPercent.Length; i++)
             {
 
                 if (i == 6)
@@ -1817,11 +1817,11 @@ namespace data_melrolix
                 }
                 if (depart_kindPoint_all == 0)
                 {
-                    depart_kindParsent[i] = 0;
+                    depart_kindPercent[i] = 0;
                 }
                 else
                 {
-                    depart_kindParsent[i] = depart_kindPoint[i] * 100 / depart_kindPoint_all;
+                    depart_kindPercent[i] = depart_kindPoint[i] * 100 / depart_kindPoint_all;
                 }
             }
         }
@@ -1984,11 +1984,11 @@ namespace data_melrolix
             }
             return (TenantData)tenantData_v.ElementAt(get_id);
         }
-        public void DrawNumImage_commnma(Graphics g, long value, int dx, int dy)
+        public void DrawNumImage_comma(Graphics g, long value, int dx, int dy)
         {
             apdat_.DrawNumImageCoommnma(g, 6, value, dx, dy, 0, 4);
         }
-        public void DrawMoneyNumImage_commnma(Graphics g, long value, int dx, int dy)
+        public void DrawMoneyNumImage_comma(Graphics g, long value, int dx, int dy)
         {
             apdat_.DrawMoneyNumImageCoommnma(g, 6, value, dx, dy, 0, 4);
         }
@@ -2226,9 +2226,9 @@ namespace data_melrolix
             {
                 StreamUtil.WriteInt(os, depart_kindPoint[i]);
             }
-            for (int i = 0; i < depart_kindParsent.Length; i++)
+            for (int i = 0; i < depart_kindPercent.Length; i++)
             {
-                StreamUtil.WriteInt(os, depart_kindParsent[i]);
+                StreamUtil.WriteInt(os, depart_kindPercent[i]);
             }
             for (int i = 0; i < depart_share.Length; i++)
             {
@@ -2420,9 +2420,9 @@ namespace data_melrolix
                 {
                     depart_kindPoint[i] = StreamUtil.ReadInt(stream);
                 }
-                for (int i = 0; i < depart_kindParsent.Length; i++)
+                for (int i = 0; i < depart_kindPercent.Length; i++)
                 {
-                    depart_kindParsent[i] = StreamUtil.ReadInt(stream);
+                    depart_kindPercent[i] = StreamUtil.ReadInt(stream);
                 }
                 for (int i = 0; i < depart_share.Length; i++)
                 {
