@@ -270,7 +270,7 @@ namespace game_melrolix
 			            sf.human_id = scope_obj.id;
 					}
 					else if( scope_obj.c_data.regular_info == 0/*CustomerData.REGULAR_NORMAL*/ ){
-						form.SubForm sf = new form.SubForm(54,scope_obj.c_data.id_);
+						form.SubForm sf = new form.SubForm(SubForm.TYPE_CUSTOMER_ITIGEN_INFO,scope_obj.c_data.id_);
 			            apdat_.frmTest_.Push(sf);
 			            sf.human_id = scope_obj.id;
 					}
@@ -329,7 +329,7 @@ namespace game_melrolix
 				            apdat_.frmTest_.Push(sf);
 				        }else
 				        if( human_k.c_data.regular_info == 0/*CustomerData.REGULAR_NORMAL*/ ){
-				        	form.SubForm sf = new form.SubForm(55,human_k.c_data.id_);
+				        	form.SubForm sf = new form.SubForm(SubForm.TYPE_CUSTOMER_ITIGEN_INFO_DEPART,human_k.c_data.id_);
 				            sf.human_id = human_k.id;
 				            apdat_.frmTest_.Push(sf);
 				        }else
@@ -351,7 +351,7 @@ namespace game_melrolix
 			            apdat_.frmTest_.Push(sf);
 			        }else
 			        if( human_k.c_data.regular_info == 0/*CustomerData.REGULAR_NORMAL*/ ){
-			        	form.SubForm sf = new form.SubForm(55,human_k.c_data.id_);
+			        	form.SubForm sf = new form.SubForm(SubForm.TYPE_CUSTOMER_ITIGEN_INFO_DEPART,human_k.c_data.id_);
 			            sf.human_id = human_k.id;
 			            apdat_.frmTest_.Push(sf);
 			        }else
