@@ -375,7 +375,7 @@ namespace game_melrolix
 				int adr_y = cursor_address[1];
 
 				bool isHit_base= false;
-				if( adr_x < 0 || adr_x >= 30 || adr_y < 0 ||  adr_y >= 20 ){
+				if( adr_x < 0 || adr_x >= Map.HOUSE_NUM || adr_y < 0 ||  adr_y >= Map.FLOOR_NUM ){
 				}else{
 					Tenant _tenant = Map.GetInstance().tenant[adr_y][adr_x];
 					if( _tenant.flg_exist && _tenant.chip_tenant != null ){
