@@ -979,8 +979,8 @@ namespace game_melrolix
 		/// グローバル座標から画面座標へ変換
 		/// </summary>
 		public static void ConvertGlobalToScreen(Vector3D global_pos, Vector3D screen_pos){
-			float x = GameUtil.RateConvert( global_pos.x, MAP_GLOBAL_LEFT, MAP_GLOBAL_RIGHT, (float)MAP_SCREEN_LEFT, (float)MAP_SCREEN_RIGHT, false );
-			float y = GameUtil.RateConvert( global_pos.y, MAP_GLOBAL_TOP, MAP_GLOBAL_BOTTOM, (float)MAP_SCREEN_TOP, (float)MAP_SCREEN_BOTTOM, false );
+			float x = GameUtil.RateConvert( global_pos.x, MAP_GLOBAL_LEFT, MAP_GLOBAL_RIGHT, MAP_SCREEN_LEFT, MAP_SCREEN_RIGHT, false );
+			float y = GameUtil.RateConvert( global_pos.y, MAP_GLOBAL_TOP, MAP_GLOBAL_BOTTOM, MAP_SCREEN_TOP, MAP_SCREEN_BOTTOM, false );
 			// 高さによる見かけ上の差も算出
 			y += GameUtil.RateConvert( global_pos.z, 0, MAP_GLOBAL_Z_DIS, 0, 16, false );
 			screen_pos.x = x;
@@ -1183,7 +1183,7 @@ namespace game_melrolix
             modosuYSpeed = ys;
         }
         public static void SetModosuSpeed(int xys) {
-            SetModosuSpeed((float)xys,(float)xys);
+            SetModosuSpeed(xys,xys);
         }
 
         /// <summary>
@@ -1200,7 +1200,7 @@ namespace game_melrolix
 			int cal_limit_bottom = Camera.limit_bottom-Camera.CURSOR_MOVE_Y_DOWN + 120;
 
             if (pos.x < cal_limit_left) {
-                modosuXSpeed = cal_limit_left - (float)pos.x;
+                modosuXSpeed = cal_limit_left - pos.x;
                 modosuXSpeed /= 6;
             }
             if( pos.y > cal_limit_top ){
