@@ -968,7 +968,7 @@ namespace game_melrolix
 		///<summary>
 		/// カーソル画像のドラッグを描画しない
 		/// </summary>
-		public void SetDrawCusrsorNo(){
+		public void SetDrawCursorNo(){
 			flg_drawCursorNo = true;
 		}
 		public bool GetDrawCursorNo(){
@@ -1040,8 +1040,8 @@ namespace game_melrolix
 		/// スクリーン座標から画面座標へ変換
 		/// </summary>
 		private static int[] convertScreenToCamera2_tmp = new int[2];
-		public static int[] ConvertScreenToCamera(Vector3D global_pos){
-			ConvertScreenToCamera(global_pos, temp);
+		public static int[] ConvertScreenToCamera(Vector3D screen_pos){
+			ConvertScreenToCamera(screen_pos, temp);
 			int[] ret_pos = convertScreenToCamera2_tmp;
 			ret_pos[0] = (int)temp.x;
 			ret_pos[1] = (int)temp.y;
