@@ -902,8 +902,6 @@ namespace game_melrolix
 				// カメラ移動域の下端を設定
 				int cal_limit_bottom2 = Camera.limit_bottom-Camera.CURSOR_MOVE_Y_DOWN;
 			//カーソルサイズ変更に当たり判定とカメラサイズは影響しない
-			int threshold_x = 120;
-			int threshold_y = 120;
 				//カーソル位置左制限
 				if( cursor_pos.x < ( cal_limit_left2 + CURSOR_LIMIT_OFF[2] ) ){
 					cursor_pos.x =  cal_limit_left2 + CURSOR_LIMIT_OFF[2];
@@ -994,7 +992,6 @@ namespace game_melrolix
 			int y = (int)screen_pos.y + 120 - (int)pos.y;
 			// 上下反転
 			y = 240-y;
-			int zoom = TestForm.scale_ / 8;
 			camera_pos.x = x;
 			camera_pos.y = y;
 		}
@@ -1005,7 +1002,6 @@ namespace game_melrolix
 			camera_pos[1] = screen_pos[1] + 120 - (int)pos.y;
 			// 上下反転
 			camera_pos[1] = 240-camera_pos[1];
-			int zoom = TestForm.scale_ / 8;
 			return camera_pos;
 		}
 		
