@@ -73,7 +73,7 @@ namespace form
 
         private bool isSend;
         public BootForm()
-            : base(STATE_BOOT)
+            : base(0)
         {          
         }
 
