@@ -726,7 +726,6 @@ namespace form
             if (userData.EndsWith(","))  userData += '0';
             if (userData.IndexOf(",,") != -1)
             {
-                int ix = userData.IndexOf(",,");
                 userData = StringUtil.Replace(userData, ",,", ",0,");
             }
 
