@@ -1,6 +1,7 @@
 namespace form
 {
 	using Graphics = bririlin.unity.ui.Graphics;
+	using Canvas = bririlin.unity.ui.Canvas;
 	using Font = bririlin.unity.ui.Font;
 	using FormBase = bririlin.unity.form.FormBase;
 	using ResourceManager = bririlin.unity.ui.ResourceManager;
@@ -65,15 +66,15 @@ namespace form
 
 			if (state_ == STATE_TOP)
 			{
-				if (canvas_.CheckKeyRepeat(65536))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 				{
 					page_ = (page_ - 1 + PAGE_MAX) % PAGE_MAX;
 				}
-				else if (canvas_.CheckKeyRepeat(262144))
+				else if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 				{
 					page_ = (page_ + 1) % PAGE_MAX;
 				}
-				else if (apdat_.IsPushSoftLabel(3))
+				else if (apdat_.IsPushSoftLabel(main.AppData.SLABEL_BACK))
 				{
 					return formMan_.Pop();
 				}
