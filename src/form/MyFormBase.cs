@@ -241,7 +241,7 @@ namespace form {
         }
 
 		/// <summary>
-		/// 数値の長さを足りない分だけスペースで埋めて返す [02/13].
+		/// 数値の長さを足りない分だけスペースで埋めて返す
 		/// </summary>
 		/// <param name="v"> 数値 </param>
 		/// <param name="len"> 最大長 </param>
@@ -252,7 +252,7 @@ namespace form {
         }
 
 		/// <summary>
-		/// 数値の長さを足りない分だけ指定の文字で埋めて返す [02/13]
+		/// 数値の長さを足りない分だけ指定の文字で埋めて返す
 		/// </summary>
 		/// <param name="v"> 数値 </param>
 		/// <param name="len"> 最大長 </param>
@@ -501,7 +501,7 @@ namespace form {
 		/// <returns> タッチ値とタッチ情報を合体した数値 </returns>
 		public int Tv(int type, int value)
 		{
-			return (int)(type | (short)value & 0xFFFF);
+			return type | (short)value & 0xFFFF;
 		}
 
 		/// <summary>
