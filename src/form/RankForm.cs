@@ -3,7 +3,6 @@ namespace form
 	using Graphics = bririlin.unity.ui.Graphics;
 	using Canvas = bririlin.unity.ui.Canvas;
 	using Font = bririlin.unity.ui.Font;
-	using FormBase = bririlin.unity.form.FormBase;
 	using ResourceManager = bririlin.unity.ui.ResourceManager;
 	using RecordStore = bririlin.unity.io.RecordStore;
 	using Language = bririlin.unity.util.Language;
@@ -90,14 +89,9 @@ namespace form
 			int titleHeight = 0;
 			if (MyFormBase.view_.GetGameWidth() > 240 || MyFormBase.view_.GetGameHeight() > 240)
 			{
-				FormBase form = formMan_.GetForm(0);
-				int formId = form.GetId();
-
 				sideSpace += (MyFormBase.view_.GetGameWidth() - 240) / 2;
 				titleHeight += (MyFormBase.view_.GetGameHeight() - 240) / 2;
 			}
-
-			FormBase formTop = formMan_.GetTopForm();
 
 			g.SetOrigin(sideSpace, titleHeight);
 
