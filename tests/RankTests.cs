@@ -1,4 +1,4 @@
-// 仕事13：ハイスコア（体験版の案内、2ページ、スコアの段階ごとの建物）
+// ハイスコア（体験版の案内、2ページ、スコアの段階ごとの建物）
 using bririlin.common.cfg;
 using form;
 using main;

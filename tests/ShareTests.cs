@@ -1,4 +1,4 @@
-// 仕事15：共有（画面写真と文を共有シートの代役へ）
+// 共有（画面写真と文を共有シートの代役へ）
 using System.IO;
 using System.Linq;
 using ext.util;

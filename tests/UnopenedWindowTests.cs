@@ -1,4 +1,4 @@
-// 何からも開かれないが、最初のコミットの Update に動きのあるウィンドウ
+// 何からも開かれないが、Update に動きのあるウィンドウ
 using data_melrolix;
 using form;
 using game_melrolix;

@@ -1,4 +1,4 @@
-// 仕事8：ダイアログと会話　仕事10：遊び方、バザール通信、スコア、イベント、テナント発見
+// ダイアログと会話、遊び方、バザール通信、スコア、イベント、テナント発見
 using data_melrolix;
 using form;
 using main;
@@ -13,7 +13,7 @@ namespace tests
 			return System.Linq.Enumerable.Last(g.out_.ToString().Split('\n'), l => l.StartsWith("[sound] volume")).TrimEnd();
 		}
 
-		//------- 仕事8 -------
+		//------- ダイアログと会話 -------
 		[Fact]
 		public void DialogChoiceComesBackAsItsResultAndBackGivesMinusOne()
 		{
@@ -53,7 +53,7 @@ namespace tests
 			}
 		}
 
-		//------- 仕事10 -------
+		//------- 遊び方、バザール通信、スコア、イベント、テナント発見 -------
 		[Fact]
 		public void ManualPagesDownToTheCreditsAndEnterCloses()
 		{

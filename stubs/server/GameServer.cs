@@ -10,7 +10,7 @@ using System.Threading;
 
 namespace server
 {
-	// Protocol (API.md):
+	// Protocol:
 	//   GET regist?a=&b=               -> "OK\n<newest>\n<user id>\n"
 	//   GET dl?file=<name>             -> int32 BE record count, then per record int32 BE length + bytes; unknown -> 404
 	//   GET score?ids=<ids>&user=<id>  -> "OK\n<s0>,<s1>\n"
