@@ -275,9 +275,9 @@ namespace form
 			table[8] = new int[] { 19, AppData.SLABEL_BACK };
 			// 戻るのないウィンドウ
 			foreach (int type in new int[] { 14, 15, 16, 20, 23, 24, 25, 34, 35, 38, 39 }) table[type] = new int[] { 0, 0 };
-			table[19] = new int[] { TYPE_CUSTOMER_REGULAR_INFO, AppData.SLABEL_BACK };
-			table[TYPE_SKILL_ALL] = new int[] { TYPE_CUSTOMER_APART_LIST, AppData.SLABEL_BACK };
-			table[TYPE_SKILL_EQUIP] = new int[] { TYPE_CUSTOMER_LIST, AppData.SLABEL_BACK };
+			table[19] = new int[] { 52, AppData.SLABEL_BACK };
+			table[TYPE_SKILL_ALL] = new int[] { 51, AppData.SLABEL_BACK };
+			table[TYPE_SKILL_EQUIP] = new int[] { 50, AppData.SLABEL_BACK };
 			return table;
 		}
 

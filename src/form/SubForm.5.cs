@@ -79,13 +79,13 @@ namespace form
 				// テナント発見イベント
 				ChipModel model = apdat_.chipModels_K_[value1_];
 				apdat_.DrawWindow(g, 204, 176, 0, "イベント");
-				apdat_.DrawBox(g, 26, TYPE_CUSTOMER_REGULAR_INFO, 215, 202);
+				apdat_.DrawBox(g, 26, 52, 215, 202);
 				g.DrawImage(apdat_.resCom_.img[model.img_], 120 - 16 * model.size_yoko_, 66);
 				g.SetColor(SC_WINDOW_BLACK);
 				g.DrawString("新しいテナント", 120, 110, 2);
 				g.DrawString(LT("「<0>」を発見!!", model.name_), 120, 126, 2);
-				Draw_miniC(g, 0, TYPE_SERVICE_INTRODUCE);
-				Draw_miniC(g, 1, TYPE_AREA_RIVAL_INFO);
+				Draw_miniC(g, 0, 45);
+				Draw_miniC(g, 1, 65);
 				Draw_miniC(g, 2, 175);
 				Draw_miniC(g, 3, 195);
 				if (frame_ >= 40 && frame_ % 40 > 20)
@@ -448,7 +448,7 @@ namespace form
 		{
 			err_method = "update2()";
 			frame_ = (frame_ + 1) % int.MaxValue;
-			bool enter = canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_AREA_BATTLE);
+			bool enter = canvas_.CheckKeyPulse(Canvas.KEY_ENTER) || Config.DEBUG_CMD && canvas_.CheckKeyState(64);
 			if (type_ == 16)
 			{
 				//

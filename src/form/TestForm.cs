@@ -278,7 +278,7 @@ namespace form
 				return;
 			}
 			ChipModel model = moveTenant_.chip_tenant != null ? moveTenant_.chip_tenant : moveTenant_.chip_step;
-			int NEED_MONEY = SubForm.TYPE_CUSTOMER_LIST; // 建設一覧の配置替えの値段
+			int NEED_MONEY = 50; // 建設一覧の配置替えの値段
 			if (NEED_MONEY > apdat_.save_.lngs[0])
 			{
 				Push("資金が足りません");

@@ -103,10 +103,10 @@ namespace main
 			labels[3] = "戻る";
 			labels[7] = "ｾｰﾌﾞ";
 			labels[19] = "HP";
-			labels[SubForm.TYPE_SERVICE_DEVELOP] = "切替";
-			labels[SubForm.TYPE_CUSTOMER_LIST] = "外す";
-			labels[SubForm.TYPE_CUSTOMER_APART_LIST] = "説明";
-			labels[SubForm.TYPE_CUSTOMER_REGULAR_INFO] = "詳細";
+			labels[44] = "切替";
+			labels[50] = "外す";
+			labels[51] = "説明";
+			labels[52] = "詳細";
 			labels[56] = "導入";
 			labels[57] = "停止";
 			return labels;
