@@ -28,7 +28,7 @@ namespace data_melrolix
 		public int[] service_id = new int[SLOT_MAX];
 		public bool[] service_onOff = new bool[SLOT_MAX];
 		public int[] tenant_bonusParam = new int[6];    // [0]品質 [1]話題 [4]単価 [5]残りポイント
-		public int[][] report_month_plus = { new int[PlayerData.FLOORNUM_MAX], new int[PlayerData.FLOORNUM_MAX] };
+		public int[][] report_month_plus = { new int[12], new int[12] };
 		private int[] param_ = new int[5];                // [0]品質 [1]話題 [2]接客 [3]癒し [4]単価
 		private int serve_;
 
@@ -133,7 +133,7 @@ namespace data_melrolix
 		/// </summary>
 		public void Update_year()
 		{
-			for (int i = 0; i < PlayerData.FLOORNUM_MAX; i++)
+			for (int i = 0; i < 12; i++)
 			{
 				report_month_plus[1][i] = report_month_plus[0][i];
 				report_month_plus[0][i] = 0;
@@ -220,7 +220,7 @@ namespace data_melrolix
 			}
 			for (int i = 0; i < 2; i++)
 			{
-				for (int j = 0; j < PlayerData.FLOORNUM_MAX; j++)
+				for (int j = 0; j < 12; j++)
 				{
 					StreamUtil.WriteInt(os, report_month_plus[i][j]);
 				}
@@ -247,7 +247,7 @@ namespace data_melrolix
 			}
 			for (int i = 0; i < 2; i++)
 			{
-				for (int j = 0; j < PlayerData.FLOORNUM_MAX; j++)
+				for (int j = 0; j < 12; j++)
 				{
 					report_month_plus[i][j] = StreamUtil.ReadInt(s);
 				}

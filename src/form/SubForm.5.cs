@@ -56,7 +56,7 @@ namespace form
 				if (page_ < 2)
 				{
 					g.DrawString(page_ == 0 ? "今年の月別売上" : "去年の月別売上", 120, 32, 2);
-					for (int m = 0; m < PlayerData.FLOORNUM_MAX; m++)
+					for (int m = 0; m < 12; m++)
 					{
 						DrawParamRow(g, 50 + 14 * m, (m + 1) + "月", YEN("万円", p_data.player_income[page_][PlayerData.REPORT_TENANT][m][0]));
 					}
@@ -484,7 +484,7 @@ namespace form
 					if (month < 0)
 					{
 						year = 1;
-						month = PlayerData.FLOORNUM_MAX - 1;
+						month = 11;
 					}
 					monthRankUp_flg = (bool[])p_data.Ch_monthRankUp(year, month).Clone();
 				}
@@ -573,7 +573,7 @@ namespace form
 		private static int GetClerkSlot(int floor)
 		{
 			if (floor >= 5 && floor <= 8) return 2;
-			if (floor >= 9 && floor <= PlayerData.FLOORNUM_MAX) return 1;
+			if (floor >= 9 && floor <= 12) return 1;
 			if (floor >= 13 && floor <= 16) return 0;
 			return 3;
 		}
@@ -780,7 +780,7 @@ namespace form
 			{
 				plus = 0;
 				minus = 0;
-				for (int m = 0; m < PlayerData.FLOORNUM_MAX; m++)
+				for (int m = 0; m < 12; m++)
 				{
 					if (month != -1 && m != month) continue;
 					plus += p_data.player_income[year][i][m][0];

@@ -129,7 +129,7 @@ namespace form
 				{
 					save.ints[3] = 0;
 					save.ints[2]++;
-					if (save.ints[2] >= PlayerData.FLOORNUM_MAX)
+					if (save.ints[2] >= 12)
 					{
 						save.ints[2] = 0;
 						save.ints[1]++;
