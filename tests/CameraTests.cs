@@ -50,7 +50,7 @@ namespace tests
 			{
 				for (int house = 0; house < Map.HOUSE_NUM; house++)
 				{
-					Vector3D p = map.GetScreenPosFromAdress(house, floor, null);
+					Vector3D p = map.GetScreenPosFromAddress(house, floor, null);
 					Assert.Equal(new[] { house, floor }, map.GetAddressFromScreen(p.x, p.y + Map.CHIP_SIZE / 2, null));
 					// テナント一覧は左下 + 32 にカーソルを合わせる（少しずれても同じマス）
 					Assert.Equal(new[] { house, floor }, map.GetAddressFromScreen(p.x + Map.CHIP_SIZE - 0.5f, p.y + Map.CHIP_SIZE + 0.001f, null));

@@ -31,7 +31,7 @@ namespace data_melrolix
             apartArea_id_ = JInteger.ParseInt(s[5]);
             appearApart_taskId_ = JInteger.ParseInt(s[6]);
         }
-        public static void SetSpecislCharaId()
+        public static void SetSpecialCharaId()
         {
             Customer[] customer = main.AppData.GetInstance().customer;
             CLERK_OFFSET = 0;

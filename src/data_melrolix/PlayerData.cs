@@ -255,7 +255,7 @@ namespace data_melrolix
         /**********************年と月**************************/
         public int numCustomer_year;
         public int numCustomer_allTime;
-        public int[] depart_month_numCostomer = new int[12];
+        public int[] depart_month_numCustomer = new int[12];
         public int depart_charm;
         public int depart_topic;
         public int depart_serving;
@@ -656,7 +656,7 @@ namespace data_melrolix
             {
                 apdat_.frmTest_.Regist_topHelp(WEATHER_COMMENT_SNOW[GameUtil.Random(WEATHER_COMMENT_SNOW.Length)], 120);
             }
-            depart_month_numCostomer[apdat_.save_.ints[2]] = 0;
+            depart_month_numCustomer[apdat_.save_.ints[2]] = 0;
             for (int i = 0; i < tenantData_v.Size(); i++)
             {
                 t_data = (TenantData)tenantData_v.ElementAt(i);
@@ -950,7 +950,7 @@ namespace data_melrolix
         /*
          * 部門全体の数値を取る場合に使う
          * */
-        public void SetDapartData()
+        public void SetDepartData()
         {
             depart_charm = 0;
             depart_topic = 0;
@@ -1986,11 +1986,11 @@ namespace data_melrolix
         }
         public void DrawNumImage_comma(Graphics g, long value, int dx, int dy)
         {
-            apdat_.DrawNumImageCoommnma(g, 6, value, dx, dy, 0, 4);
+            apdat_.DrawNumImageComma(g, 6, value, dx, dy, 0, 4);
         }
         public void DrawMoneyNumImage_comma(Graphics g, long value, int dx, int dy)
         {
-            apdat_.DrawMoneyNumImageCoommnma(g, 6, value, dx, dy, 0, 4);
+            apdat_.DrawMoneyNumImageComma(g, 6, value, dx, dy, 0, 4);
         }
         public bool ChTenantExistDepart(int model_id)
         {
@@ -2201,9 +2201,9 @@ namespace data_melrolix
             #endregion
             #region 各月の人数
             StreamUtil.WriteInt(os, depart_topMonthIncome);
-            for (int i = 0; i < depart_month_numCostomer.Length; i++)
+            for (int i = 0; i < depart_month_numCustomer.Length; i++)
             {
-                StreamUtil.WriteInt(os, depart_month_numCostomer[i]);
+                StreamUtil.WriteInt(os, depart_month_numCustomer[i]);
             }
             #endregion
             #region 通過した年収
@@ -2396,7 +2396,7 @@ namespace data_melrolix
                 depart_topMonthIncome = StreamUtil.ReadInt(stream);
                 for (int i = 0; i < 12; i++)
                 {
-                    depart_month_numCostomer[i] = StreamUtil.ReadInt(stream);
+                    depart_month_numCustomer[i] = StreamUtil.ReadInt(stream);
                 }
                 #endregion
                 #region 通過した年収
@@ -2549,7 +2549,7 @@ nextRank_cnt = StreamUtil.ReadInt(stream);
 #endregion
 
 Camera.GetInstance().SetCameraLimitData();
-GetInstance().SetDapartData();
+GetInstance().SetDepartData();
 for (int i = 0; i < DEPART_EFPUP_NUM; i++)
 {
     depart_efPup[i] = new JampObj();

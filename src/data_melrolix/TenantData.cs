@@ -95,14 +95,14 @@ namespace data_melrolix
 			apdat.SubMoney(-price);
 			tenant_numCustomer++;
 			p_data.numCustomer_year++;
-			p_data.depart_month_numCostomer[month]++;
+			p_data.depart_month_numCustomer[month]++;
 			p_data.CntCustomerAllTime();
 
 			// 見つけた客の誰かが店内に来る
 			int index = GameUtil.Random(apdat.customer.Length);
 			if (p_data.customer_find[index] && !apdat.customer[index].flg_inDepart)
 			{
-				Vector3D pos = Map.GetInstance().GetScreenPosFromAdress(parent.house_number, parent.floor, null);
+				Vector3D pos = Map.GetInstance().GetScreenPosFromAddress(parent.house_number, parent.floor, null);
 				HumanManager.GetInstance().Appear(apdat.customer[index], pos);
 			}
 		}
@@ -179,7 +179,7 @@ namespace data_melrolix
 			tenant_lv++;
 			tenant_bonusParam[5] += 3;
 			SetParamData();
-			PlayerData.GetInstance().SetDapartData();
+			PlayerData.GetInstance().SetDepartData();
 			SubForm sf = new SubForm(SubForm.TYPE_TENANT_LVUP, model.id_);
 			sf.SetTenant(parent);
 			AppData.GetInstance().frmTest_.Push(sf);
@@ -193,7 +193,7 @@ namespace data_melrolix
 			return num_serviceEquip < SLOT_MAX && tenant_lv >= num_serviceEquip * 2;
 		}
 
-		public void Clik_slotRelease()
+		public void Click_slotRelease()
 		{
 			slot_release = BitUtil.On(slot_release, 1 << num_serviceEquip);
 			num_serviceEquip++;

@@ -558,7 +558,7 @@ namespace form
 				for (int ix = 0; ix < apdat_.customer.Length; ix++) {
 					 apdat_.customer [ix] = new Customer (ix, csvArray [ix]);
 				}
-                Customer.SetSpecislCharaId();
+                Customer.SetSpecialCharaId();
                 loadCnt_++;
 				//カスタマーコメント
                 csvArray = StringUtil.LoadStringArray(g00Jar, "customer_comment.txt");

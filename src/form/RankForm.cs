@@ -115,7 +115,7 @@ namespace form
 			long score_max_record = apdat_.GetHighScore();
 			if (page_ == 1)
 			{
-				score_record = apdat_.GettMoneyNetHighScore();
+				score_record = apdat_.GetMoneyNetHighScore();
 				score_max_record = apdat_.GetMoneyHighScore();
 			}
 

@@ -1274,7 +1274,7 @@ namespace form
 					{
 						// 選んだテナントにカメラを合わせる
 						data_melrolix.TenantData tenantData = (data_melrolix.TenantData)tenant_v.ElementAt(select_);
-						game_melrolix.Vector3D pos = game_melrolix.Map.GetInstance().GetScreenPosFromAdress(tenantData.parent.house_number, tenantData.parent.floor, update_tmp1);
+						game_melrolix.Vector3D pos = game_melrolix.Map.GetInstance().GetScreenPosFromAddress(tenantData.parent.house_number, tenantData.parent.floor, update_tmp1);
 						pos.x = pos.x + 16 * tenantData.parent.size_yoko[0];
 						pos.y = pos.y + 32f;
 						game_melrolix.Camera.GetInstance().SetAutoFocusMode(pos);
@@ -1553,7 +1553,7 @@ namespace form
 						tenarEx.service_id[select_] = ans;
 						// パラメータ算出
 						tenant.tenantData.SetParamData();
-						p_data.SetDapartData();
+						p_data.SetDepartData();
 					}
 				}
 				if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
@@ -1639,7 +1639,7 @@ namespace form
 					tenarEx.service_id[select_] = -1;
 					// パラメータ算出
 					tenant.tenantData.SetParamData();
-					p_data.SetDapartData();
+					p_data.SetDepartData();
 				}
 				else if (apdat_.IsPushSoftLabel(AppData.SLABEL_BACK))
 				{

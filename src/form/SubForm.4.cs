@@ -75,7 +75,7 @@ namespace form
 		public const int MANUAL_DIS = 25700;
 		public const int MANUAL_TIME = 1200;
 		public const int NEW_ZURE_Y = 4;
-		public const int ARROR_WIDTH = 80;
+		public const int ARROW_WIDTH = 80;
 		public const string BUTTONSTR_HAI_IIE = "はい|いいえ";
 
 		// 種類ごとのソフトキー {左, 右}（AppData.softLabels_ の番号）
@@ -109,7 +109,7 @@ namespace form
 		internal static readonly int SC_WINDOW_SELECT = Graphics.GetColorOfRGB(248, 193, 108);
 		internal static readonly int SC_BUILD_NAME = Graphics.GetColorOfRGB(20, 60, 120);
 		internal static readonly int SC_BUILD_PRICE_RED = Graphics.GetColorOfRGB(220, 0, 0);
-		internal static readonly int SC_BUILD_PRICE_BRACK = Graphics.GetColorOfRGB(30, 30, 30);
+		internal static readonly int SC_BUILD_PRICE_BLACK = Graphics.GetColorOfRGB(30, 30, 30);
 		internal static readonly int SC_BUILD_TAB_SELECT = Graphics.GetColorOfRGB(255, 255, 255);
 		internal static readonly int SC_BUILD_TAB_NOTSELECT = Graphics.GetColorOfRGB(60, 100, 160);
 

@@ -329,7 +329,7 @@ namespace form
 					int y = 62 + 22 * i;
 					DrawSelectRow(g, 18, y, 204, index, s.name_, 1);
 					g.DrawString(p_data.item_numHave[s.id_] + "/99", 164, y, 4);
-					g.SetColor(!sell && s.buy_price_ > apdat_.save_.lngs[0] ? SC_BUILD_PRICE_RED : SC_BUILD_PRICE_BRACK);
+					g.SetColor(!sell && s.buy_price_ > apdat_.save_.lngs[0] ? SC_BUILD_PRICE_RED : SC_BUILD_PRICE_BLACK);
 					g.DrawString(YEN("万円", sell ? GetSellPrice(s) : s.buy_price_), 212, y, 4);
 				}
 				g.SetColor(SC_WINDOW_BLACK);
@@ -601,7 +601,7 @@ namespace form
 			}
 			p_data.clerk_id[slot] = id;
 			if (id == PlayerData.CLERK_ID_NONE) return;
-			Vector3D pos = Map.GetInstance().GetScreenPosFromAdress(0, value1_, update_tmp1);
+			Vector3D pos = Map.GetInstance().GetScreenPosFromAddress(0, value1_, update_tmp1);
 			pos.x = camera_.cursor_pos.x;
 			hman.Appear(apdat_.customer[id], pos);
 		}
@@ -723,8 +723,8 @@ namespace form
 		private void AddPageArrows(Graphics g, int y, int key)
 		{
 			int d = loopCounter_ % 20 / 5;
-			GameView.AddTouch(g, 1, 120 - ARROR_WIDTH - 6 - d, y, apdat_.resCom2_.seb[11], 3, key);
-			GameView.AddTouch(g, 1, 120 + ARROR_WIDTH + 3 + d, y, apdat_.resCom2_.seb[11], 2, key + 2);
+			GameView.AddTouch(g, 1, 120 - ARROW_WIDTH - 6 - d, y, apdat_.resCom2_.seb[11], 3, key);
+			GameView.AddTouch(g, 1, 120 + ARROW_WIDTH + 3 + d, y, apdat_.resCom2_.seb[11], 2, key + 2);
 		}
 
 		//////////////////////////////////////////////////////////////

@@ -508,8 +508,8 @@ namespace form
 				}
 
 				apdat_.DrawWindow( g, 180 + shift, 180, 0, MyFormBase.LT("遊び方" ) + " " + (page_ + 1) + "/" + apdat_.manualTexts_.Length );
-				surface.GameView.AddTouch( g, 1, 135 - ARROR_WIDTH - 6 - (frame_ % 20) / 5 - shift/2, 37, apdat_.resCom2_.seb[11], 3, 16 );
-				surface.GameView.AddTouch( g, 1, 105 + ARROR_WIDTH + 3 + (frame_ % 20) / 5 + shift/2, 37, apdat_.resCom2_.seb[11], 2, 18 );
+				surface.GameView.AddTouch( g, 1, 135 - ARROW_WIDTH - 6 - (frame_ % 20) / 5 - shift/2, 37, apdat_.resCom2_.seb[11], 3, 16 );
+				surface.GameView.AddTouch( g, 1, 105 + ARROW_WIDTH + 3 + (frame_ % 20) / 5 + shift/2, 37, apdat_.resCom2_.seb[11], 2, 18 );
 				apdat_.DrawBox( g, 37 - shift/2, 55, 203+shift/2,202 );
 				if( page_ == apdat_.manualTexts_.Length - 1 ) { 
 					// クレジットページ
@@ -536,8 +536,8 @@ namespace form
 
 				// ページ切り替え矢印
 				if( pagesNum_ > 1 ) {
-					surface.GameView.AddTouch( g, 1, 120 - ARROR_WIDTH - 6 - frame_ % 20 / 5, 37, apdat_.resCom2_.seb[11], 3, 16 );
-					surface.GameView.AddTouch( g, 1, 120 + ARROR_WIDTH + 3 + frame_ % 20 / 5, 37, apdat_.resCom2_.seb[11], 2, 18 );
+					surface.GameView.AddTouch( g, 1, 120 - ARROW_WIDTH - 6 - frame_ % 20 / 5, 37, apdat_.resCom2_.seb[11], 3, 16 );
+					surface.GameView.AddTouch( g, 1, 120 + ARROW_WIDTH + 3 + frame_ % 20 / 5, 37, apdat_.resCom2_.seb[11], 2, 18 );
 				}
 
 				apdat_.DrawBox( g, 31, 82, 210, 209 );
@@ -711,7 +711,7 @@ namespace form
 						if( price > apdat_.save_.lngs[0] ) {
 							g.SetColor( SC_BUILD_PRICE_RED );
 						} else {
-							g.SetColor( SC_BUILD_PRICE_BRACK );
+							g.SetColor( SC_BUILD_PRICE_BLACK );
 						}
 						g.DrawString( MyFormBase.YEN("万円", price), windowX + 164 + (scroll ? -12 : 0), imgY + 18, 4 );
 						if( scroll ) { 
@@ -719,7 +719,7 @@ namespace form
 							else      g.DrawString( "-", windowX + 164 - 3, imgY + 18, 4 );
 						}
 					} else {
-						g.SetColor( SC_BUILD_PRICE_BRACK );
+						g.SetColor( SC_BUILD_PRICE_BLACK );
 						g.DrawString( MyFormBase.YEN("万円", price), windowX + 164, imgY + 18, 4 );
 					}
 
@@ -805,8 +805,8 @@ namespace form
 				}
 
 				// ▼ 矢印
-				surface.GameView.AddTouch( g, 18, tabX + ARROR_WIDTH + 10 - (loopCounter_%20)/5-5 -20, tabY + 31 + 4 - tabMarginY, apdat_.resCom2_.seb[11], 3, 16, TouchOption.Create().Margin(20,5,20,5));
-				surface.GameView.AddTouch( g, 18, tabX + ARROR_WIDTH + arrowDistance + (loopCounter_%20)/5 - 20, tabY + 31 + 4 - tabMarginY, apdat_.resCom2_.seb[11], 1, 18, TouchOption.Create().Margin(5,20,20,5));
+				surface.GameView.AddTouch( g, 18, tabX + ARROW_WIDTH + 10 - (loopCounter_%20)/5-5 -20, tabY + 31 + 4 - tabMarginY, apdat_.resCom2_.seb[11], 3, 16, TouchOption.Create().Margin(20,5,20,5));
+				surface.GameView.AddTouch( g, 18, tabX + ARROW_WIDTH + arrowDistance + (loopCounter_%20)/5 - 20, tabY + 31 + 4 - tabMarginY, apdat_.resCom2_.seb[11], 1, 18, TouchOption.Create().Margin(5,20,20,5));
 				
 				// ▼ 選んでいるもののカーソル
 				int centY = select_ - scrollValue_;

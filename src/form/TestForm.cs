@@ -241,7 +241,7 @@ namespace form
 			}
 			p_data.Cal_departSalePoint(PlayerData.SALEPID_BUILDTENANT, -1);
 			p_data.CalNumDepartObj();
-			p_data.SetDapartData();
+			p_data.SetDepartData();
 			buildEffectWait_ = 10;
 			Regist_topHelp(model.name_ + "を建てました", 3);
 		}
@@ -260,7 +260,7 @@ namespace form
 			p_data.LostTenant(model);
 			p_data.Cal_departSalePoint(PlayerData.SALEPID_DESTRUCT, 0);
 			p_data.CalNumDepartObj();
-			p_data.SetDapartData();
+			p_data.SetDepartData();
 			Regist_topHelp(model.name_ + "を撤去しました", 3);
 		}
 
@@ -369,7 +369,7 @@ namespace form
 			if (putModelId_ >= 0)
 			{
 				// 置く範囲
-				int[] pos = Camera.ConvertScreenToCamera(Map.GetInstance().GetScreenPosFromAdress(adr[0], adr[1], null));
+				int[] pos = Camera.ConvertScreenToCamera(Map.GetInstance().GetScreenPosFromAddress(adr[0], adr[1], null));
 				g.SetColor(Graphics.GetColorOfRGB(255, 255, 0));
 				g.DrawRect(pos[0], pos[1] - Map.CHIP_SIZE, apdat_.chipModels_K_[putModelId_].size_yoko_ * Map.CHIP_SIZE, Map.CHIP_SIZE);
 			}

@@ -398,7 +398,7 @@ namespace game_melrolix
 									_select_tenant.tenantData.Tenant_lvUp(_chip);
 								}else
 								if( _select_tenant.tenantData.ChSlotRelease() == true ){
-									_select_tenant.tenantData.Clik_slotRelease();
+									_select_tenant.tenantData.Click_slotRelease();
 								}else{
 
 									if( select_touch == false ||
@@ -1087,7 +1087,7 @@ namespace game_melrolix
 			int adr_top = 5 + PlayerData.now_FNum;
 			int adr_bottom = 5 - PlayerData.now_BFNum;
 
-			limit_pos_lt 	= Map.GetInstance().GetScreenPosFromAdress(adr_left, adr_top, limit_pos_lt);
+			limit_pos_lt 	= Map.GetInstance().GetScreenPosFromAddress(adr_left, adr_top, limit_pos_lt);
 			limit_left 		= (int)limit_pos_lt.x;
 			// カメラ移動域
 			limit_top 		= (int)limit_pos_lt.y;
@@ -1095,7 +1095,7 @@ namespace game_melrolix
 			limit_left_camera = (int)limit_pos_lt.x;
 			limit_top_camera = (int)limit_pos_lt.y;
 
-			limit_pos_rb 	= Map.GetInstance().GetScreenPosFromAdress(adr_right, adr_bottom, limit_pos_rb);
+			limit_pos_rb 	= Map.GetInstance().GetScreenPosFromAddress(adr_right, adr_bottom, limit_pos_rb);
 			limit_right 	= (int)limit_pos_rb.x;
 			limit_bottom 	= (int)limit_pos_rb.y;
 			
@@ -1105,7 +1105,7 @@ namespace game_melrolix
 			int push_y = (120 - CURSOR_MOVE_Y_DOWN) % 32;
 			int push_blockY = (120 - CURSOR_MOVE_Y_DOWN) / 32;
 
-			limit_pos_base = Map.GetInstance().GetScreenPosFromAdress(15, 5+push_blockY, limit_pos_base );
+			limit_pos_base = Map.GetInstance().GetScreenPosFromAddress(15, 5+push_blockY, limit_pos_base );
 			limit_pos_base.y += push_y;
 		}
 

@@ -40,7 +40,7 @@ namespace game_melrolix
 		/// <summary>
 		/// アドレスのマスの左下の画面座標（上が+）
 		/// </summary>
-		public Vector3D GetScreenPosFromAdress(int houseNumber, int floor, Vector3D result)
+		public Vector3D GetScreenPosFromAddress(int houseNumber, int floor, Vector3D result)
 		{
 			if (result == null) result = new Vector3D();
 			result.Set((houseNumber - 15) * CHIP_SIZE, (floor - 6) * CHIP_SIZE, 0);

@@ -148,7 +148,7 @@ namespace main
 			return sysSave_.lngs[2];
 		}
 
-		public long GettMoneyNetHighScore()
+		public long GetMoneyNetHighScore()
 		{
 			return sysSave_.lngs[3];
 		}
@@ -333,7 +333,7 @@ namespace main
 			g.DrawString(pre + value + post, x, y, b);
 		}
 
-		public void DrawNumImageCoommnma(Graphics g, int font, long value, int x, int y, int a, int b)
+		public void DrawNumImageComma(Graphics g, int font, long value, int x, int y, int a, int b)
 		{
 			g.DrawString(CommaSeparate(value), x, y, b);
 		}
@@ -343,7 +343,7 @@ namespace main
 			g.DrawString(MyFormBase.YEN("万円", value), x, y, b);
 		}
 
-		public void DrawMoneyNumImageCoommnma(Graphics g, int font, long value, int x, int y, int a, int b)
+		public void DrawMoneyNumImageComma(Graphics g, int font, long value, int x, int y, int a, int b)
 		{
 			g.DrawString(MyFormBase.YEN("万円", value), x, y, b);
 		}
@@ -408,7 +408,7 @@ namespace main
 			Map.GetInstance().Clear();
 			HumanManager.GetInstance().Clear();
 			Camera.GetInstance().Init();
-			p_data.SetDapartData();
+			p_data.SetDepartData();
 		}
 
 		public void SaveGame()
@@ -491,9 +491,9 @@ namespace main
 			int[] clerkFloor = { 13, 9, 5, 4 };
 			for (int i = 0; i < p_data.clerk_id.Length; i++)
 			{
-				if (p_data.clerk_id[i] != PlayerData.CLERK_ID_NONE) HumanManager.GetInstance().Appear(customer[p_data.clerk_id[i]], Map.GetInstance().GetScreenPosFromAdress(15, clerkFloor[i], null));
+				if (p_data.clerk_id[i] != PlayerData.CLERK_ID_NONE) HumanManager.GetInstance().Appear(customer[p_data.clerk_id[i]], Map.GetInstance().GetScreenPosFromAddress(15, clerkFloor[i], null));
 			}
-			p_data.SetDapartData();
+			p_data.SetDepartData();
 			p_data.CalNumDepartObj();
 		}
 
