@@ -75,7 +75,7 @@ namespace tests
 				g.CloseTalks().Press(Game.ENTER).Press(Game.ENTER);
 				g.Press(KEY_3);
 				SubForm sf = Assert.IsType<SubForm>(g.Top());
-				Assert.Equal(Dialog.BOX_DAY20_SCOPE1_CLERK, sf.type_);
+				Assert.Equal(SubForm.TYPE_CLERK_INFO, sf.type_);
 				Assert.Contains("さくら", g.Screen());
 
 				// セーブして、つづきから：さくらはまたフロアに立っている
@@ -85,7 +85,7 @@ namespace tests
 				g.Press(Game.ENTER).WaitFor<TestForm>(1);
 				g.Press(KEY_3);
 				sf = Assert.IsType<SubForm>(g.Top());
-				Assert.Equal(Dialog.BOX_DAY20_SCOPE1_CLERK, sf.type_);
+				Assert.Equal(SubForm.TYPE_CLERK_INFO, sf.type_);
 				Assert.Contains("さくら", g.Screen());
 
 				g.Press(Game.SOFT2);

@@ -1,15 +1,10 @@
 namespace form
 {
 	/// <summary>
-	/// フォームの番号と、端末のダイアログ（スタンドイン：出力する）
+	/// 端末のダイアログ（スタンドイン：出力する）
 	/// </summary>
 	public class Dialog
 	{
-		public const int BOX_TEST = 2;
-		public const int BOX_ADDRESULT = SubForm.TYPE_TENANT_INFO;
-		public const int BOX_DAY20_SCOPE1 = SubForm.TYPE_CUSTOMER_REGULAR_INFO;
-		public const int BOX_DAY20_SCOPE1_CLERK = 68;
-
 		private string title_;
 		private string text_;
 

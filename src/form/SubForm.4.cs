@@ -57,6 +57,7 @@ namespace form
 		public const int TYPE_AREA_RIVAL_INFO = 65;
 		public const int TYPE_CLERK_MANAGER = 66;
 		public const int TYPE_CLERK_SELECT_INFO = 67;   // 店員配置：置く店員を選ぶ（会話67はその説明）
+		public const int TYPE_CLERK_INFO = 68;
 		public const int TYPE_ADVERTISE = 69;
 		public const int TYPE_EVENT_DEPART_RANKUP = 71;
 		public const int TYPE_EVENT_PROJECT_BUSINESS = 72;

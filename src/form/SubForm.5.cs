@@ -439,7 +439,7 @@ namespace form
 				// 振る舞いのないウィンドウ：題と、お客・店員の名前
 				string text = null;
 				if (type_ >= TYPE_CUSTOMER_REGULAR_INFO && type_ <= TYPE_CUSTOMER_ITIGEN_INFO_DEPART) text = apdat_.customer[value1_].name_;
-				else if (type_ == Dialog.BOX_DAY20_SCOPE1_CLERK && clerk != null) text = clerk.name_;
+				else if (type_ == TYPE_CLERK_INFO && clerk != null) text = clerk.name_;
 				DrawPlainWindow(g, GetPlainTitle(), text);
 			}
 		}
@@ -698,7 +698,7 @@ namespace form
 				case TYPE_AREA_RIVAL_INFO: return "ライバル店";
 				case TYPE_CLERK_MANAGER:
 				case TYPE_CLERK_SELECT_INFO: return "店員";
-				case Dialog.BOX_DAY20_SCOPE1_CLERK: return "店員の情報";
+				case TYPE_CLERK_INFO: return "店員の情報";
 				case TYPE_ADVERTISE: return "宣伝";
 				case TYPE_EVENT_DEPART_RANKUP: return "ランクアップ!!";
 				case TYPE_EVENT_NEWREGULAR_BONUS: return "新しい常連客";

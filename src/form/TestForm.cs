@@ -40,7 +40,7 @@ namespace form
 		private List<string> helpTexts_ = new List<string>();
 		private List<int> helpTimes_ = new List<int>();
 
-		public TestForm() : base(Dialog.BOX_TEST)
+		public TestForm() : base(2)
 		{
 		}
 

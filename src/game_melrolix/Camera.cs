@@ -265,7 +265,7 @@ namespace game_melrolix
 				}
 				if( canvas_.CheckKeyPulse( Canvas.KEY_3 ) && scope_obj!=null ){
 					if( scope_obj.c_data.regular_info == 1/*CustomerData.REGULAR_PRE*/ ){
-						form.SubForm sf = new form.SubForm(Dialog.BOX_DAY20_SCOPE1,scope_obj.c_data.id_);
+						form.SubForm sf = new form.SubForm(SubForm.TYPE_CUSTOMER_REGULAR_INFO,scope_obj.c_data.id_);
 			            apdat_.frmTest_.Push(sf);
 			            sf.human_id = scope_obj.id;
 					}
@@ -276,7 +276,7 @@ namespace game_melrolix
 					}
 					else if( scope_obj.c_data.regular_info == 2/*CustomerData.REGULAR_CLERK*/ ){
 						SubForm.clerk = apdat_.clerk[scope_obj.clerk_id];
-						form.SubForm sf = new form.SubForm(form.Dialog.BOX_DAY20_SCOPE1_CLERK);
+						form.SubForm sf = new form.SubForm(SubForm.TYPE_CLERK_INFO);
 			            sf.human_id = scope_obj.id;
 			            apdat_.frmTest_.Push(sf);
 					}
@@ -324,7 +324,7 @@ namespace game_melrolix
 					if( flg_info == true ){
 						Human_K human_k = hman.human_k[hit_no];
 						if( human_k.c_data.regular_info == 1 /*CustomerData.REGULAR_PRE*/ ){
-							form.SubForm sf = new form.SubForm(Dialog.BOX_DAY20_SCOPE1,human_k.c_data.id_);
+							form.SubForm sf = new form.SubForm(SubForm.TYPE_CUSTOMER_REGULAR_INFO,human_k.c_data.id_);
 				            sf.human_id = human_k.id;
 				            apdat_.frmTest_.Push(sf);
 				        }else
@@ -335,7 +335,7 @@ namespace game_melrolix
 				        }else
 						if( human_k.c_data.regular_info == 2/*CustomerData.REGULAR_CLERK*/ ){
 							SubForm.clerk = apdat_.clerk[human_k.clerk_id];
-							form.SubForm sf = new form.SubForm(form.Dialog.BOX_DAY20_SCOPE1_CLERK);
+							form.SubForm sf = new form.SubForm(SubForm.TYPE_CLERK_INFO);
 				            sf.human_id = human_k.id;
 				            apdat_.frmTest_.Push(sf);
 						}
@@ -346,7 +346,7 @@ namespace game_melrolix
 				if( !isHit_human && scope_obj != null && flg_info ){
 					Human_K human_k = scope_obj;
 					if( human_k.c_data.regular_info == 1 /*CustomerData.REGULAR_PRE*/ ){
-						form.SubForm sf = new form.SubForm(Dialog.BOX_DAY20_SCOPE1,human_k.c_data.id_);
+						form.SubForm sf = new form.SubForm(SubForm.TYPE_CUSTOMER_REGULAR_INFO,human_k.c_data.id_);
 			            sf.human_id = human_k.id;
 			            apdat_.frmTest_.Push(sf);
 			        }else
@@ -357,7 +357,7 @@ namespace game_melrolix
 			        }else
 					if( human_k.c_data.regular_info == 2/*CustomerData.REGULAR_CLERK*/ ){
 						SubForm.clerk = apdat_.clerk[human_k.clerk_id];
-						form.SubForm sf = new form.SubForm(form.Dialog.BOX_DAY20_SCOPE1_CLERK);
+						form.SubForm sf = new form.SubForm(SubForm.TYPE_CLERK_INFO);
 			            sf.human_id = human_k.id;
 			            apdat_.frmTest_.Push(sf);
 					}
@@ -413,7 +413,7 @@ namespace game_melrolix
 	                                        apdat_.save_.ints[7]|=(1<<12);
 	                                    }
 
-	                                    SubForm sf = new SubForm(Dialog.BOX_ADDRESULT);
+	                                    SubForm sf = new SubForm(SubForm.TYPE_TENANT_INFO);
 	                                    apdat_.frmTest_.Push( sf );
 	                                    sf.SetTenant(_select_tenant);
 									}
@@ -928,7 +928,7 @@ namespace game_melrolix
 		/// G.
 		/// </param>
 		public void Draw(Graphics g){
-			if( form.FormManager.GetInstance().GetTopForm().GetId() != form.Dialog.BOX_TEST )	return;
+			if( form.FormManager.GetInstance().GetTopForm().GetId() != 2 )	return;
 			//
 			if( apdat_.frmTest_.Ch_DrawMiddleWindow() && TestForm.state_ == TestForm.STATE_SETTOP_CUSTOMER )		return;
 			//
