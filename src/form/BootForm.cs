@@ -499,7 +499,7 @@ namespace form
 					 apdat_.resSound_.sound [AppData.SE [j]].SetSoundType (1);
 				}
 
-                Log.Info("", (Exception)null);
+                Log.Info("", null);
 				assetBin = rs_g.ReadRecord (0);
 				g00Jar = new JarInflater (assetBin);
                 loadCnt_++;

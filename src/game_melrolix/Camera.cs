@@ -551,7 +551,7 @@ namespace game_melrolix
 					pos.x += vx;
 					pos.y += vy;
 				}else{
-					Log.Info( "★★", (System.Exception)null );
+					Log.Info( "★★", null );
 					// カメラ移動域をセット
 	                SetCameraRect();
 					// カメラ移動域の左端を設定
@@ -602,9 +602,9 @@ namespace game_melrolix
 			//---------
 			if( scope_obj == null )	return;
 			
-			Log.Info("=====================================================", (System.Exception)null);
-			Log.Info("scope_obj.screen_pos.x : " + (int)scope_obj.screen_pos.x, (System.Exception)null);
-			Log.Info("scope_obj.screen_pos.y : " + (int)scope_obj.screen_pos.y, (System.Exception)null);
+			Log.Info("=====================================================", null);
+			Log.Info("scope_obj.screen_pos.x : " + (int)scope_obj.screen_pos.x, null);
+			Log.Info("scope_obj.screen_pos.y : " + (int)scope_obj.screen_pos.y, null);
 			pos.Set(scope_obj.screen_pos);
 			pos.x += 120-form.TestForm.GetGameWidth() / 2;
 			pos.y += -90+form.TestForm.GetGameHeight() / 2;
@@ -669,7 +669,7 @@ namespace game_melrolix
 			}
 			pos.x = cursor_pos.x + fixedX;
 
-			Log.Info("TestForm.view_.getGameWidth()/2  - TestForm.getGameWidth()/2 : " + ( form.MyFormBase.view_.GetGameWidth()/2 -(form.TestForm.GetGameWidth()/2) ), (System.Exception)null);
+			Log.Info("TestForm.view_.getGameWidth()/2  - TestForm.getGameWidth()/2 : " + ( form.MyFormBase.view_.GetGameWidth()/2 -(form.TestForm.GetGameWidth()/2) ), null);
 			AdjustCameraPad();
 
 			// カーソルがいるのアドレスを算出
@@ -732,9 +732,9 @@ namespace game_melrolix
 				int threshold_x = 120;
 				int threshold_y = 120;
 				
-				Log.Info("■■■■■■■■■■■■■■■■■■■■", (System.Exception)null);
-				Log.Info("MAP_SCREEN_LEFT  : " + MAP_SCREEN_LEFT, (System.Exception)null);
-				Log.Info("MAP_SCREEN_RIGHT : " + MAP_SCREEN_RIGHT, (System.Exception)null);
+				Log.Info("■■■■■■■■■■■■■■■■■■■■", null);
+				Log.Info("MAP_SCREEN_LEFT  : " + MAP_SCREEN_LEFT, null);
+				Log.Info("MAP_SCREEN_RIGHT : " + MAP_SCREEN_RIGHT, null);
 				
 				if( pos.x < Camera.MAP_SCREEN_LEFT+threshold_x ){
 					pos.x = Camera.MAP_SCREEN_LEFT + threshold_x;
