@@ -306,8 +306,7 @@ namespace form
 				// ▼ 箱
 				apdat_.DrawBox( g, 26, 52, 215, 202 );
 
-				int y = 0;
-				y = 61;
+				int y = 61;
 				if( eventId == 0 ) {
 					g.DrawImage( apdat_.resCom2_.img[31], 30, y );
 					Draw_miniC( g, 0, 45 );
@@ -661,8 +660,7 @@ namespace form
 								res.seb[3].DrawFrame( g, imgX + dx, imgY + dy, res.img, 0, -1 );
 							}
 						} else if( cmodel.type_ == 3 ) {
-							int[] spr = null;
-							spr = res.seb[1].GetSprite( 0, 0 );
+							int[] spr = res.seb[1].GetSprite( 0, 0 );
 							dx = 32 - spr[4] / 2;
 							dy = 16 - spr[5] / 2;
 							res.seb[1].DrawFrame( g, imgX + dx, imgY + dy, res.img, 0, -1 );
@@ -705,7 +703,7 @@ namespace form
 					}
 					g.SetColor( SC_BUILD_NAME );
 					g.DrawString( str, imgX + 64 + 13, imgY + 2 );
-					bool scroll = buildInfo[0] != -1 ? true : false;
+					bool scroll = buildInfo[0] != -1;
 
 					if( price != 0 ) {
 						if( price > apdat_.save_.lngs[0] ) {
